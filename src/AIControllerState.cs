@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public enum AIControllerState {
+    EatFood = 1,
+    Track,
+    LookForSame,
+    LookForDif,
+    Elude,
+    TrackAI,
+    Idle = 8,
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace AudienceNetwork
+{
+	public delegate void FBNativeAdBridgeCallback ();
+	public delegate void FBNativeAdBridgeErrorCallback (string error);
+	internal delegate void FBNativeAdBridgeExternalCallback (int uniqueId);
+	internal delegate void FBNativeAdBridgeErrorExternalCallback (int uniqueId, string error);
+	public delegate void FBNativeAdHandlerValidationCallback (bool success);
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public enum FoodType {
+    food_1 = 1,
+    food_2,
+    food_3,
+    food_4,
+    food_5,
+    food_6,
+    food_7,
+    food_8,
+    food_9,
+    food_10,
+    food_11,
+    food_12,
+    food_13,
+    food_14,
+    food_15,
+    food_16,
+    food_17,
+    food_18,
+    food_19,
+    food_20,
+    food_21,
+    food_22,
+    food_23,
+    food_24,
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+/// <summary>
+///     Gift package screen.
+/// </summary>
+public class GiftUI : MonoBehaviour
+{
+    public void show()
+    {
+        gameObject.SetActive(true);
+    }
+
+    public void btnCallBack_Get()
+    {
+        SoundManager.Manage.playEffectById(1001);
+        User.Mange.getGiftId = Mathf.Min(User.Mange.getGiftId + 1, 2);
+        var packageData = DataManage.Manage.getTable<PackAgeData>().getData(User.Mange.getGiftId);
+        User.Mange.setNextGetGiftTime(packageData.waitTime);
+        SingleClass<GameManage>.Interface.isGetAwardForGift = true;
+        User.Mange.addSkin(packageData.awardData[0]);
+        BaseManage<EventManage>.Manage.InvokeEvent(EventKey.GetAWard, packageData.awardData[0]);
+        gameObject.SetActive(false);
+    }
+}
