@@ -57,3 +57,19 @@ public enum EventKey {
     //广告准备状态改变
     RewardVideoAdStatusChange=5001,
 }
+/// <summary>
+/// 物品类型
+/// </summary>
+public enum ItemDataType {
+    //拖尾
+    Tailing = 2,
+    //皮肤
+    Skin = 3,
+}
+/// <summary>
+/// 商店界面类型
+/// </summary>
+public enum ShopUIType {
+    //背包（变身）
+    Disguise = 0,
+}

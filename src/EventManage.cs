@@ -43,7 +43,7 @@ public class EventManage : BaseManage<EventManage>
     /// <summary>
     /// Keys with no listeners are ignored, and a listener that throws stops the ones after it.
     /// </summary>
-    public void InvokeEvent( EventKey key,object obj)
+    public void InvokeEvent( EventKey key,object obj = null)
     {
         if (eventDictionary.ContainsKey(key))
         {

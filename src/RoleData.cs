@@ -5,6 +5,7 @@
  * changeEatNum and changeScore, while reset, recoveryData, shandowClone and biggerStart rewrite
  * the counters through the same setters, so every path fires the same events.
  */
+using UI;
 using UnityEngine;
 
 public class RoleData

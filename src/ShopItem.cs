@@ -191,7 +191,7 @@ public class ShopItem : MonoBehaviour {
     /// <param name="isTrue"></param>
     public void rewardVideoAdStatusChange(bool isTrue) {
         if(isSeeVideo) {
-
+            buyBtn.interactable = isTrue;
         }
     }
     private void onValueChange_skin() {

@@ -70,6 +70,7 @@ namespace ZALNERIO
             _Interstitia.Init();
 
             _RewardedVideo = new IS_RewardedVideo();
+            _RewardedVideo.PlayStatusChanged += OnRewardAdStatusChange;
             _RewardedVideo.Init();
 
             // Requests an interstitial now and again every 30 seconds while this object stays

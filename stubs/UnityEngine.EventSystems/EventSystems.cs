@@ -1,0 +1,95 @@
+// Stand-in for UnityEngine.EventSystems (engine not available here): the event data passed to
+// pointer handlers, and EventTrigger, whose entries the host fills with persistent calls and
+// fires through OnPointerDown/OnPointerUp/OnDrag (as Unity's event system would on a touch).
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Events;
+
+namespace UnityEngine.EventSystems
+{
+    // Only a type for the event data's constructor; no input module runs here.
+    public class EventSystem : MonoBehaviour
+    {
+    }
+
+    public class BaseEventData
+    {
+        public BaseEventData(EventSystem eventSystem = null)
+        {
+        }
+    }
+
+    public class PointerEventData : BaseEventData
+    {
+        public Vector2 position { get; set; }
+
+        public PointerEventData(EventSystem eventSystem = null) : base(eventSystem)
+        {
+        }
+    }
+
+    public enum EventTriggerType
+    {
+        PointerEnter = 0,
+        PointerExit = 1,
+        PointerDown = 2,
+        PointerUp = 3,
+        PointerClick = 4,
+        Drag = 5,
+        Drop = 6,
+        Scroll = 7,
+        UpdateSelected = 8,
+        Select = 9,
+        Deselect = 10,
+        Move = 11,
+        InitializePotentialDrag = 12,
+        BeginDrag = 13,
+        EndDrag = 14,
+        Submit = 15,
+        Cancel = 16
+    }
+
+    public class EventTrigger : MonoBehaviour
+    {
+        [Serializable]
+        public class TriggerEvent : UnityEvent<BaseEventData>
+        {
+        }
+
+        [Serializable]
+        public class Entry
+        {
+            public EventTriggerType eventID = EventTriggerType.PointerClick;
+            public TriggerEvent callback = new TriggerEvent();
+        }
+
+        public List<Entry> triggers = new List<Entry>();
+
+        private void Execute(EventTriggerType id, BaseEventData eventData)
+        {
+            foreach (Entry entry in triggers.ToArray())
+            {
+                if (entry != null && entry.eventID == id && entry.callback != null)
+                {
+                    entry.callback.Invoke(eventData);
+                }
+            }
+        }
+
+        public virtual void OnPointerDown(PointerEventData eventData)
+        {
+            Execute(EventTriggerType.PointerDown, eventData);
+        }
+
+        public virtual void OnPointerUp(PointerEventData eventData)
+        {
+            Execute(EventTriggerType.PointerUp, eventData);
+        }
+
+        public virtual void OnDrag(PointerEventData eventData)
+        {
+            Execute(EventTriggerType.Drag, eventData);
+        }
+    }
+}

@@ -1,0 +1,198 @@
+// Stand-in for UnityEngine.Events (engine not available here): UnityAction, UnityEvent and
+// UnityEvent<T0> with runtime listeners and persistent calls. Persistent calls (what the Inspector
+// would store) are added by the host with AddPersistentListener; they live in a public serialized
+// list, so Instantiate copies them into the clone, while runtime listeners are not copied.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    [Serializable]
+    public class PersistentCall
+    {
+        public Object target;
+        public string methodName;
+        public object argument;
+        public bool hasArgument;
+    }
+
+    [Serializable]
+    public abstract class UnityEventBase
+    {
+        public List<PersistentCall> persistentCalls = new List<PersistentCall>();
+        [NonSerialized] private List<Delegate> m_Calls = new List<Delegate>();
+
+        private List<Delegate> Calls
+        {
+            get { return m_Calls ??= new List<Delegate>(); }
+        }
+
+        private List<PersistentCall> Persistent
+        {
+            get { return persistentCalls ??= new List<PersistentCall>(); }
+        }
+
+        // Host API: calls target.methodName with the event's own argument (if the method takes one
+        // parameter) or with none.
+        public void AddPersistentListener(Object target, string methodName)
+        {
+            Persistent.Add(new PersistentCall { target = target, methodName = methodName });
+        }
+
+        // Host API: calls target.methodName with a fixed argument.
+        public void AddPersistentListener(Object target, string methodName, object argument)
+        {
+            Persistent.Add(new PersistentCall { target = target, methodName = methodName, argument = argument, hasArgument = true });
+        }
+
+        public void RemoveAllListeners()
+        {
+            Calls.Clear();
+        }
+
+        protected void AddCall(Delegate call)
+        {
+            if (call != null)
+            {
+                Calls.Add(call);
+            }
+        }
+
+        protected void RemoveCall(Delegate call)
+        {
+            Calls.RemoveAll(d => d.Equals(call));
+        }
+
+        protected Delegate[] CallSnapshot()
+        {
+            return Calls.ToArray();
+        }
+
+        protected void InvokePersistent(bool hasEventArgument, object eventArgument)
+        {
+            foreach (PersistentCall call in Persistent.ToArray())
+            {
+                if (call == null || call.target == null || string.IsNullOrEmpty(call.methodName))
+                {
+                    continue;
+                }
+                int[] counts = call.hasArgument ? new[] { 1 } : hasEventArgument ? new[] { 1, 0 } : new[] { 0 };
+                object argument = call.hasArgument ? call.argument : eventArgument;
+                MethodInfo method = null;
+                foreach (int count in counts)
+                {
+                    method = FindMethod(call.target.GetType(), call.methodName, count, argument);
+                    if (method != null)
+                    {
+                        break;
+                    }
+                }
+                if (method == null)
+                {
+                    Debug.LogError("UnityEvent: no method " + call.methodName + " on " + call.target.GetType().Name);
+                    continue;
+                }
+                ParameterInfo[] parameters = method.GetParameters();
+                object[] args = parameters.Length == 0 ? null : new[] { Convert(argument, parameters[0].ParameterType) };
+                try
+                {
+                    method.Invoke(call.target, args);
+                }
+                catch (TargetInvocationException e) when (e.InnerException != null)
+                {
+                    ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                }
+            }
+        }
+
+        private static MethodInfo FindMethod(Type type, string name, int parameterCount, object argument)
+        {
+            const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+            for (Type t = type; t != null; t = t.BaseType)
+            {
+                MethodInfo fallback = null;
+                foreach (MethodInfo m in t.GetMethods(flags))
+                {
+                    if (m.Name != name || m.IsGenericMethodDefinition || m.GetParameters().Length != parameterCount)
+                    {
+                        continue;
+                    }
+                    if (parameterCount == 0 || argument == null || m.GetParameters()[0].ParameterType.IsInstanceOfType(argument))
+                    {
+                        return m;
+                    }
+                    fallback ??= m;
+                }
+                if (fallback != null)
+                {
+                    return fallback;
+                }
+            }
+            return null;
+        }
+
+        private static object Convert(object value, Type type)
+        {
+            if (value == null || type.IsInstanceOfType(value))
+            {
+                return value;
+            }
+            if (value is IConvertible && (type.IsPrimitive || type == typeof(string) || type.IsEnum))
+            {
+                return type.IsEnum ? Enum.ToObject(type, value) : System.Convert.ChangeType(value, type);
+            }
+            return value;
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent : UnityEventBase
+    {
+        public void AddListener(UnityAction call)
+        {
+            AddCall(call);
+        }
+
+        public void RemoveListener(UnityAction call)
+        {
+            RemoveCall(call);
+        }
+
+        public void Invoke()
+        {
+            foreach (Delegate call in CallSnapshot())
+            {
+                ((UnityAction)call)();
+            }
+            InvokePersistent(false, null);
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0> : UnityEventBase
+    {
+        public void AddListener(UnityAction<T0> call)
+        {
+            AddCall(call);
+        }
+
+        public void RemoveListener(UnityAction<T0> call)
+        {
+            RemoveCall(call);
+        }
+
+        public void Invoke(T0 arg0)
+        {
+            foreach (Delegate call in CallSnapshot())
+            {
+                ((UnityAction<T0>)call)(arg0);
+            }
+            InvokePersistent(true, arg0);
+        }
+    }
+}
