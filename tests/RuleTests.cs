@@ -236,13 +236,15 @@ public class RuleTests
     [Fact]
     public void EventsReachTheirListenersInOrderAndCanBeCleared()
     {
+        // A key no part of the game uses, so clearing it touches no one else's listeners.
+        EventKey unheard = (EventKey)9999;
         List<string> heard = new List<string>();
-        EventManage.Manage.AddEventListener(EventKey.HallInit, o => heard.Add("a" + o));
-        EventManage.Manage.AddEventListener(EventKey.HallInit, o => heard.Add("b" + o));
-        EventManage.Manage.InvokeEvent(EventKey.HallInit, 1);
-        EventManage.Manage.InvokeEvent(EventKey.BattleInit);
-        EventManage.Manage.clearEventListener(EventKey.HallInit);
-        EventManage.Manage.InvokeEvent(EventKey.HallInit, 2);
+        EventManage.Manage.AddEventListener(unheard, o => heard.Add("a" + o));
+        EventManage.Manage.AddEventListener(unheard, o => heard.Add("b" + o));
+        EventManage.Manage.InvokeEvent(unheard, 1);
+        EventManage.Manage.InvokeEvent((EventKey)9998);
+        EventManage.Manage.clearEventListener(unheard);
+        EventManage.Manage.InvokeEvent(unheard, 2);
         Assert.Equal(new[] { "a1", "b1" }, heard);
     }
 }
