@@ -1,0 +1,286 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+using static PlayerRun;
+
+/// <summary>
+/// Jobs 13-17 and 26-30, from a match's end on. Seed 1 in Arena1 loses its ball at about 16 s;
+/// the revive panel shows from 18 s to 28 s.
+/// </summary>
+public class MatchEndJobTests
+{
+    const string Ball = "Balls VS Squares";
+    const string Die = "tap Hall/Arena1; wait 19";
+    const string Closed = Die + "; tap Battle/RiseAgainUI/Close";
+
+    // Arena2, then "Big" steered round a square for 170 s, then still (seed 12 lives to zero,
+    // seed 32 is eaten at 3 s), then Home and Arena2 again.
+    static readonly Dictionary<int, PlayerRun> timed = new Dictionary<int, PlayerRun>();
+
+    static PlayerRun Timed(int seed)
+    {
+        if (!timed.ContainsKey(seed))
+        {
+            string[] dirs = { "260 300", "200 360", "140 300", "200 240" };
+            string steer = string.Concat(Enumerable.Range(0, 34).Select(i => "drag Battle/JoyStick " + dirs[i % 4] + "; wait 5; "));
+            timed[seed] = Start("tap Hall/Arena2; wait 40; tap Battle/RankingUI/Big; down Battle/JoyStick 200 300; " + steer
+                + "down Battle/JoyStick 200 300; " + string.Concat(Enumerable.Repeat("wait 1; show; ", 15))
+                + "tap Battle/RankingUI/Home; tap Hall/Arena2; wait 1; show", seed);
+        }
+        return timed[seed];
+    }
+
+    static string[] Roles(string screen) => Labels(screen).Select(l => l.text).Where(t => !t.StartsWith("+") && !t.StartsWith("COMBO")).ToArray();
+
+    static int Pref(PlayerRun run, string key) => int.Parse(Regex.Match(run.Prefs, "^" + key + "\tint\t(-?\\d+)", RegexOptions.Multiline).Groups[1].Value);
+
+    static int Score(string screen) => int.Parse(Text(screen, "Battle/Score").Substring(7));
+
+    [Fact]
+    public void DeathOffersARevivePanelThatAVideoAnswersOrTenSecondsClose()
+    {
+        PlayerRun run = Start(Die + "; show; wait 8; show; wait 2; show");
+        Match killer = Regex.Match(Text(run.Screens[1], "Battle/RiseAgainUI/Text"), "^You are killed by <color=#FF0000FF>(.+)</color> !$");
+        Assert.Contains(killer.Groups[1].Value, Roles(run.Screens[1]));
+        Assert.NotNull(Text(run.Screens[2], "Battle/RiseAgainUI/Text"));
+        Assert.DoesNotContain("RiseAgainUI", run.LastScreen);
+        Assert.Contains("AccountUI/Hit", run.LastScreen);
+
+        PlayerRun again = Start(Die + "; tap Battle/RiseAgainUI/Again; wait 1; show");
+        Assert.DoesNotContain("RiseAgainUI/Text", again.LastScreen);
+        Assert.DoesNotContain("AccountUI", again.LastScreen);
+        Assert.Contains(Ball, Roles(again.LastScreen));
+        Assert.Contains("ReviveScreen/click/ReviveClickvideowatch", again.Analytics);
+    }
+
+    [Fact]
+    public void ATimedArenaEndsAtZeroAndOffersNoReviveInItsLastTenSeconds()
+    {
+        foreach ((int seed, string end) in new[] { (12, "0 : 0"), (32, "0 : 3") })
+        {
+            string[] tail = Timed(seed).Screens.Skip(1).Take(15).ToArray();
+            Assert.Contains(Ball, Roles(tail[0]));
+            Assert.Equal(end, Text(tail.First(s => s.Contains("Battle/RankingUI/Me/name")), "Battle/Timer/Text"));
+            Assert.DoesNotContain(tail, s => s.Contains("Battle/RiseAgainUI/"));
+        }
+        // Seed 32's death found its revive unused (the other line is the first match's).
+        Assert.Equal(2, Regex.Matches(Timed(32).Analytics, "ReviveScreen/ScreenReviveloaded/True").Count);
+    }
+
+    [Fact]
+    public void MatchEndPaysGemsSavesRecordsAndOpensTheResultsOrRankingPanel()
+    {
+        PlayerRun run = Start(Closed + "; show; tap Battle/AccountUI/Home; tap Hall/Rank");
+        int score = Score(run.Screens[1]);
+        Assert.Equal("+" + score, Text(run.Screens[1], "Battle/AccountUI/Award"));
+        Assert.Equal("+" + Pref(run, "user.HitNum"), Text(run.Screens[1], "Battle/AccountUI/Hit"));
+        Assert.Equal(score, Pref(run, "user._gem"));
+        Assert.Equal(score, Pref(run, "user.GameMaxScore"));
+        Assert.Contains("Leaderboard leaderboard_best_score: " + score, run.Output);
+        Assert.DoesNotContain("InterludeAdLoaded", run.Analytics);
+
+        // Seed 3, Arena2: place 7 earns 10 of "1:100,3:50,10:10"; over 30 s, the interstitial shows.
+        PlayerRun ranked = Start("tap Hall/Arena2; wait 45; show", 3);
+        string screen = ranked.LastScreen;
+        Assert.Equal(Ball, Text(screen, "Battle/RankingUI/Me/name"));
+        Assert.Equal("7", Text(screen, "Battle/RankingUI/Me/rankText"));
+        Assert.Equal("✖10", Text(screen, "Battle/RankingUI/Me/Award/Text"));
+        Assert.Equal(Score(screen) + 10, Pref(ranked, "user._gem"));
+        Assert.Contains("ReviveScreen/InterludeAdLoaded/True", ranked.Analytics);
+    }
+
+    [Fact]
+    public void AfterTheMatchHomeRestartBiggerAndGiftDoWhatTheySay()
+    {
+        // Seed 1 with the revive left to time out offers the gift video.
+        PlayerRun gift = Start("tap Hall/Arena1; wait 30; show; tap Battle/AccountUI/Gift; tap Battle/AccountUI/Home; show");
+        Assert.InRange(Pref(gift, "user._gem") - Score(gift.Screens[1]), 50, 80);
+        Assert.Equal(Pref(gift, "user._gem").ToString(), Text(gift.LastScreen, "Hall/Gem"));
+
+        PlayerRun restart = Start(Closed + "; tap Battle/AccountUI/Restart; wait 1; show");
+        Assert.Equal("SCORE: 0", Text(restart.LastScreen, "Battle/Score"));
+        Assert.DoesNotContain("AccountUI", restart.LastScreen);
+        Assert.Equal(7, Roles(restart.LastScreen).Length);
+
+        PlayerRun bigger = Start(Closed + "; tap Battle/AccountUI/Bigger; wait 1; show");
+        Assert.Equal("WEIGHT: " + DataManage.Manage.getTable<AttributeData>().getData(51).weight, Text(bigger.LastScreen, "Battle/Weight"));
+        Assert.Contains("SettlementScreen/click/BiggerRestartvideowatch", bigger.Analytics);
+    }
+
+    [Fact]
+    public void TheFirstMatchEndGivesPackageOnesSkinWhichCloseWearsIntoTheArena()
+    {
+        PlayerRun run = Start(Closed + "; tap Battle/GiftUI/Get; show; tap GetAward/Close; wait 1; show");
+        int skin = DataManage.Manage.getTable<PackAgeData>().getData(1).awardData[0];
+        Assert.Equal(DataManage.Manage.getTable<ItemData>().getData(skin).name, Text(run.Screens[1], "GetAward/Name"));
+        Assert.Equal("use", Text(run.Screens[1], "GetAward/Text"));
+        Assert.DoesNotContain("GetAward", run.LastScreen);
+        Assert.Equal("SCORE: 0", Text(run.LastScreen, "Battle/Score"));
+        Assert.Equal(skin, Pref(run, "user._useSkin"));
+        Assert.Contains("user.skins\tstring\t2+" + skin, run.Prefs);
+    }
+
+    [Fact]
+    public void TheResultsPanelShowsTheBundledAdSinceNoneIsServed()
+    {
+        PlayerRun run = Start("tap Hall/Arena1; wait 1; show; wait 18; tap Battle/RiseAgainUI/Close; show");
+        Assert.DoesNotContain("Battle/AccountUI/Bg/Advertising", run.Screens[1]);
+        Assert.NotEmpty(Text(run.LastScreen, "Battle/AccountUI/Bg/Advertising/Title"));
+        Assert.Equal("Install Now", Text(run.LastScreen, "Battle/AccountUI/Bg/Advertising/Action/Text"));
+        // Once when the panel first wakes at loading, once for the results.
+        Assert.Equal(2, Regex.Matches(run.Analytics, "SettlementScreen/SettlementInterludeAdShow/False").Count);
+    }
+
+    [Fact]
+    public void ANewMatchAfterTheHallHoldsNoneOfTheLastMatchsRobotsOrBall()
+    {
+        PlayerRun run = Start(Closed + "; tap Battle/AccountUI/Home; tap Hall/Arena1; wait 1; show");
+        Assert.Equal(6, Roles(run.LastScreen).Count(t => t != Ball));
+        Assert.Single(Roles(run.LastScreen), Ball);
+        // After a ball alive at the countdown's end, with Arena2's eight robots.
+        string next = Timed(12).LastScreen;
+        Assert.Equal("2 : 59", Text(next, "Battle/Timer/Text"));
+        Assert.Equal(8, Roles(next).Count(t => t != Ball));
+        Assert.Single(Roles(next), Ball);
+    }
+
+    // ---- in-process: what no screen shows ----
+
+    static GameObject Child(string name, GameObject parent)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        return go;
+    }
+
+    static Vector3 Rim(int i) => new Vector3(Mathf.Cos(i * Mathf.PI / 8f), Mathf.Sin(i * Mathf.PI / 8f), 0f) * 0.5f;
+
+    // A round ball as the player's role template holds it, its mesh a 16-point rim.
+    static RoundRole MakeBall(float x, float y)
+    {
+        if (GameManage.Interface == null)
+        {
+            new GameObject("GameManage").AddComponent<GameManage>();
+        }
+        GameManage.Interface.GameStop = false;
+        GameObject go = new GameObject("Ball");
+        go.SetActive(false);
+        go.tag = RoleTypeTag.roundRole;
+        go.AddComponent<Rigidbody>();
+        SphereCollider sphere = go.AddComponent<SphereCollider>();
+        sphere.isTrigger = true;
+        sphere.radius = 0.5f;
+        RoundRole role = go.AddComponent<RoundRole>();
+        GameObject model = Child("Mesh", go);
+        model.AddComponent<MeshFilter>().sharedMesh = new Mesh { vertices = Enumerable.Range(0, 16).Select(Rim).ToArray() };
+        void Set(string field, object value) => SceneBuilder.Set(role, field, value);
+        Set("meshRenderer", model.AddComponent<MeshRenderer>());
+        Set("meshDeformer", model.AddComponent<RoleMeshDeformer>());
+        Set("roleName", Child("Name", go).AddComponent<TextMesh>());
+        Set("hitEffects", Child("HitEffects", go).AddComponent<ParticleSystem>());
+        Set("invincible", Child("Invincible", go));
+        Set("sphereCollider", sphere);
+        foreach (string field in new[] { "arrows", "arrowsImage", "modeAction", "tuoweiParent" })
+        {
+            Set(field, Child(field, go).transform);
+        }
+        go.transform.position = new Vector3(x, y, 0f);
+        go.SetActive(true);
+        role.initRole(RoleType.roundRole, 2, 0, new RoleData());
+        role.CurrentRoleState = RoleState.Normalcy;
+        return role;
+    }
+
+    static bool Dented(Role role) => role.GetComponentInChildren<MeshFilter>().mesh.vertices.Select((v, i) => Vector3.Distance(v, Rim(i))).Max() > 0.001f;
+
+    static void Tick(int frames)
+    {
+        while (frames-- > 0)
+        {
+            PlayerLoop.Tick(1f / 30f);
+        }
+    }
+
+    [Fact]
+    public void TeamMatesPressingTogetherAndAMousePokeDentTheMesh()
+    {
+        RoundRole a = MakeBall(1000f, 1000f), b = MakeBall(1000.6f, 1000f), alone = MakeBall(2000f, 1000f);
+        GameObject cameraGo = new GameObject("Main Camera");
+        cameraGo.tag = "MainCamera";
+        cameraGo.transform.position = new Vector3(2000f, 1000f, -10f);
+        cameraGo.AddComponent<Camera>().orthographic = true;
+        Tick(3);
+        bool[] pressed = { Dented(a), Dented(b), Dented(alone) };
+        cameraGo.AddComponent<MeshDeformerInput>();
+        Input.mousePosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
+        Input.SetMouseButton(0, true);
+        Tick(3);
+        Input.SetMouseButton(0, false);
+        bool poked = Dented(alone);
+        foreach (GameObject go in new[] { a.gameObject, b.gameObject, alone.gameObject, cameraGo })
+        {
+            go.SetActive(false);
+        }
+        Assert.Equal(new[] { true, true, false }, pressed);
+        Assert.True(poked);
+    }
+
+    [Fact]
+    public void ColliderEventPassesTriggerEnterAndStayOn()
+    {
+        GameObject sensor = new GameObject("Sensor"), body = new GameObject("Body");
+        sensor.transform.position = new Vector3(3000f, 1000f, 0f);
+        sensor.AddComponent<SphereCollider>().isTrigger = true;
+        ColliderEvent events = sensor.AddComponent<ColliderEvent>();
+        events.onColliderTriggerEnter = new OnColliderTriggerEnter();
+        events.onColliderTriggerStay = new OnColliderTriggerStay();
+        List<string> heard = new List<string>();
+        events.onColliderTriggerEnter.AddListener(c => heard.Add("enter " + c.name));
+        events.onColliderTriggerStay.AddListener(c => heard.Add("stay " + c.name));
+        body.transform.position = new Vector3(3000.5f, 1000f, 0f);
+        body.AddComponent<Rigidbody>();
+        body.AddComponent<SphereCollider>();
+        Tick(3);
+        body.transform.position = new Vector3(3100f, 1000f, 0f);
+        Tick(2);
+        sensor.SetActive(false);
+        body.SetActive(false);
+        Assert.Equal("enter Body", heard[0]);
+        Assert.Single(heard, "enter Body");
+        Assert.InRange(heard.Count(h => h == "stay Body"), 2, 3);
+    }
+
+    [Fact]
+    public void TheCameraJumpsToANewMainBallFollowsItAndZoomsOutAsItGrows()
+    {
+        Vector2 map = MapManage.MAP_SIZE;
+        MapManage.MAP_SIZE = new Vector2(120f, 80f);
+        GameObject cameraGo = new GameObject("Camera");
+        cameraGo.SetActive(false);
+        Camera camera = cameraGo.AddComponent<Camera>();
+        camera.orthographicSize = 5.4f;
+        SceneBuilder.Set(cameraGo.AddComponent<CameraManage>(), "gameMainCamera", camera);
+        cameraGo.SetActive(true);
+        RoundRole ball = MakeBall(20f, 10f);
+        ball.IsAiControll = false;
+        EventManage.Manage.InvokeEvent(EventKey.PlayRoleChange, ball);
+        Vector3 jump = cameraGo.transform.position;
+        Tick(10);
+        ball.transform.position = new Vector3(24f, 10f, 0f);
+        Tick(1);
+        float step = cameraGo.transform.position.x;
+        Tick(90);
+        float near = cameraGo.transform.position.x;
+        ball.roleData.changeEatNum(false, 100);
+        Tick(30);
+        MapManage.MAP_SIZE = map;
+        cameraGo.SetActive(false);
+        ball.gameObject.SetActive(false);
+        Assert.Equal(new Vector3(20f, 10f, 0f), jump);
+        Assert.InRange(step, 20.1f, 23f);
+        Assert.InRange(near, 23.9f, 24f);
+        Assert.InRange(camera.orthographicSize, 5.5f, 5.4f + 100 * 0.02f);
+    }
+}
