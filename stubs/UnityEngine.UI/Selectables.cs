@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.UI's controls (engine not available here): Button, Toggle and
-// InputField hold their state and events; the host presses them by invoking the events.
+// InputField hold their state and events, ToggleGroup keeps one toggle of a group on; the host presses them by invoking the events.
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
 
@@ -24,6 +25,7 @@ namespace UnityEngine.UI
     public class Toggle : Selectable
     {
         public UnityEvent<bool> onValueChanged = new UnityEvent<bool>();
+        public ToggleGroup group;
         [SerializeField] private bool m_IsOn;
 
         // Setting a new value raises onValueChanged with it; setting the same value does nothing.
@@ -37,7 +39,26 @@ namespace UnityEngine.UI
                     return;
                 }
                 m_IsOn = value;
+                if (value && group != null)
+                {
+                    group.NotifyToggleOn(this);
+                }
                 onValueChanged.Invoke(value);
+            }
+        }
+    }
+
+    // Turning one toggle of the group on turns the group's other toggles off.
+    public class ToggleGroup : MonoBehaviour
+    {
+        internal void NotifyToggleOn(Toggle toggle)
+        {
+            foreach (Object o in Object.AllObjects.ToArray())
+            {
+                if (o is Toggle other && other != toggle && other.group == this)
+                {
+                    other.isOn = false;
+                }
             }
         }
     }
