@@ -11,7 +11,9 @@ using Xunit;
 /// </summary>
 public class RuleTests
 {
-    static RuleTests()
+    /// <summary>Every test in this process keeps its PlayerPrefs in a file of its own.</summary>
+    [System.Runtime.CompilerServices.ModuleInitializer]
+    internal static void UseTemporaryPrefs()
     {
         PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "rules-" + Guid.NewGuid().ToString("N") + ".txt");
     }
