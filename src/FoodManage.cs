@@ -144,6 +144,7 @@ public class FoodManage : ObjectManage<Food>
     {
         int index = type - 1;
         Food food = base.createObject(index);
+        foodSurvival.Add(food);
         return food;
     }
     protected override Food onNeedeCreateNewObject(int typeIndex)
@@ -153,7 +154,6 @@ public class FoodManage : ObjectManage<Food>
         Food food = go.GetComponent<Food>();
         food.onFoodDieEvent = doFoodDie;
         food.spriterRenderer.sprite = foodSprites[typeIndex];
-        foodSurvival.Add(food);
         return food;
     }
 

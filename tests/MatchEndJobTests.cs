@@ -6,17 +6,17 @@ using Xunit;
 using static PlayerRun;
 
 /// <summary>
-/// Jobs 13-17 and 26-30, from a match's end on. Seed 1 in Arena1 loses its ball at about 16 s;
+/// Jobs 13-17 and 26-30, from a match's end on. Seed 49 in Arena1 loses its ball at about 16 s;
 /// the revive panel shows from 18 s to 28 s.
 /// </summary>
 public class MatchEndJobTests
 {
     const string Ball = "Balls VS Squares";
-    const string Die = "tap Hall/Arena1; wait 19";
+    const string Die = "wait 19";
     const string Closed = Die + "; tap Battle/RiseAgainUI/Close";
 
-    // Arena2, then "Big" steered round a square for 170 s, then still (seed 12 lives to zero,
-    // seed 32 is eaten at 3 s), then Home and Arena2 again.
+    // Arena2, then "Big" steered round a square for 170 s, then still (seed 26 lives to zero,
+    // seed 179 is eaten at 5 s), then Home and Arena2 again.
     static readonly Dictionary<int, PlayerRun> timed = new Dictionary<int, PlayerRun>();
 
     static PlayerRun Timed(int seed)
@@ -32,6 +32,7 @@ public class MatchEndJobTests
         return timed[seed];
     }
 
+    static PlayerRun Arena1(string then) => Start("tap Hall/Arena1; " + then, 49);
     static string[] Roles(string screen) => Labels(screen).Select(l => l.text).Where(t => !t.StartsWith("+") && !t.StartsWith("COMBO")).ToArray();
 
     static int Pref(PlayerRun run, string key) => int.Parse(Regex.Match(run.Prefs, "^" + key + "\tint\t(-?\\d+)", RegexOptions.Multiline).Groups[1].Value);
@@ -41,14 +42,14 @@ public class MatchEndJobTests
     [Fact]
     public void DeathOffersARevivePanelThatAVideoAnswersOrTenSecondsClose()
     {
-        PlayerRun run = Start(Die + "; show; wait 8; show; wait 2; show");
+        PlayerRun run = Arena1(Die + "; show; wait 8; show; wait 2; show");
         Match killer = Regex.Match(Text(run.Screens[1], "Battle/RiseAgainUI/Text"), "^You are killed by <color=#FF0000FF>(.+)</color> !$");
         Assert.Contains(killer.Groups[1].Value, Roles(run.Screens[1]));
         Assert.NotNull(Text(run.Screens[2], "Battle/RiseAgainUI/Text"));
         Assert.DoesNotContain("RiseAgainUI", run.LastScreen);
         Assert.Contains("AccountUI/Hit", run.LastScreen);
 
-        PlayerRun again = Start(Die + "; tap Battle/RiseAgainUI/Again; wait 1; show");
+        PlayerRun again = Arena1(Die + "; tap Battle/RiseAgainUI/Again; wait 1; show");
         Assert.DoesNotContain("RiseAgainUI/Text", again.LastScreen);
         Assert.DoesNotContain("AccountUI", again.LastScreen);
         Assert.Contains(Ball, Roles(again.LastScreen));
@@ -58,21 +59,21 @@ public class MatchEndJobTests
     [Fact]
     public void ATimedArenaEndsAtZeroAndOffersNoReviveInItsLastTenSeconds()
     {
-        foreach ((int seed, string end) in new[] { (12, "0 : 0"), (32, "0 : 3") })
+        foreach ((int seed, string end) in new[] { (26, "0 : 0"), (179, "0 : 5") })
         {
             string[] tail = Timed(seed).Screens.Skip(1).Take(15).ToArray();
             Assert.Contains(Ball, Roles(tail[0]));
             Assert.Equal(end, Text(tail.First(s => s.Contains("Battle/RankingUI/Me/name")), "Battle/Timer/Text"));
             Assert.DoesNotContain(tail, s => s.Contains("Battle/RiseAgainUI/"));
         }
-        // Seed 32's death found its revive unused (the other line is the first match's).
-        Assert.Equal(2, Regex.Matches(Timed(32).Analytics, "ReviveScreen/ScreenReviveloaded/True").Count);
+        // Seed 179's death found its revive unused (the other line is the first match's).
+        Assert.Equal(2, Regex.Matches(Timed(179).Analytics, "ReviveScreen/ScreenReviveloaded/True").Count);
     }
 
     [Fact]
     public void MatchEndPaysGemsSavesRecordsAndOpensTheResultsOrRankingPanel()
     {
-        PlayerRun run = Start(Closed + "; show; tap Battle/AccountUI/Home; tap Hall/Rank");
+        PlayerRun run = Arena1(Closed + "; show; tap Battle/AccountUI/Home; tap Hall/Rank");
         int score = Score(run.Screens[1]);
         Assert.Equal("+" + score, Text(run.Screens[1], "Battle/AccountUI/Award"));
         Assert.Equal("+" + Pref(run, "user.HitNum"), Text(run.Screens[1], "Battle/AccountUI/Hit"));
@@ -81,8 +82,8 @@ public class MatchEndJobTests
         Assert.Contains("Leaderboard leaderboard_best_score: " + score, run.Output);
         Assert.DoesNotContain("InterludeAdLoaded", run.Analytics);
 
-        // Seed 3, Arena2: place 7 earns 10 of "1:100,3:50,10:10"; over 30 s, the interstitial shows.
-        PlayerRun ranked = Start("tap Hall/Arena2; wait 45; show", 3);
+        // Seed 27, Arena2: place 7 earns 10 of "1:100,3:50,10:10"; over 30 s, the interstitial shows.
+        PlayerRun ranked = Start("tap Hall/Arena2; wait 45; show", 27);
         string screen = ranked.LastScreen;
         Assert.Equal(Ball, Text(screen, "Battle/RankingUI/Me/name"));
         Assert.Equal("7", Text(screen, "Battle/RankingUI/Me/rankText"));
@@ -94,17 +95,17 @@ public class MatchEndJobTests
     [Fact]
     public void AfterTheMatchHomeRestartBiggerAndGiftDoWhatTheySay()
     {
-        // Seed 1 with the revive left to time out offers the gift video.
-        PlayerRun gift = Start("tap Hall/Arena1; wait 30; show; tap Battle/AccountUI/Gift; tap Battle/AccountUI/Home; show");
+        // Seed 49 with the revive left to time out offers the gift video.
+        PlayerRun gift = Arena1("wait 30; show; tap Battle/AccountUI/Gift; tap Battle/AccountUI/Home; show");
         Assert.InRange(Pref(gift, "user._gem") - Score(gift.Screens[1]), 50, 80);
         Assert.Equal(Pref(gift, "user._gem").ToString(), Text(gift.LastScreen, "Hall/Gem"));
 
-        PlayerRun restart = Start(Closed + "; tap Battle/AccountUI/Restart; wait 1; show");
+        PlayerRun restart = Arena1(Closed + "; tap Battle/AccountUI/Restart; wait 1; show");
         Assert.Equal("SCORE: 0", Text(restart.LastScreen, "Battle/Score"));
         Assert.DoesNotContain("AccountUI", restart.LastScreen);
         Assert.Equal(7, Roles(restart.LastScreen).Length);
 
-        PlayerRun bigger = Start(Closed + "; tap Battle/AccountUI/Bigger; wait 1; show");
+        PlayerRun bigger = Arena1(Closed + "; tap Battle/AccountUI/Bigger; wait 1; show");
         Assert.Equal("WEIGHT: " + DataManage.Manage.getTable<AttributeData>().getData(51).weight, Text(bigger.LastScreen, "Battle/Weight"));
         Assert.Contains("SettlementScreen/click/BiggerRestartvideowatch", bigger.Analytics);
     }
@@ -112,7 +113,7 @@ public class MatchEndJobTests
     [Fact]
     public void TheFirstMatchEndGivesPackageOnesSkinWhichCloseWearsIntoTheArena()
     {
-        PlayerRun run = Start(Closed + "; tap Battle/GiftUI/Get; show; tap GetAward/Close; wait 1; show");
+        PlayerRun run = Arena1(Closed + "; tap Battle/GiftUI/Get; show; tap GetAward/Close; wait 1; show");
         int skin = DataManage.Manage.getTable<PackAgeData>().getData(1).awardData[0];
         Assert.Equal(DataManage.Manage.getTable<ItemData>().getData(skin).name, Text(run.Screens[1], "GetAward/Name"));
         Assert.Equal("use", Text(run.Screens[1], "GetAward/Text"));
@@ -125,7 +126,7 @@ public class MatchEndJobTests
     [Fact]
     public void TheResultsPanelShowsTheBundledAdSinceNoneIsServed()
     {
-        PlayerRun run = Start("tap Hall/Arena1; wait 1; show; wait 18; tap Battle/RiseAgainUI/Close; show");
+        PlayerRun run = Arena1("wait 1; show; wait 18; tap Battle/RiseAgainUI/Close; show");
         Assert.DoesNotContain("Battle/AccountUI/Bg/Advertising", run.Screens[1]);
         Assert.NotEmpty(Text(run.LastScreen, "Battle/AccountUI/Bg/Advertising/Title"));
         Assert.Equal("Install Now", Text(run.LastScreen, "Battle/AccountUI/Bg/Advertising/Action/Text"));
@@ -136,11 +137,11 @@ public class MatchEndJobTests
     [Fact]
     public void ANewMatchAfterTheHallHoldsNoneOfTheLastMatchsRobotsOrBall()
     {
-        PlayerRun run = Start(Closed + "; tap Battle/AccountUI/Home; tap Hall/Arena1; wait 1; show");
+        PlayerRun run = Arena1(Closed + "; tap Battle/AccountUI/Home; tap Hall/Arena1; wait 1; show");
         Assert.Equal(6, Roles(run.LastScreen).Count(t => t != Ball));
         Assert.Single(Roles(run.LastScreen), Ball);
         // After a ball alive at the countdown's end, with Arena2's eight robots.
-        string next = Timed(12).LastScreen;
+        string next = Timed(26).LastScreen;
         Assert.Equal("2 : 59", Text(next, "Battle/Timer/Text"));
         Assert.Equal(8, Roles(next).Count(t => t != Ball));
         Assert.Single(Roles(next), Ball);

@@ -4,27 +4,27 @@ using Xunit;
 
 /// <summary>
 /// Jobs 5 to 12: steering, eating, speed-up, splitting, the robots, bumps, eating a team-mate and
-/// the board, through the player with fixed seeds. Seed 7's world is steered along a recorded path
-/// (joystick drag point and seconds per step) from food to food, onto the team-mate Tofu (step 28)
-/// and then into the rival Yuzu (bumps shown on screens 34 and 40); a change in the random draws
-/// needs the path recorded again.
+/// the board, through the player with fixed seeds. Seed 58's world is steered along a recorded path
+/// (joystick drag point and seconds per step) from food to food, onto the team-mate Snappy (step 32)
+/// and then into the rivals Wobble and Nova (bumps shown on screens 38 and 46); a change in the
+/// random draws needs the path recorded again.
 /// </summary>
 public class MatchJobTests
 {
     const string Me = "Balls VS Squares";
 
-    const string Hunt = "141,310,1.5 141,309,1.2 159,256,0.9 169,248,0.6 148,330,0.6 184,358,0.6 145,275,1 "
-        + "142,315,0.6 150,334,0.7 145,275,1.4 143,320,0.6 165,252,1.3 216,242,0.4 140,300,1 211,241,0.7 "
-        + "160,345,1.5 242,342,1 254,326,0.6 246,338,0.9 258,317,1.3 235,251,1.4 260,293,1.3 151,266,1.5 "
-        + "151,266,1.1 259,313,1.5 212,241,1.1 213,359,1.3 200,360,0.5";
+    const string Hunt = "193,240,1.5 192,241,1.4 226,246,1.5 140,294,1.2 176,245,0.9 140,304,1.1 172,247,1 238,253,1.1 "
+        + "148,270,0.6 195,240,0.5 259,287,1.2 214,358,1.4 259,288,1.4 196,240,0.7 260,297,0.6 170,248,0.5 258,317,1.5 "
+        + "256,321,0.1 201,360,0.4 172,353,0.9 144,277,0.6 205,360,1.5 215,358,1.1 143,280,1.5 146,326,1.5 151,335,1.5 "
+        + "151,334,1.5 260,296,0.4 259,290,0.4 259,287,0.4 258,285,0.4 259,289,0.4 200,240,0.5";
 
-    const string Ram = "201,240,1.5 232,249,1.5 260,301,0.9 245,340,0.9 247,337,0.9 254,326,0.4 221,244,0.4 "
-        + "165,252,0.5 169,248,0.5 168,249,0.5 198,240,0.4";
+    const string Ram = "256,280,0.5 250,267,0.5 245,261,0.5 243,258,0.5 238,254,0.5 192,241,0.5 146,327,0.5 149,332,0.5 "
+        + "149,332,0.5 150,332,0.5 188,359,0.5 245,340,0.5 236,348,0.5";
 
-    /// <summary>Arena 1, seed 7: a screen after every step of Hunt then Ram, then two more.</summary>
-    static readonly Lazy<PlayerRun> Run7 = new Lazy<PlayerRun>(() =>
+    /// <summary>Arena 1, seed 58: a screen after every step of Hunt then Ram, then one more.</summary>
+    static readonly Lazy<PlayerRun> Run58 = new Lazy<PlayerRun>(() =>
         PlayerRun.Start("tap Hall/Arena1; wait 3; down Battle/JoyStick 200 300; " + Steer(Hunt + " " + Ram, "; show")
-            + "; wait 0.5; show; wait 0.2; show", 7));
+            + "; wait 0.2; show", 58));
 
     static string Steer(string path, string after = "")
     {
@@ -67,7 +67,7 @@ public class MatchJobTests
     [Fact]
     public void EatingFoodRaisesTheWeightAndTheSize()
     {
-        string[] s = Run7.Value.Screens;
+        string[] s = Run58.Value.Screens;
         Assert.Equal(10, Weight(s[1]));
         Assert.True(Weight(s[3]) > Weight(s[1]));
         Assert.True(Balls(s[3])[0].scale > Balls(s[1])[0].scale);
@@ -94,12 +94,12 @@ public class MatchJobTests
     {
         PlayerRun run = PlayerRun.Start("tap Hall/Arena1; wait 3; down Battle/JoyStick 200 300; " + Steer(Hunt)
             + "; show; down Battle/Split 1000 200; wait 0.3; up Battle/Split 1000 200; show; wait 0.5; show; "
-            + "down Battle/JoyStick 200 300; wait 13; show", 7);
+            + "down Battle/JoyStick 200 300; wait 13; show", 58);
         string[] s = run.Screens;
         Assert.Single(Balls(s[1]));
         Assert.Equal(2, Balls(s[2]).Length);
         Assert.Equal(Weight(s[1]), Weight(s[2]));
-        // The last steer pointed up: the new ball lands about 7 units above the other.
+        // The last steer pointed down: the new ball lands about 6 units below the other.
         var two = Balls(s[3]).OrderBy(b => b.y).ToArray();
         Assert.InRange(two[1].y - two[0].y, 4.5f, 7.5f);
         Assert.InRange(Math.Abs(two[1].x - two[0].x), 0f, 0.5f);
@@ -112,9 +112,9 @@ public class MatchJobTests
     [Fact]
     public void AtTwentyEatenTheSplitDoesNothing()
     {
-        string path = string.Join(" ", Hunt.Split(' ').Take(27));
+        string path = string.Join(" ", Hunt.Split(' ').Take(22));
         PlayerRun run = PlayerRun.Start("tap Hall/Arena1; wait 3; down Battle/JoyStick 200 300; " + Steer(path)
-            + "; down Battle/Split 1000 200; wait 0.3; up Battle/Split 1000 200; wait 0.5; show", 7);
+            + "; down Battle/Split 1000 200; wait 0.3; up Battle/Split 1000 200; wait 0.5; show", 58);
         // 66kg is the weight of 20 eaten.
         Assert.Equal(66, Weight(run.LastScreen));
         Assert.Single(Balls(run.LastScreen));
@@ -123,7 +123,7 @@ public class MatchJobTests
     [Fact]
     public void RobotsMoveEatSplitBumpDieAndComeBack()
     {
-        PlayerRun run = PlayerRun.Start("tap Hall/Arena3" + string.Concat(Enumerable.Repeat("; wait 1; show", 24)));
+        PlayerRun run = PlayerRun.Start("tap Hall/Arena3" + string.Concat(Enumerable.Repeat("; wait 1; show", 24)), 33);
         string[] s = run.Screens.Skip(1).ToArray();
         var first = PlayerRun.Labels(s[0]).Where(l => l.text != Me).ToArray();
         Assert.Equal(10, first.Length);
@@ -159,55 +159,55 @@ public class MatchJobTests
     [Fact]
     public void BumpingARivalCostsBothWeightScoresAndShowsTheCombo()
     {
-        string[] s = Run7.Value.Screens;
-        string before = s[33], after = s[34];
+        string[] s = Run58.Value.Screens;
+        string before = s[37], after = s[38];
         Assert.True(Weight(after) < Weight(before));
-        Assert.True(Balls(after, "Yuzu")[0].scale < Balls(before, "Yuzu")[0].scale);
+        Assert.True(Balls(after, "Wobble")[0].scale < Balls(before, "Wobble")[0].scale);
         Assert.Equal("SCORE: 2", PlayerRun.Text(before, "Battle/Score"));
         Assert.Equal("SCORE: 4", PlayerRun.Text(after, "Battle/Score"));
-        Assert.Equal("Yuzu", PlayerRun.Text(after, "Battle/Board/Row2/name"));
-        Assert.Equal(Score(before, "Row2") + 2, Score(after, "Row2"));
+        Assert.Equal("Wobble", PlayerRun.Text(after, "Battle/Board/Row1/name"));
+        Assert.Equal(Score(before, "Row1") + 2, Score(after, "Row1"));
         Assert.Contains(PlayerRun.Labels(after), l => l.text == "+2");
         Assert.DoesNotContain(PlayerRun.Labels(after), l => l.text.StartsWith("COMBO"));
-        // A second bump three seconds later: another +2 and the combo.
-        Assert.Equal("SCORE: 6", PlayerRun.Text(s[40], "Battle/Score"));
-        Assert.Contains(PlayerRun.Labels(s[40]), l => l.text == "COMBO x1");
-        float y0 = PlayerRun.Labels(s[40]).Single(l => l.text == "+2").y;
-        Assert.True(PlayerRun.Labels(s[41]).Single(l => l.text == "+2").y > y0);
+        // A second bump four seconds later: another +2 and the combo.
+        Assert.Equal("SCORE: 6", PlayerRun.Text(s[46], "Battle/Score"));
+        Assert.Contains(PlayerRun.Labels(s[46]), l => l.text == "COMBO x1");
+        float y0 = PlayerRun.Labels(s[46]).Single(l => l.text == "+2").y;
+        Assert.True(PlayerRun.Labels(s[47]).Single(l => l.text == "+2").y > y0);
     }
 
     [Fact]
     public void EatingASmallerTeamMateKillsItAndShowsTheBanner()
     {
-        string[] s = Run7.Value.Screens;
-        Assert.Contains("Tofu", Robots(s[27]));
-        Assert.DoesNotContain("Tofu", Robots(s[28]));
-        Assert.True(Weight(s[28]) > Weight(s[27]));
-        Assert.Equal("KILL: 0", PlayerRun.Text(s[27], "Battle/Kill"));
-        Assert.Equal("KILL: 1", PlayerRun.Text(s[28], "Battle/Kill"));
-        Assert.Equal("Tofu", PlayerRun.Text(s[28], "Battle/KillRadio/PlayerKill/Name"));
+        string[] s = Run58.Value.Screens;
+        Assert.Contains("Snappy", Robots(s[31]));
+        Assert.DoesNotContain("Snappy", Robots(s[32]));
+        Assert.True(Weight(s[32]) > Weight(s[31]));
+        Assert.Equal("KILL: 0", PlayerRun.Text(s[31], "Battle/Kill"));
+        Assert.Equal("KILL: 1", PlayerRun.Text(s[32], "Battle/Kill"));
+        Assert.Equal("Snappy", PlayerRun.Text(s[32], "Battle/KillRadio/PlayerKill/Name"));
         // Killed: an idle ball is bumped to death by a rival.
-        string killed = PlayerRun.Start("tap Hall/Arena1; wait 16; show").LastScreen;
-        Assert.Equal("Tofu", PlayerRun.Text(killed, "Battle/KillRadio/AiKill/Killer"));
+        string killed = PlayerRun.Start("tap Hall/Arena1; wait 14; show", 17).LastScreen;
+        Assert.Equal("Wobble", PlayerRun.Text(killed, "Battle/KillRadio/AiKill/Killer"));
         Assert.Equal(Me, PlayerRun.Text(killed, "Battle/KillRadio/AiKill/Dead"));
     }
 
     [Fact]
     public void TheBoardIsSortedByScoreAndShowsThePlayersPlace()
     {
-        string[] s = Run7.Value.Screens;
+        string[] s = Run58.Value.Screens;
         foreach (string screen in s.Skip(5))
         {
             int[] scores = Enumerable.Range(1, 5).Select(i => Score(screen, "Row" + i)).ToArray();
             Assert.Equal(scores.OrderByDescending(x => x), scores);
         }
-        // Sixth after the kill: five rows at least as high, the player's row below them.
-        Assert.Equal(Me, PlayerRun.Text(s[28], "Battle/Board/Player/name"));
-        Assert.Equal(2, Score(s[28], "Player"));
-        Assert.Equal("6", PlayerRun.Text(s[28], "Battle/Board/Player/rankingText"));
-        Assert.True(Score(s[28], "Row5") >= 2);
-        // Third after the bump: its own row, and a medal instead of the number.
-        Assert.Equal(Me, PlayerRun.Text(s[34], "Battle/Board/Row3/name"));
-        Assert.Null(PlayerRun.Text(s[34], "Battle/Board/Player/rankingText"));
+        // Seventh after the kill: five rows at least as high, the player's row below them.
+        Assert.Equal(Me, PlayerRun.Text(s[32], "Battle/Board/Player/name"));
+        Assert.Equal(2, Score(s[32], "Player"));
+        Assert.Equal("7", PlayerRun.Text(s[32], "Battle/Board/Player/rankingText"));
+        Assert.True(Score(s[32], "Row5") >= 2);
+        // Second after the bump: its own row, and a medal instead of the number.
+        Assert.Equal(Me, PlayerRun.Text(s[38], "Battle/Board/Row2/name"));
+        Assert.Null(PlayerRun.Text(s[38], "Battle/Board/Player/rankingText"));
     }
 }
