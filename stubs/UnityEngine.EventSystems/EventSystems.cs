@@ -8,46 +8,21 @@ using UnityEngine.Events;
 
 namespace UnityEngine.EventSystems
 {
-    // Only a type for the event data's constructor; no input module runs here.
-    public class EventSystem : MonoBehaviour
-    {
-    }
-
     public class BaseEventData
     {
-        public BaseEventData(EventSystem eventSystem = null)
-        {
-        }
     }
 
     public class PointerEventData : BaseEventData
     {
         public Vector2 position { get; set; }
-
-        public PointerEventData(EventSystem eventSystem = null) : base(eventSystem)
-        {
-        }
     }
 
     public enum EventTriggerType
     {
-        PointerEnter = 0,
-        PointerExit = 1,
         PointerDown = 2,
         PointerUp = 3,
         PointerClick = 4,
-        Drag = 5,
-        Drop = 6,
-        Scroll = 7,
-        UpdateSelected = 8,
-        Select = 9,
-        Deselect = 10,
-        Move = 11,
-        InitializePotentialDrag = 12,
-        BeginDrag = 13,
-        EndDrag = 14,
-        Submit = 15,
-        Cancel = 16
+        Drag = 5
     }
 
     public class EventTrigger : MonoBehaviour

@@ -1,10 +1,9 @@
 // Stand-in for UnityEngine's Social API (the platform's sign-in and leaderboard service, not
-// available here; no service is contacted): every sign-in succeeds, ReportScore keeps the best
+// available here; no service is contacted): ReportScore keeps the best
 // score of each board in memory and answers true, and ShowLeaderboardUI prints the boards to
 // standard output, one line per board.
 using System;
 using System.Collections.Generic;
-using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine
 {
@@ -12,13 +11,6 @@ namespace UnityEngine
     {
         private static readonly List<string> boards = new List<string>();
         private static readonly Dictionary<string, long> best = new Dictionary<string, long>();
-        private static readonly LocalUser user = new LocalUser();
-
-        public static ILocalUser localUser
-        {
-            get { return user; }
-        }
-
         public static void ReportScore(long score, string board, Action<bool> callback)
         {
             board ??= string.Empty;
@@ -46,25 +38,6 @@ namespace UnityEngine
                 Console.WriteLine("Leaderboard " + board + ": " + best[board]);
             }
         }
-
-        private class LocalUser : ILocalUser
-        {
-            public bool authenticated { get; private set; }
-
-            public void Authenticate(Action<bool> callback)
-            {
-                authenticated = true;
-                callback?.Invoke(true);
-            }
-        }
     }
 }
 
-namespace UnityEngine.SocialPlatforms
-{
-    public interface ILocalUser
-    {
-        bool authenticated { get; }
-        void Authenticate(Action<bool> callback);
-    }
-}
