@@ -178,6 +178,10 @@ public static class Program
         {
             Refuse(verb, path, "not interactable");
         }
+        else if (button != null && go.GetComponent<Image>() != null && !go.GetComponent<Image>().raycastTarget)
+        {
+            Refuse(verb, path, "raycast target off");
+        }
         else if (button != null)
         {
             button.onClick.Invoke();

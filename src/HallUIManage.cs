@@ -203,7 +203,7 @@ public class HallUIManage:MonoBehaviour
         DateTime resumeT = System.DateTime.Now;
         TimeSpan ts1 = new TimeSpan(pauseT.Ticks);
         TimeSpan ts2 = new TimeSpan(resumeT.Ticks);
-        TimeSpan tsSub = ts1.Subtract(ts2).Duration();
+        TimeSpan tsSub = ts1.Subtract(ts2);
         int seconds = (int)tsSub.TotalSeconds;
         giftCtrl.raycastTarget = false;
         while (seconds > 0)

@@ -29,16 +29,28 @@ public class HallJobTests
     {
         string folder = Saved("user._gem int 10", "user.showGiftvideo int 1", "user.getGiftId int 1",
             "user.nextGetGiftTime string " + DateTime.Now.AddSeconds(60));
-        PlayerRun run = PlayerRun.Start("wait 60; show; tap Hall/Gift/Video; show; wait 1; show", folder: folder);
+        PlayerRun run = PlayerRun.Start("tap Hall/Gift; show; wait 60; show; tap Hall/Gift; show; wait 1; show", folder: folder);
         string[] s = run.Screens;
-        Assert.Matches(@"^0:0:\d+$", Text(s[0], "Hall/Gift/Time"));
-        Assert.Equal("free", Text(s[1], "Hall/Gift/Time"));
-        Assert.InRange(int.Parse(Text(s[2], "Hall/Gem")), 10 + 50, 10 + 100);
-        Assert.StartsWith("7:59:", Text(s[2], "Hall/Gift/Time"));
-        Assert.Null(Text(s[2], "Hall/GemsFly/Text"));
-        Assert.Equal("gems", Text(s[3], "Hall/GemsFly/Text"));
+        Assert.Contains("refused: tap Hall/Gift (raycast target off)", run.Output);
+        Assert.Matches(@"^0:0:\d+$", Text(s[1], "Hall/Gift/Time"));
+        Assert.Equal("10", Text(s[1], "Hall/Gem"));
+        Assert.Equal("free", Text(s[2], "Hall/Gift/Time"));
+        Assert.InRange(int.Parse(Text(s[3], "Hall/Gem")), 10 + 50, 10 + 100);
+        Assert.StartsWith("7:59:", Text(s[3], "Hall/Gift/Time"));
+        Assert.Null(Text(s[3], "Hall/GemsFly/Text"));
+        Assert.Equal("gems", Text(s[4], "Hall/GemsFly/Text"));
         Assert.Contains("user.getGiftId\tint\t2", run.Prefs);
         Assert.Contains("HomeScreenButton/click/giftvideoclick", run.Analytics);
+    }
+
+    [Fact]
+    public void HallGiftThatFellDueWhileClosedIsFreeAtOnce()
+    {
+        string folder = Saved("user._gem int 10", "user.showGiftvideo int 1", "user.getGiftId int 1",
+            "user.nextGetGiftTime string " + DateTime.Now.AddHours(-2));
+        PlayerRun run = PlayerRun.Start("tap Hall/Gift; show", folder: folder);
+        Assert.Equal("free", Text(run.Screens[0], "Hall/Gift/Time"));
+        Assert.InRange(int.Parse(Text(run.LastScreen, "Hall/Gem")), 10 + 50, 10 + 100);
     }
 
     [Fact]
