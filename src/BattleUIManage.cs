@@ -132,13 +132,13 @@ public class BattleUIManage : MonoBehaviour
         isCountdown = false;
         isCanRecur = true;
 
-        // Drops pending Invoke calls. The running countdown is stopped only in the timed branch,
-        // just before a new one starts, so two timers never tick at once.
+        // Drops pending Invoke calls and stops the last match's countdown, so no timer ticks
+        // into this match.
         CancelInvoke();
+        StopAllCoroutines();
         if (arenanData.existsTime > 0)
         {
             timer.transform.parent.gameObject.SetActive(true);
-            StopAllCoroutines();
             StartCoroutine(upDateTime(arenanData.existsTime));
         }
         else

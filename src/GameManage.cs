@@ -135,6 +135,7 @@ public class GameManage : SingleClass<GameManage>
         if (_mainRole != null)
         {
             _mainRole.IsAiControll = true;
+            _mainRole.clearChildren();
             roleManage.doRoleDie(_mainRole);
         }
 

@@ -68,6 +68,12 @@ public class MatchEndJobTests
         }
         // Seed 179's death found its revive unused (the other line is the first match's).
         Assert.Equal(2, Regex.Matches(Timed(179).Analytics, "ReviveScreen/ScreenReviveloaded/True").Count);
+
+        // Seed 21's timed match ends through the revive panel; the endless match after it runs on.
+        PlayerRun endless = Start("tap Hall/Arena2; wait 40; tap Battle/RiseAgainUI/Close; tap Battle/RankingUI/Home; tap Hall/Arena1; wait 166; show", 21);
+        Assert.Equal("SCORE: 0", Text(endless.LastScreen, "Battle/Score"));
+        Assert.DoesNotContain("Battle/AccountUI/", endless.LastScreen);
+        Assert.DoesNotContain("EndlessLevelTime", endless.Analytics);
     }
 
     [Fact]
@@ -145,6 +151,11 @@ public class MatchEndJobTests
         Assert.Equal("2 : 59", Text(next, "Battle/Timer/Text"));
         Assert.Equal(8, Roles(next).Count(t => t != Ball));
         Assert.Single(Roles(next), Ball);
+        // After a "Big" ball that split 4 s before the countdown's end.
+        PlayerRun split = Start("tap Hall/Arena2; wait 40; tap Battle/RankingUI/Big; wait 175; down Battle/Split 1000 200; wait 0.3; "
+            + "up Battle/Split 1000 200; wait 1; show; wait 10; tap Battle/RankingUI/Home; tap Hall/Arena1; wait 1; show", 26);
+        Assert.Equal(2, Roles(split.Screens[1]).Count(t => t == Ball));
+        Assert.Single(Roles(split.LastScreen), Ball);
     }
 
     // ---- in-process: what no screen shows ----
