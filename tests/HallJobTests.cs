@@ -155,13 +155,15 @@ public class HallJobTests
     }
 
     [Fact]
-    public void LeaderboardShowsTheBestScoreReported()
+    public void LeaderboardShowsTheBestScoreReportedAfterARestartToo()
     {
         PlayerRun run = PlayerRun.Start("tap Hall/Rank; tap Hall/Arena2; wait 182; tap Battle/RankingUI/Home; tap Hall/Rank", seed: 2);
         string best = Regex.Match(run.Prefs, @"user\.GameMaxScore\tint\t(\d+)").Groups[1].Value;
         Assert.NotEqual("0", best);
         Assert.Contains("Leaderboard: no scores", run.Output);
         Assert.Contains("Leaderboard leaderboard_best_score: " + best, run.Output);
+        PlayerRun restarted = PlayerRun.Start("tap Hall/Rank", folder: run.Folder);
+        Assert.Contains("Leaderboard leaderboard_best_score: " + best, restarted.Output);
     }
 
     [Fact]
