@@ -11,7 +11,8 @@ using static PlayerRun;
 /// </summary>
 public class MatchEndJobTests
 {
-    const string Ball = "Balls VS Squares";
+    // The name each run types in a run before (so its own timeline is the same); no robot has it.
+    const string Ball = "Ann";
     const string Die = "wait 19";
     const string Closed = Die + "; tap Battle/RiseAgainUI/Close";
 
@@ -25,14 +26,16 @@ public class MatchEndJobTests
         {
             string[] dirs = { "260 300", "200 360", "140 300", "200 240" };
             string steer = string.Concat(Enumerable.Range(0, 34).Select(i => "drag Battle/JoyStick " + dirs[i % 4] + "; wait 5; "));
-            timed[seed] = Start("tap Hall/Arena2; wait 40; tap Battle/RankingUI/Big; down Battle/JoyStick 200 300; " + steer
+            timed[seed] = Named("tap Hall/Arena2; wait 40; tap Battle/RankingUI/Big; down Battle/JoyStick 200 300; " + steer
                 + "down Battle/JoyStick 200 300; " + string.Concat(Enumerable.Repeat("wait 1; show; ", 15))
                 + "tap Battle/RankingUI/Home; tap Hall/Arena2; wait 1; show", seed);
         }
         return timed[seed];
     }
 
-    static PlayerRun Arena1(string then) => Start("tap Hall/Arena1; " + then, 49);
+    static PlayerRun Named(string commands, int seed) => Start(commands, seed, Start("type Hall/Name " + Ball).Folder);
+
+    static PlayerRun Arena1(string then) => Named("tap Hall/Arena1; " + then, 49);
     static string[] Roles(string screen) => Labels(screen).Select(l => l.text).Where(t => !t.StartsWith("+") && !t.StartsWith("COMBO")).ToArray();
 
     static int Pref(PlayerRun run, string key) => int.Parse(Regex.Match(run.Prefs, "^" + key + "\tint\t(-?\\d+)", RegexOptions.Multiline).Groups[1].Value);
@@ -70,7 +73,7 @@ public class MatchEndJobTests
         Assert.Equal(2, Regex.Matches(Timed(179).Analytics, "ReviveScreen/ScreenReviveloaded/True").Count);
 
         // Seed 21's timed match ends through the revive panel; the endless match after it runs on.
-        PlayerRun endless = Start("tap Hall/Arena2; wait 40; tap Battle/RiseAgainUI/Close; tap Battle/RankingUI/Home; tap Hall/Arena1; wait 166; show", 21);
+        PlayerRun endless = Named("tap Hall/Arena2; wait 40; tap Battle/RiseAgainUI/Close; tap Battle/RankingUI/Home; tap Hall/Arena1; wait 166; show", 21);
         Assert.Equal("SCORE: 0", Text(endless.LastScreen, "Battle/Score"));
         Assert.DoesNotContain("Battle/AccountUI/", endless.LastScreen);
         Assert.DoesNotContain("EndlessLevelTime", endless.Analytics);
@@ -89,7 +92,7 @@ public class MatchEndJobTests
         Assert.DoesNotContain("InterludeAdLoaded", run.Analytics);
 
         // Seed 27, Arena2: place 7 earns 10 of "1:100,3:50,10:10"; over 30 s, the interstitial shows.
-        PlayerRun ranked = Start("tap Hall/Arena2; wait 45; show", 27);
+        PlayerRun ranked = Named("tap Hall/Arena2; wait 45; show", 27);
         string screen = ranked.LastScreen;
         Assert.Equal(Ball, Text(screen, "Battle/RankingUI/Me/name"));
         Assert.Equal("7", Text(screen, "Battle/RankingUI/Me/rankText"));
@@ -132,7 +135,7 @@ public class MatchEndJobTests
     [Fact]
     public void TheResultsPanelShowsTheBundledAdSinceNoneIsServed()
     {
-        PlayerRun run = Arena1("wait 1; show; wait 18; tap Battle/RiseAgainUI/Close; show");
+        PlayerRun run = Start("tap Hall/Arena1; wait 1; show; wait 18; tap Battle/RiseAgainUI/Close; show", 49);
         Assert.DoesNotContain("Battle/AccountUI/Bg/Advertising", run.Screens[1]);
         Assert.NotEmpty(Text(run.LastScreen, "Battle/AccountUI/Bg/Advertising/Title"));
         Assert.Equal("Install Now", Text(run.LastScreen, "Battle/AccountUI/Bg/Advertising/Action/Text"));
@@ -152,7 +155,7 @@ public class MatchEndJobTests
         Assert.Equal(8, Roles(next).Count(t => t != Ball));
         Assert.Single(Roles(next), Ball);
         // After a "Big" ball that split 4 s before the countdown's end.
-        PlayerRun split = Start("tap Hall/Arena2; wait 40; tap Battle/RankingUI/Big; wait 175; down Battle/Split 1000 200; wait 0.3; "
+        PlayerRun split = Named("tap Hall/Arena2; wait 40; tap Battle/RankingUI/Big; wait 175; down Battle/Split 1000 200; wait 0.3; "
             + "up Battle/Split 1000 200; wait 1; show; wait 10; tap Battle/RankingUI/Home; tap Hall/Arena1; wait 1; show", 26);
         Assert.Equal(2, Roles(split.Screens[1]).Count(t => t == Ball));
         Assert.Single(Roles(split.LastScreen), Ball);

@@ -11,7 +11,10 @@ using Xunit;
 /// </summary>
 public class MatchJobTests
 {
-    const string Me = "Balls VS Squares";
+    // The name each run types in a run before (so its own timeline is the same); no robot has it.
+    const string Me = "Ann";
+
+    static PlayerRun Named(string commands, int seed = 1) => PlayerRun.Start(commands, seed, PlayerRun.Start("type Hall/Name " + Me).Folder);
 
     const string Hunt = "193,240,1.5 192,241,1.4 226,246,1.5 140,294,1.2 176,245,0.9 140,304,1.1 172,247,1 238,253,1.1 "
         + "148,270,0.6 195,240,0.5 259,287,1.2 214,358,1.4 259,288,1.4 196,240,0.7 260,297,0.6 170,248,0.5 258,317,1.5 "
@@ -23,7 +26,7 @@ public class MatchJobTests
 
     /// <summary>Arena 1, seed 58: a screen after every step of Hunt then Ram, then one more.</summary>
     static readonly Lazy<PlayerRun> Run58 = new Lazy<PlayerRun>(() =>
-        PlayerRun.Start("tap Hall/Arena1; wait 3; down Battle/JoyStick 200 300; " + Steer(Hunt + " " + Ram, "; show")
+        Named("tap Hall/Arena1; wait 3; down Battle/JoyStick 200 300; " + Steer(Hunt + " " + Ram, "; show")
             + "; wait 0.2; show", 58));
 
     static string Steer(string path, string after = "")
@@ -56,7 +59,7 @@ public class MatchJobTests
     [Fact]
     public void TheJoystickSteersTheBallAndASecondTouchStopsIt()
     {
-        PlayerRun run = PlayerRun.Start("tap Hall/Arena1; down Battle/JoyStick 200 300; drag Battle/JoyStick 260 300; "
+        PlayerRun run = Named("tap Hall/Arena1; down Battle/JoyStick 200 300; drag Battle/JoyStick 260 300; "
             + "wait 1; show; wait 1; show; down Battle/JoyStick 200 300; wait 1; show; wait 1; show");
         var b = run.Screens.Skip(1).Select(s => Balls(s).Single()).ToArray();
         Assert.InRange(b[1].x - b[0].x, 4f, 6f);
@@ -76,7 +79,7 @@ public class MatchJobTests
     [Fact]
     public void SpeedUpDoublesTheSpeedUntilTheBarDrainsAndRefillsAfterRelease()
     {
-        PlayerRun run = PlayerRun.Start("tap Hall/Arena1; down Battle/JoyStick 200 300; drag Battle/JoyStick 140 300; "
+        PlayerRun run = Named("tap Hall/Arena1; down Battle/JoyStick 200 300; drag Battle/JoyStick 140 300; "
             + "wait 2; show; wait 1; show; down Battle/SpeedUp 1100 200; wait 1; show; wait 1; show; wait 1; show; "
             + "up Battle/SpeedUp 1100 200; down Battle/JoyStick 200 300; wait 10; down Battle/JoyStick 200 300; "
             + "drag Battle/JoyStick 140 300; show; down Battle/SpeedUp 1100 200; wait 1; show");
@@ -92,7 +95,7 @@ public class MatchJobTests
     [Fact]
     public void ASplitLaunchesASecondBallAlongTheArrowThatMergesBack()
     {
-        PlayerRun run = PlayerRun.Start("tap Hall/Arena1; wait 3; down Battle/JoyStick 200 300; " + Steer(Hunt)
+        PlayerRun run = Named("tap Hall/Arena1; wait 3; down Battle/JoyStick 200 300; " + Steer(Hunt)
             + "; show; down Battle/Split 1000 200; wait 0.3; up Battle/Split 1000 200; show; wait 0.5; show; "
             + "down Battle/JoyStick 200 300; wait 13; show", 58);
         string[] s = run.Screens;
@@ -113,7 +116,7 @@ public class MatchJobTests
     public void AtTwentyEatenTheSplitDoesNothing()
     {
         string path = string.Join(" ", Hunt.Split(' ').Take(22));
-        PlayerRun run = PlayerRun.Start("tap Hall/Arena1; wait 3; down Battle/JoyStick 200 300; " + Steer(path)
+        PlayerRun run = Named("tap Hall/Arena1; wait 3; down Battle/JoyStick 200 300; " + Steer(path)
             + "; down Battle/Split 1000 200; wait 0.3; up Battle/Split 1000 200; wait 0.5; show", 58);
         // 66kg is the weight of 20 eaten.
         Assert.Equal(66, Weight(run.LastScreen));
@@ -123,7 +126,7 @@ public class MatchJobTests
     [Fact]
     public void RobotsMoveEatSplitBumpDieAndComeBack()
     {
-        PlayerRun run = PlayerRun.Start("tap Hall/Arena3" + string.Concat(Enumerable.Repeat("; wait 1; show", 24)), 33);
+        PlayerRun run = Named("tap Hall/Arena3" + string.Concat(Enumerable.Repeat("; wait 1; show", 24)), 33);
         string[] s = run.Screens.Skip(1).ToArray();
         var first = PlayerRun.Labels(s[0]).Where(l => l.text != Me).ToArray();
         Assert.Equal(10, first.Length);
@@ -187,7 +190,7 @@ public class MatchJobTests
         Assert.Equal("KILL: 1", PlayerRun.Text(s[32], "Battle/Kill"));
         Assert.Equal("Snappy", PlayerRun.Text(s[32], "Battle/KillRadio/PlayerKill/Name"));
         // Killed: an idle ball is bumped to death by a rival.
-        string killed = PlayerRun.Start("tap Hall/Arena1; wait 14; show", 17).LastScreen;
+        string killed = Named("tap Hall/Arena1; wait 14; show", 17).LastScreen;
         Assert.Equal("Wobble", PlayerRun.Text(killed, "Battle/KillRadio/AiKill/Killer"));
         Assert.Equal(Me, PlayerRun.Text(killed, "Battle/KillRadio/AiKill/Dead"));
     }

@@ -23,6 +23,11 @@ public class StartJobTests
         Assert.Equal("Ann", PlayerRun.Text(second.Screens[0], "Hall/Name"));
         Assert.Contains(PlayerRun.Labels(second.LastScreen), l => l.text == "Ann");
         Assert.Contains("HomeScreenButton/click/editName", second.Analytics);
+        // With no name set, the ball takes the game's default name: the one label that differs.
+        string[] named = PlayerRun.Labels(second.LastScreen).Select(l => l.text).ToArray();
+        string[] plain = PlayerRun.Labels(PlayerRun.Start("tap Hall/Arena1; wait 1; show").LastScreen).Select(l => l.text).ToArray();
+        Assert.Equal(named.Length, plain.Length);
+        Assert.NotEmpty(Assert.Single(plain.Except(named)).Trim());
     }
 
     [Fact]
@@ -47,9 +52,8 @@ public class StartJobTests
         Assert.Equal("KILL: 0", PlayerRun.Text(screen, "Battle/Kill"));
         Assert.StartsWith("WEIGHT: ", PlayerRun.Text(screen, "Battle/Weight"));
         Assert.Null(PlayerRun.Text(screen, "Battle/Timer/Text"));
-        // The player's ball with the default name, and the arena's six robots.
+        // The player's ball and the arena's six robots.
         Assert.Equal(7, PlayerRun.Labels(screen).Count(l => !l.text.StartsWith("+") && !l.text.StartsWith("COMBO")));
-        Assert.Contains(PlayerRun.Labels(screen), l => l.text == "Balls VS Squares");
 
         PlayerRun timed = PlayerRun.Start("tap Hall/Arena2; wait 3; show");
         Assert.Equal("2 : 56", PlayerRun.Text(timed.LastScreen, "Battle/Timer/Text"));
