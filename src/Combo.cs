@@ -6,7 +6,7 @@ using UnityEngine;
 public class Combo : MonoBehaviour
 {
     /// <summary>
-    /// 连击文字（未设置时取本物体上的 TextMesh）
+    /// 连击文字
     /// </summary>
     [SerializeField]
     [Tooltip("连击文字")]
@@ -19,10 +19,6 @@ public class Combo : MonoBehaviour
 
     public void init()
     {
-        if (comboText == null)
-        {
-            comboText = GetComponent<TextMesh>();
-        }
         comboText.gameObject.SetActive(false);
         BaseManage<EventManage>.Manage.AddEventListener(EventKey.PlayRoleCombo, showCombo);
     }

@@ -90,10 +90,10 @@ public class HallJobTests
         DataManage.Manage.initForeverTable();
         new GameObject("IAP").AddComponent<ZALNERIO.IAPCtrl>();
         GameObject item = new GameObject("Item");
-        new GameObject("name").AddComponent<Text>().transform.SetParent(item.transform);
+        new GameObject("name").AddComponent<Text>().transform.SetParent(item.transform, false);
         Button buy = new GameObject("buyBtn").AddComponent<Button>();
-        buy.transform.SetParent(item.transform);
-        new GameObject("Text").AddComponent<Text>().transform.SetParent(buy.transform);
+        buy.transform.SetParent(item.transform, false);
+        new GameObject("Text").AddComponent<Text>().transform.SetParent(buy.transform, false);
         item.AddComponent<CurrencyItem>().show(DataManage.Manage.getTable<ShopData>().getData(31));
         int gem = User.Mange.Gem;
 
@@ -101,7 +101,7 @@ public class HallJobTests
         Assert.Equal(gem, User.Mange.Gem);
 
         Purchaser purchaser = (Purchaser)typeof(ZALNERIO.IAPCtrl).GetField("_Purchaser", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-        purchaser.ProcessPurchase(new PurchaseEventArgs(new Product(new ProductDefinition("commodity3", ProductType.Consumable))));
+        purchaser.ProcessPurchase(new PurchaseEventArgs(new Product(new ProductDefinition("commodity3", "commodity3", ProductType.Consumable))));
         Assert.Equal(gem + 7000, User.Mange.Gem);
     }
 

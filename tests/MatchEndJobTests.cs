@@ -194,7 +194,7 @@ public class MatchEndJobTests
         return role;
     }
 
-    static bool Dented(Role role) => role.GetComponentInChildren<MeshFilter>().mesh.vertices.Select((v, i) => Vector3.Distance(v, Rim(i))).Max() > 0.001f;
+    static bool Dented(Role role) => role.transform.GetChild(0).GetComponent<MeshFilter>().mesh.vertices.Select((v, i) => Vector3.Distance(v, Rim(i))).Max() > 0.001f;
 
     static void Tick(int frames)
     {
@@ -211,7 +211,7 @@ public class MatchEndJobTests
         GameObject cameraGo = new GameObject("Main Camera");
         cameraGo.tag = "MainCamera";
         cameraGo.transform.position = new Vector3(2000f, 1000f, -10f);
-        cameraGo.AddComponent<Camera>().orthographic = true;
+        cameraGo.AddComponent<Camera>();
         Tick(3);
         bool[] pressed = { Dented(a), Dented(b), Dented(alone) };
         cameraGo.AddComponent<MeshDeformerInput>();

@@ -14,10 +14,8 @@ namespace AudienceNetwork
 
         public NativeAd(string placementId)
         {
-            PlacementId = placementId;
         }
 
-        public string PlacementId { get; private set; }
         public string Title { get; private set; }
         public string SocialContext { get; private set; }
         public string CallToAction { get; private set; }

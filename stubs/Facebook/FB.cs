@@ -1,5 +1,5 @@
 // Stand-in for the Facebook SDK (Facebook.Unity; not available here, nothing is contacted): Init
-// always succeeds at once and calls its callback; ActivateApp is remembered.
+// always succeeds at once and calls its callback; ActivateApp does nothing.
 namespace Facebook.Unity
 {
     public delegate void InitDelegate();
@@ -7,8 +7,6 @@ namespace Facebook.Unity
 
     public static class FB
     {
-        internal static int activations;
-
         public static bool IsInitialized { get; private set; }
 
         public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null, string authResponse = null)
@@ -19,7 +17,6 @@ namespace Facebook.Unity
 
         public static void ActivateApp()
         {
-            activations++;
         }
     }
 }

@@ -14,7 +14,6 @@ public class IronSource
     private bool initialized;
     private bool rewardedAvailable;
     private bool interstitialReady;
-    private string userId;
 
     public static IronSource Agent
     {
@@ -36,7 +35,6 @@ public class IronSource
 
     public void setUserId(string id)
     {
-        userId = id;
     }
 
     public void setAdaptersDebug(bool enabled)
@@ -75,7 +73,7 @@ public class IronSource
         }
         rewardedAvailable = false;
         Debug.Log("IronSource: rewarded video shown");
-        IronSourceEvents.RaiseRewardedVideoShown(new IronSourcePlacement("DefaultRewardedVideo", "Virtual Item", 1));
+        IronSourceEvents.RaiseRewardedVideoShown(new IronSourcePlacement());
         IronSourceEvents.NextFrame(() =>
         {
             rewardedAvailable = true;
@@ -157,54 +155,15 @@ public class IronSourceError
         description = errorDescription;
     }
 
-    public int getCode()
-    {
-        return code;
-    }
-
-    public string getDescription()
-    {
-        return description;
-    }
-
     public override string ToString()
     {
         return code + " : " + description;
     }
 }
 
+// Nothing reads a placement; the class is there for the event signatures.
 public class IronSourcePlacement
 {
-    private readonly string placementName;
-    private readonly string rewardName;
-    private readonly int rewardAmount;
-
-    public IronSourcePlacement(string placementName, string rewardName, int rewardAmount)
-    {
-        this.placementName = placementName;
-        this.rewardName = rewardName;
-        this.rewardAmount = rewardAmount;
-    }
-
-    public string getPlacementName()
-    {
-        return placementName;
-    }
-
-    public string getRewardName()
-    {
-        return rewardName;
-    }
-
-    public int getRewardAmount()
-    {
-        return rewardAmount;
-    }
-
-    public override string ToString()
-    {
-        return placementName + " : " + rewardName + " : " + rewardAmount;
-    }
 }
 
 // As in the SDK, the events live on a component of a hidden "IronSourceEvents" object; here that

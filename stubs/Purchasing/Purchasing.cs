@@ -10,34 +10,21 @@ namespace UnityEngine.Purchasing
 {
     public enum ProductType
     {
-        Consumable,
-        NonConsumable,
-        Subscription
+        Consumable
     }
 
     public enum PurchaseProcessingResult
     {
-        Complete,
-        Pending
+        Complete
     }
 
     public enum PurchaseFailureReason
     {
-        PurchasingUnavailable,
-        ExistingPurchasePending,
-        ProductUnavailable,
-        SignatureInvalid,
-        UserCancelled,
-        PaymentDeclined,
-        DuplicateTransaction,
-        Unknown
+        PaymentDeclined
     }
 
     public enum InitializationFailureReason
     {
-        PurchasingUnavailable,
-        NoProductsAvailable,
-        AppNotKnown
     }
 
     public class ProductDefinition
@@ -47,10 +34,6 @@ namespace UnityEngine.Purchasing
             this.id = id;
             this.storeSpecificId = storeSpecificId;
             this.type = type;
-        }
-
-        public ProductDefinition(string id, ProductType type) : this(id, id, type)
-        {
         }
 
         public string id { get; private set; }

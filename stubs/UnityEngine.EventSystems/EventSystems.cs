@@ -21,7 +21,6 @@ namespace UnityEngine.EventSystems
     {
         PointerDown = 2,
         PointerUp = 3,
-        PointerClick = 4,
         Drag = 5
     }
 
@@ -35,7 +34,7 @@ namespace UnityEngine.EventSystems
         [Serializable]
         public class Entry
         {
-            public EventTriggerType eventID = EventTriggerType.PointerClick;
+            public EventTriggerType eventID;
             public TriggerEvent callback = new TriggerEvent();
         }
 

@@ -27,55 +27,40 @@ namespace UnityEngine.Events
         public List<PersistentCall> persistentCalls = new List<PersistentCall>();
         [NonSerialized] private List<Delegate> m_Calls = new List<Delegate>();
 
-        private List<Delegate> Calls
-        {
-            get { return m_Calls ??= new List<Delegate>(); }
-        }
-
-        private List<PersistentCall> Persistent
-        {
-            get { return persistentCalls ??= new List<PersistentCall>(); }
-        }
-
         // Host API: calls target.methodName with the event's own argument (if the method takes one
         // parameter) or with none.
         public void AddPersistentListener(Object target, string methodName)
         {
-            Persistent.Add(new PersistentCall { target = target, methodName = methodName });
+            persistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
         }
 
         // Host API: calls target.methodName with a fixed argument.
         public void AddPersistentListener(Object target, string methodName, object argument)
         {
-            Persistent.Add(new PersistentCall { target = target, methodName = methodName, argument = argument, hasArgument = true });
-        }
-
-        public void RemoveAllListeners()
-        {
-            Calls.Clear();
+            persistentCalls.Add(new PersistentCall { target = target, methodName = methodName, argument = argument, hasArgument = true });
         }
 
         protected void AddCall(Delegate call)
         {
             if (call != null)
             {
-                Calls.Add(call);
+                m_Calls.Add(call);
             }
         }
 
         protected void RemoveCall(Delegate call)
         {
-            Calls.RemoveAll(d => d.Equals(call));
+            m_Calls.RemoveAll(d => d.Equals(call));
         }
 
         protected Delegate[] CallSnapshot()
         {
-            return Calls.ToArray();
+            return m_Calls.ToArray();
         }
 
         protected void InvokePersistent(bool hasEventArgument, object eventArgument)
         {
-            foreach (PersistentCall call in Persistent.ToArray())
+            foreach (PersistentCall call in persistentCalls.ToArray())
             {
                 if (call == null || call.target == null || string.IsNullOrEmpty(call.methodName))
                 {
@@ -97,8 +82,7 @@ namespace UnityEngine.Events
                     Debug.LogError("UnityEvent: no method " + call.methodName + " on " + call.target.GetType().Name);
                     continue;
                 }
-                ParameterInfo[] parameters = method.GetParameters();
-                object[] args = parameters.Length == 0 ? null : new[] { Convert(argument, parameters[0].ParameterType) };
+                object[] args = method.GetParameters().Length == 0 ? null : new[] { argument };
                 try
                 {
                     method.Invoke(call.target, args);
@@ -135,19 +119,6 @@ namespace UnityEngine.Events
             }
             return null;
         }
-
-        private static object Convert(object value, Type type)
-        {
-            if (value == null || type.IsInstanceOfType(value))
-            {
-                return value;
-            }
-            if (value is IConvertible && (type.IsPrimitive || type == typeof(string) || type.IsEnum))
-            {
-                return type.IsEnum ? Enum.ToObject(type, value) : System.Convert.ChangeType(value, type);
-            }
-            return value;
-        }
     }
 
     [Serializable]
@@ -179,11 +150,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call)
         {
             AddCall(call);
-        }
-
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            RemoveCall(call);
         }
 
         public void Invoke(T0 arg0)

@@ -26,10 +26,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public sealed class SpaceAttribute : Attribute
     {
-        public SpaceAttribute()
-        {
-        }
-
         public SpaceAttribute(float height)
         {
         }

@@ -33,7 +33,7 @@ namespace UnityEngine
                     return;
                 }
                 enabledField = value;
-                if (destroyed || gameObjectField == null || !awoken || !gameObjectField.activeInHierarchy)
+                if (gameObjectField == null || !awoken || !gameObjectField.activeInHierarchy)
                 {
                     return;
                 }
@@ -48,10 +48,10 @@ namespace UnityEngine
             }
         }
 
-        // Running its frame messages: enabled, its object active in the hierarchy, not destroyed.
+        // Running its frame messages: enabled, its object active in the hierarchy.
         internal bool IsRunning
         {
-            get { return !destroyed && enabledField && gameObjectField != null && gameObjectField.activeInHierarchy; }
+            get { return enabledField && gameObjectField != null && gameObjectField.activeInHierarchy; }
         }
 
         internal void AwakeAndEnable()
@@ -66,7 +66,7 @@ namespace UnityEngine
 
         internal void Enable()
         {
-            if (!live && enabledField && !destroyed && gameObjectField.activeInHierarchy)
+            if (!live && enabledField && gameObjectField.activeInHierarchy)
             {
                 live = true;
                 Messages.Send(this, "OnEnable");

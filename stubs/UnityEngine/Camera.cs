@@ -5,7 +5,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize = 5f;
-        public bool orthographic;
 
         /// <summary>The first enabled camera, in creation order, on an active object tagged MainCamera.</summary>
         public static Camera main

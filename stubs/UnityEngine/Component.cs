@@ -1,7 +1,5 @@
 // Stand-in for UnityEngine's Component (engine not available here): a part of one GameObject,
 // created only through GameObject.AddComponent (or Instantiate), which sets its gameObject.
-using System;
-
 namespace UnityEngine
 {
     public class Component : Object
@@ -16,12 +14,6 @@ namespace UnityEngine
         public Transform transform
         {
             get { return gameObjectField.transform; }
-        }
-
-        public string tag
-        {
-            get { return gameObjectField.tag; }
-            set { gameObjectField.tag = value; }
         }
 
         internal override string GetName()
@@ -49,40 +41,6 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             return gameObjectField.GetComponent<T>();
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return gameObjectField.GetComponent(type);
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            return gameObjectField.GetComponentInChildren<T>(includeInactive);
-        }
-
-        // Leaves the world: OnDisable if live, coroutines and Invokes stop, OnDestroy if it woke.
-        internal void DestroyComponent()
-        {
-            if (destroyed)
-            {
-                return;
-            }
-            if (this is Behaviour b)
-            {
-                b.Disable();
-                if (this is MonoBehaviour m)
-                {
-                    m.StopAllCoroutines();
-                    m.CancelInvoke();
-                }
-                if (b.awoken)
-                {
-                    Messages.Send(b, "OnDestroy");
-                }
-                Behaviour.AllBehaviours.Remove(b);
-            }
-            MarkDestroyed();
         }
     }
 }

@@ -40,7 +40,6 @@ namespace UnityEngine
         internal enum Wait { NextFrame, Seconds, EndOfFrame, Async, Child }
 
         internal readonly MonoBehaviour owner;
-        internal readonly IEnumerator routine;
         internal readonly string methodName;
         internal readonly List<IEnumerator> stack = new List<IEnumerator>();
         internal bool done;
@@ -54,7 +53,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
         {
             this.owner = owner;
-            this.routine = routine;
             this.methodName = methodName;
             stack.Add(routine);
         }
@@ -77,7 +75,7 @@ namespace UnityEngine
 
         internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string methodName)
         {
-            if (owner.destroyed || !owner.gameObject.activeInHierarchy)
+            if (!owner.gameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
@@ -96,7 +94,7 @@ namespace UnityEngine
         {
             foreach (Coroutine c in running)
             {
-                if (c.owner == (object)owner && !c.done && match(c))
+                if (c.owner == owner && !c.done && match(c))
                 {
                     c.done = true;
                 }
@@ -223,12 +221,7 @@ namespace UnityEngine
 
         internal static void CancelInvokes(MonoBehaviour target, string methodName)
         {
-            invokes.RemoveAll(i => i.target == (object)target && (methodName == null || i.methodName == methodName));
-        }
-
-        internal static bool HasInvoke(MonoBehaviour target, string methodName)
-        {
-            return invokes.Exists(i => i.target == (object)target && (methodName == null || i.methodName == methodName));
+            invokes.RemoveAll(i => i.target == target && (methodName == null || i.methodName == methodName));
         }
 
         // Frame phase: due Invokes, earliest first; they fire on inactive objects too.
@@ -238,7 +231,7 @@ namespace UnityEngine
             due.Sort((a, b) => a.due != b.due ? a.due.CompareTo(b.due) : a.order.CompareTo(b.order));
             foreach (PendingInvoke i in due)
             {
-                if (!invokes.Remove(i) || i.target.destroyed)
+                if (!invokes.Remove(i))
                 {
                     continue;
                 }

@@ -10,7 +10,6 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelfField = true;
-        private string m_Name;
         private Transform m_Transform;
 
         public GameObject() : this("New Game Object")
@@ -21,30 +20,24 @@ namespace UnityEngine
         {
         }
 
-        public GameObject(string name, params Type[] components) : this(name, false)
+        // A RectTransform among the types takes the Transform's place; the others are added.
+        public GameObject(string name, params Type[] components) : this(name, Array.IndexOf(components, typeof(RectTransform)) >= 0)
         {
             foreach (Type t in components)
             {
-                AddComponent(t);
+                if (t != typeof(RectTransform))
+                {
+                    AddComponent(t);
+                }
             }
         }
 
         internal GameObject(string name, bool rect)
         {
-            m_Name = name;
+            this.name = name;
             m_Transform = rect ? new RectTransform() : new Transform();
             m_Transform.gameObjectField = this;
             components.Add(m_Transform);
-        }
-
-        internal override string GetName()
-        {
-            return m_Name;
-        }
-
-        internal override void SetName(string value)
-        {
-            m_Name = value;
         }
 
         public Transform transform
@@ -68,10 +61,6 @@ namespace UnityEngine
         {
             get
             {
-                if (destroyed)
-                {
-                    return false;
-                }
                 for (Transform t = m_Transform; t != null; t = t.parentField)
                 {
                     if (!t.gameObjectField.activeSelfField)
@@ -85,7 +74,7 @@ namespace UnityEngine
 
         public void SetActive(bool value)
         {
-            if (destroyed || activeSelfField == value)
+            if (activeSelfField == value)
             {
                 return;
             }
@@ -112,7 +101,7 @@ namespace UnityEngine
                 {
                     return;
                 }
-                if (c is Behaviour b && !b.destroyed)
+                if (c is Behaviour b)
                 {
                     b.AwakeAndEnable();
                 }
@@ -154,33 +143,6 @@ namespace UnityEngine
             }
         }
 
-        internal void DestroyTree()
-        {
-            if (destroyed)
-            {
-                return;
-            }
-            if (activeInHierarchy)
-            {
-                Deactivate();
-            }
-            DestroySubtree();
-            m_Transform.Detach();
-        }
-
-        private void DestroySubtree()
-        {
-            foreach (Transform child in m_Transform.children.ToArray())
-            {
-                child.gameObjectField.DestroySubtree();
-            }
-            foreach (Component c in components.ToArray())
-            {
-                c.DestroyComponent();
-            }
-            MarkDestroyed();
-        }
-
         public T AddComponent<T>() where T : Component
         {
             return (T)AddComponent(typeof(T));
@@ -188,19 +150,6 @@ namespace UnityEngine
 
         public Component AddComponent(Type componentType)
         {
-            if (typeof(Transform).IsAssignableFrom(componentType))
-            {
-                if (componentType == typeof(RectTransform) && !(m_Transform is RectTransform))
-                {
-                    RectTransform rt = new RectTransform();
-                    rt.gameObjectField = this;
-                    rt.TakeOver(m_Transform);
-                    components[0] = rt;
-                    m_Transform.MarkDestroyed();
-                    m_Transform = rt;
-                }
-                return componentType.IsInstanceOfType(m_Transform) ? m_Transform : null;
-            }
             Component c = (Component)Activator.CreateInstance(componentType, true);
             c.gameObjectField = this;
             components.Add(c);
@@ -223,53 +172,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in components)
-            {
-                if (type.IsInstanceOfType(c))
-                {
-                    return c;
-                }
-            }
-            return null;
-        }
-
-        public T[] GetComponents<T>()
-        {
-            List<T> list = new List<T>();
-            foreach (Component c in components)
-            {
-                if (c is T t)
-                {
-                    list.Add(t);
-                }
-            }
-            return list.ToArray();
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            if (!includeInactive && !activeInHierarchy)
-            {
-                return default(T);
-            }
-            T own = GetComponent<T>();
-            if (own != null)
-            {
-                return own;
-            }
-            foreach (Transform child in m_Transform.children)
-            {
-                T found = child.gameObjectField.GetComponentInChildren<T>(includeInactive);
-                if (found != null)
-                {
-                    return found;
-                }
-            }
-            return default(T);
-        }
-
         // Calls methodName (public or not, most derived first) on every behaviour of this object
         // that has it; nothing happens on an inactive object or when none has it.
         public void SendMessage(string methodName, object value = null)
@@ -280,7 +182,7 @@ namespace UnityEngine
             }
             foreach (Component c in components.ToArray())
             {
-                if (c is Behaviour b && !b.destroyed)
+                if (c is Behaviour b)
                 {
                     Messages.Send(b, methodName, value, true);
                 }
@@ -299,7 +201,7 @@ namespace UnityEngine
                 string[] parts = name.TrimStart('/').Split('/');
                 foreach (GameObject root in PlayerLoop.RootObjects())
                 {
-                    if (root.m_Name == parts[0] && root.activeSelfField)
+                    if (root.name == parts[0] && root.activeSelfField)
                     {
                         Transform found = Transform.FindPath(root.m_Transform, parts, 1, true);
                         if (found != null)
@@ -312,7 +214,7 @@ namespace UnityEngine
             }
             foreach (Object o in AllObjects)
             {
-                if (o is GameObject go && go.m_Name == name && go.activeInHierarchy)
+                if (o is GameObject go && go.name == name && go.activeInHierarchy)
                 {
                     return go;
                 }

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine's JsonUtility (engine not available here): reading hands on to
 // System.Text.Json with public fields included and names matched case-sensitively.
-using System;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 
@@ -17,11 +16,6 @@ namespace UnityEngine
         public static T FromJson<T>(string json)
         {
             return JsonSerializer.Deserialize<T>(json, options);
-        }
-
-        public static object FromJson(string json, Type type)
-        {
-            return JsonSerializer.Deserialize(json, type, options);
         }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's Material and Shader (engine not available here): a material keeps its
-// shader and main texture; Shader.Find hands out one shader object per name.
+// main texture; Shader.Find hands out one shader object per name.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -22,13 +22,10 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        private Shader shader;
-
         public Texture mainTexture;
 
         public Material(Shader shader)
         {
-            this.shader = shader;
         }
     }
 }

@@ -45,11 +45,6 @@ namespace UnityEngine
                 }
                 return ownMesh;
             }
-            set
-            {
-                sharedMesh = value;
-                ownMesh = value;
-            }
         }
     }
 }

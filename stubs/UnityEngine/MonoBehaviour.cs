@@ -14,7 +14,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(string methodName)
         {
-            if (destroyed || !gameObjectField.activeInHierarchy)
+            if (!gameObjectField.activeInHierarchy)
             {
                 return Scheduler.Start(this, null, methodName);
             }
@@ -42,16 +42,6 @@ namespace UnityEngine
             Scheduler.Stop(this, c => c.methodName == methodName);
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Scheduler.Stop(this, c => c.routine == routine);
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            Scheduler.Stop(this, c => c == routine);
-        }
-
         public void StopAllCoroutines()
         {
             Scheduler.Stop(this, c => true);
@@ -70,16 +60,6 @@ namespace UnityEngine
         public void CancelInvoke(string methodName)
         {
             Scheduler.CancelInvokes(this, methodName);
-        }
-
-        public bool IsInvoking()
-        {
-            return Scheduler.HasInvoke(this, null);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return Scheduler.HasInvoke(this, methodName);
         }
     }
 }

@@ -1,7 +1,7 @@
-// Stand-in for UnityEngine's Object (engine not available here): name, the "destroyed equals null"
-// comparison, Instantiate (clones a whole hierarchy with its serialized fields, references inside
-// the clone remapped), Destroy and DontDestroyOnLoad. Every Object is kept in a registry in
-// creation order until it is destroyed.
+// Stand-in for UnityEngine's Object (engine not available here): name, the bool conversion (a null
+// check), Instantiate (clones a whole GameObject hierarchy with its serialized fields, references
+// inside the clone remapped) and DontDestroyOnLoad. Every Object is kept in a registry in creation
+// order.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,10 +11,9 @@ namespace UnityEngine
 {
     public class Object
     {
-        // Engine hook: every live Object in creation order (Physics walks it for colliders).
+        // Engine hook: every Object in creation order (Physics walks it for colliders).
         internal static readonly List<Object> AllObjects = new List<Object>();
 
-        internal bool destroyed;
         private string m_Name = string.Empty;
 
         public Object()
@@ -38,108 +37,22 @@ namespace UnityEngine
             m_Name = value;
         }
 
-        internal static bool IsAlive(Object o)
-        {
-            return !ReferenceEquals(o, null) && !o.destroyed;
-        }
-
         public static implicit operator bool(Object o)
         {
-            return IsAlive(o);
-        }
-
-        public static bool operator ==(Object a, Object b)
-        {
-            bool aliveA = IsAlive(a);
-            bool aliveB = IsAlive(b);
-            if (!aliveA || !aliveB)
-            {
-                return !aliveA && !aliveB;
-            }
-            return ReferenceEquals(a, b);
-        }
-
-        public static bool operator !=(Object a, Object b)
-        {
-            return !(a == b);
-        }
-
-        public override bool Equals(object other)
-        {
-            return ReferenceEquals(this, other);
-        }
-
-        public override int GetHashCode()
-        {
-            return base.GetHashCode();
-        }
-
-        public override string ToString()
-        {
-            return name + " (" + GetType().FullName + ")";
+            return !ReferenceEquals(o, null);
         }
 
         public static void DontDestroyOnLoad(Object target)
         {
         }
 
-        // Destroys at once: OnDisable (if live), OnDestroy (if awoken), then out of the registry.
-        public static void Destroy(Object obj)
-        {
-            if (!IsAlive(obj))
-            {
-                return;
-            }
-            if (obj is GameObject go)
-            {
-                go.DestroyTree();
-            }
-            else if (obj is Component c)
-            {
-                if (c is Transform)
-                {
-                    Debug.LogError("Can't destroy Transform component of '" + c.name + "'.");
-                    return;
-                }
-                c.gameObject.components.Remove(c);
-                c.DestroyComponent();
-            }
-            else
-            {
-                obj.MarkDestroyed();
-            }
-        }
-
-        internal void MarkDestroyed()
-        {
-            destroyed = true;
-            AllObjects.Remove(this);
-        }
-
-        public static Object Instantiate(Object original)
-        {
-            return Instantiate<Object>(original);
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
-            if (!IsAlive(original))
+            if (original == null)
             {
                 throw new ArgumentException("The Object you want to instantiate is null.");
             }
-            if (original is GameObject go)
-            {
-                return (T)(Object)Cloner.Clone(go, out _);
-            }
-            if (original is Component comp)
-            {
-                Cloner.Clone(comp.gameObject, out Dictionary<Object, Object> map);
-                return (T)map[comp];
-            }
-            Object copy = (Object)original.MemberwiseClone();
-            copy.destroyed = false;
-            AllObjects.Add(copy);
-            return (T)copy;
+            return (T)(Object)Cloner.Clone((GameObject)(Object)original);
         }
     }
 
@@ -150,9 +63,9 @@ namespace UnityEngine
         private const BindingFlags FieldFlags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         private static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
 
-        internal static GameObject Clone(GameObject original, out Dictionary<Object, Object> map)
+        internal static GameObject Clone(GameObject original)
         {
-            map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
+            Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             List<Component> sources = new List<Component>();
             GameObject root = CloneTree(original, null, map, sources);
             foreach (Component src in sources)

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's ParticleSystem (engine not available here): no particles; it keeps
-// whether it plays and the start size and lifetime ranges, which `main` reads and writes through.
+// the start size and lifetime ranges, which `main` reads and writes through.
 using System;
 
 namespace UnityEngine
@@ -8,20 +8,15 @@ namespace UnityEngine
     {
         private MinMaxCurve m_StartSize = new MinMaxCurve(1f);
         private MinMaxCurve m_StartLifetime = new MinMaxCurve(5f);
-        [NonSerialized] private bool playing;
-
-        public bool isPlaying { get { return playing; } }
 
         public MainModule main { get { return new MainModule(this); } }
 
         public void Play()
         {
-            playing = true;
         }
 
         public void Stop()
         {
-            playing = false;
         }
 
         public struct MainModule
@@ -63,12 +58,6 @@ namespace UnityEngine
             {
                 constantMin = min;
                 constantMax = max;
-            }
-
-            public float constant
-            {
-                get { return constantMax; }
-                set { constantMax = value; }
             }
         }
     }

@@ -11,9 +11,7 @@ namespace UnityEngine
     {
         public Vector3 point { get; internal set; }
         public Vector3 normal { get; internal set; }
-        public float distance { get; internal set; }
         public Collider collider { get; internal set; }
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
 
     public static class Physics
@@ -228,7 +226,7 @@ namespace UnityEngine
                 if (t < best)
                 {
                     best = t;
-                    hitInfo = new RaycastHit { point = o + d * t, normal = normal, distance = t, collider = s.collider };
+                    hitInfo = new RaycastHit { point = o + d * t, normal = normal, collider = s.collider };
                 }
             }
             return !float.IsPositiveInfinity(best);

@@ -27,7 +27,7 @@ namespace UnityEngine
             Scheduler.RunEndOfFrame();
         }
 
-        // Live root GameObjects (no parent, not destroyed) in creation order.
+        // Root GameObjects (no parent) in creation order.
         public static List<GameObject> RootObjects()
         {
             List<GameObject> roots = new List<GameObject>();

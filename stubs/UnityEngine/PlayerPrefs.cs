@@ -87,19 +87,6 @@ namespace UnityEngine
             Save();
         }
 
-        public static bool HasKey(string key)
-        {
-            return values.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            if (values.Remove(key))
-            {
-                Save();
-            }
-        }
-
         public static void Save()
         {
             StringBuilder sb = new StringBuilder();

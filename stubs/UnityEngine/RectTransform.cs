@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's RectTransform (engine not available here): a Transform whose
-// anchoredPosition is the x/y of its localPosition (no anchors or layout).
+// anchoredPosition sets the x/y of its localPosition (no anchors or layout).
 namespace UnityEngine
 {
     public sealed class RectTransform : Transform
@@ -10,7 +10,6 @@ namespace UnityEngine
 
         public Vector2 anchoredPosition
         {
-            get { return new Vector2(localPosition.x, localPosition.y); }
             set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
         }
     }

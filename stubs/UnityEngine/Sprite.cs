@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine's Sprite (engine not available here): a texture and the rectangle of it
-// that Sprite.Create was given.
+// Stand-in for UnityEngine's Sprite (engine not available here): Sprite.Create makes an empty
+// sprite (nothing reads its texture or rectangle).
 namespace UnityEngine
 {
     public class Sprite : Object
@@ -8,12 +8,9 @@ namespace UnityEngine
         {
         }
 
-        public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { texture = texture, rect = rect };
+            return new Sprite();
         }
     }
 }

@@ -22,7 +22,6 @@ namespace UnityEngine
 
         public Vector3 localEulerAngles
         {
-            get { return m_LocalEulerAngles; }
             set { m_LocalEulerAngles = new Vector3(Normalize(value.x), Normalize(value.y), Normalize(value.z)); }
         }
 
@@ -107,29 +106,15 @@ namespace UnityEngine
             return new Vector3(Div(point.x - p.x, s.x), Div(point.y - p.y, s.y), Div(point.z - p.z, s.z));
         }
 
-        public void SetParent(Transform parent, bool worldPositionStays = true)
+        // Every caller passes worldPositionStays false: the local position and scale stay.
+        public void SetParent(Transform parent, bool worldPositionStays)
         {
-            for (Transform t = parent; t != null; t = t.parentField)
-            {
-                if (ReferenceEquals(t, this))
-                {
-                    return;
-                }
-            }
             GameObject go = gameObjectField;
             bool was = go.activeInHierarchy;
-            Vector3 worldPosition = position;
-            Vector3 worldScale = lossyScale;
             Detach();
             if (parent != null)
             {
                 AttachTo(parent);
-            }
-            if (worldPositionStays)
-            {
-                position = worldPosition;
-                Vector3 s = parentField != null ? parentField.lossyScale : new Vector3(1f, 1f, 1f);
-                localScale = new Vector3(Div(worldScale.x, s.x), Div(worldScale.y, s.y), Div(worldScale.z, s.z));
             }
             bool now = go.activeInHierarchy;
             if (!was && now)
@@ -188,24 +173,6 @@ namespace UnityEngine
             localPosition = other.localPosition;
             localScale = other.localScale;
             m_LocalEulerAngles = other.m_LocalEulerAngles;
-        }
-
-        // This transform replaces `old` on the same object (AddComponent<RectTransform>).
-        internal void TakeOver(Transform old)
-        {
-            CopyLocalFrom(old);
-            parentField = old.parentField;
-            if (parentField != null)
-            {
-                parentField.children[parentField.children.IndexOf(old)] = this;
-            }
-            foreach (Transform child in old.children)
-            {
-                child.parentField = this;
-                children.Add(child);
-            }
-            old.children.Clear();
-            old.parentField = null;
         }
 
         private static float Div(float a, float b)

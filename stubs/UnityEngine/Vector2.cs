@@ -1,12 +1,11 @@
 // Stand-in for UnityEngine's Vector2 (engine not available here): a plain 2D value with the
 // members the scripts use; converts implicitly to and from Vector3 as in Unity.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
     [Serializable]
-    public struct Vector2 : IEquatable<Vector2>
+    public struct Vector2
     {
         public float x;
         public float y;
@@ -31,39 +30,6 @@ namespace UnityEngine
             }
         }
 
-        public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
-        public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
         public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-        public static Vector2 operator *(float d, Vector2 a) { return new Vector2(a.x * d, a.y * d); }
-
-        public static bool operator ==(Vector2 a, Vector2 b)
-        {
-            return (a - b).sqrMagnitude < 1e-10f;
-        }
-
-        public static bool operator !=(Vector2 a, Vector2 b)
-        {
-            return !(a == b);
-        }
-
-        public bool Equals(Vector2 other)
-        {
-            return x.Equals(other.x) && y.Equals(other.y);
-        }
-
-        public override bool Equals(object other)
-        {
-            return other is Vector2 v && Equals(v);
-        }
-
-        public override int GetHashCode()
-        {
-            return HashCode.Combine(x, y);
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2})", x, y);
-        }
     }
 }

@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine's Vector3 (engine not available here): a plain 3D value with the
 // members the scripts use; == is approximate as in Unity, Equals is exact.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -71,7 +70,6 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
         public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-        public static Vector3 operator *(float d, Vector3 a) { return new Vector3(a.x * d, a.y * d, a.z * d); }
         public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
 
         public static bool operator ==(Vector3 a, Vector3 b)
@@ -107,11 +105,6 @@ namespace UnityEngine
         public override int GetHashCode()
         {
             return HashCode.Combine(x, y, z);
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
         }
     }
 }
