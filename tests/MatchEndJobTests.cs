@@ -149,52 +149,28 @@ public class MatchEndJobTests
 
     // ---- in-process: what no screen shows ----
 
-    static GameObject Child(string name, GameObject parent)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        return go;
-    }
+    // The player's round ball template, as the scene builder makes it.
+    static readonly GameObject roundBall = SceneBuilder.BuildRole("RoundRole", RoleTypeTag.roundRole, true);
 
-    static Vector3 Rim(int i) => new Vector3(Mathf.Cos(i * Mathf.PI / 8f), Mathf.Sin(i * Mathf.PI / 8f), 0f) * 0.5f;
-
-    // A round ball as the player's role template holds it, its mesh a 16-point rim.
-    static RoundRole MakeBall(float x, float y)
+    // A copy of the template, as RoleManage makes one, placed and set going.
+    static RoundRole PlaceBall(float x, float y)
     {
         if (GameManage.Interface == null)
         {
             new GameObject("GameManage").AddComponent<GameManage>();
         }
         GameManage.Interface.GameStop = false;
-        GameObject go = new GameObject("Ball");
-        go.SetActive(false);
-        go.tag = RoleTypeTag.roundRole;
-        go.AddComponent<Rigidbody>();
-        SphereCollider sphere = go.AddComponent<SphereCollider>();
-        sphere.isTrigger = true;
-        sphere.radius = 0.5f;
-        RoundRole role = go.AddComponent<RoundRole>();
-        GameObject model = Child("Mesh", go);
-        model.AddComponent<MeshFilter>().sharedMesh = new Mesh { vertices = Enumerable.Range(0, 16).Select(Rim).ToArray() };
-        void Set(string field, object value) => SceneBuilder.Set(role, field, value);
-        Set("meshRenderer", model.AddComponent<MeshRenderer>());
-        Set("meshDeformer", model.AddComponent<RoleMeshDeformer>());
-        Set("roleName", Child("Name", go).AddComponent<TextMesh>());
-        Set("hitEffects", Child("HitEffects", go).AddComponent<ParticleSystem>());
-        Set("invincible", Child("Invincible", go));
-        Set("sphereCollider", sphere);
-        foreach (string field in new[] { "arrows", "arrowsImage", "modeAction", "tuoweiParent" })
-        {
-            Set(field, Child(field, go).transform);
-        }
-        go.transform.position = new Vector3(x, y, 0f);
-        go.SetActive(true);
+        RoundRole role = Object.Instantiate(roundBall).GetComponent<RoundRole>();
+        role.transform.position = new Vector3(x, y, 0f);
         role.initRole(RoleType.roundRole, 2, 0, new RoleData());
         role.CurrentRoleState = RoleState.Normalcy;
         return role;
     }
 
-    static bool Dented(Role role) => role.transform.GetChild(0).GetComponent<MeshFilter>().mesh.vertices.Select((v, i) => Vector3.Distance(v, Rim(i))).Max() > 0.001f;
+    // Model/Mesh's filter: the template's holds the shared mesh, a live ball's its own copy.
+    static MeshFilter MeshOf(GameObject ball) => ball.transform.GetChild(0).GetChild(0).GetComponent<MeshFilter>();
+
+    static bool Dented(Role role) => MeshOf(role.gameObject).mesh.vertices.Zip(MeshOf(roundBall).sharedMesh.vertices, Vector3.Distance).Max() > 0.001f;
 
     static void Tick(int frames)
     {
@@ -207,7 +183,7 @@ public class MatchEndJobTests
     [Fact]
     public void TeamMatesPressingTogetherAndAMousePokeDentTheMesh()
     {
-        RoundRole a = MakeBall(1000f, 1000f), b = MakeBall(1000.6f, 1000f), alone = MakeBall(2000f, 1000f);
+        RoundRole a = PlaceBall(1000f, 1000f), b = PlaceBall(1000.6f, 1000f), alone = PlaceBall(2000f, 1000f);
         GameObject cameraGo = new GameObject("Main Camera");
         cameraGo.tag = "MainCamera";
         cameraGo.transform.position = new Vector3(2000f, 1000f, -10f);
@@ -264,7 +240,7 @@ public class MatchEndJobTests
         camera.orthographicSize = 5.4f;
         SceneBuilder.Set(cameraGo.AddComponent<CameraManage>(), "gameMainCamera", camera);
         cameraGo.SetActive(true);
-        RoundRole ball = MakeBall(20f, 10f);
+        RoundRole ball = PlaceBall(20f, 10f);
         ball.IsAiControll = false;
         EventManage.Manage.InvokeEvent(EventKey.PlayRoleChange, ball);
         Vector3 jump = cameraGo.transform.position;
