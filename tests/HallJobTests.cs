@@ -41,6 +41,8 @@ public class HallJobTests
         Assert.Equal("gems", Text(s[4], "Hall/GemsFly/Text"));
         Assert.Contains("user.getGiftId\tint\t2", run.Prefs);
         Assert.Contains("HomeScreenButton/click/giftvideoclick", run.Analytics);
+        // A new user's hall offers no gift before the first match's.
+        Assert.Contains("refused: tap Hall/Gift (raycast target off)", PlayerRun.Start("tap Hall/Gift").Output);
     }
 
     [Fact]
