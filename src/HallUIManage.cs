@@ -137,6 +137,7 @@ public class HallUIManage:MonoBehaviour
             {
                 giftTime.text = "free";
                 giftvideo.SetActive(true);
+                giftCtrl.raycastTarget = true;
             }
             else if (gameObject.activeSelf)
             {

@@ -53,6 +53,14 @@ public class HallJobTests
         PlayerRun run = PlayerRun.Start("tap Hall/Gift; show", folder: folder);
         Assert.Equal("free", Text(run.Screens[0], "Hall/Gift/Time"));
         Assert.InRange(int.Parse(Text(run.LastScreen, "Hall/Gem")), 10 + 50, 10 + 100);
+
+        // A first-match gift that was never taken: free in the hall, and the tap gives package 1's skin.
+        run = PlayerRun.Start("tap Hall/Gift; wait 3; show", folder: Saved("user.showGiftvideo int 1", "user.getGiftId int 0"));
+        Assert.Equal("free", Text(run.Screens[0], "Hall/Gift/Time"));
+        Assert.DoesNotContain("refused", run.Output);
+        Assert.Equal("Rainbow Skin", Text(run.LastScreen, "GetAward/Name"));
+        Assert.StartsWith("7:59:", Text(run.LastScreen, "Hall/Gift/Time"));
+        Assert.Contains("user.getGiftId\tint\t1", run.Prefs);
     }
 
     [Fact]
