@@ -17,6 +17,11 @@ public class AccountUI : MonoBehaviour
         BaseManage<EventManage>.Manage.AddEventListener(EventKey.RewardVideoAdStatusChange, onRewardVideoAdStatusChange);
     }
 
+    private void OnDestroy()
+    {
+        BaseManage<EventManage>.Manage.RemoveEventListener(EventKey.RewardVideoAdStatusChange, onRewardVideoAdStatusChange);
+    }
+
     public void show()
     {
         hitText.text = "+" + SingleClass<GameManage>.Interface.MainRole.getHit();

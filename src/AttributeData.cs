@@ -20,7 +20,7 @@ public class AttributeData : Data
         get{
             if (_cubage == 0)
             {
-                _cubage = float.Parse(cubage);
+                _cubage = float.Parse(cubage, System.Globalization.CultureInfo.InvariantCulture);
             }
             return _cubage;
         }
@@ -33,7 +33,7 @@ public class AttributeData : Data
         get{
             if (_speed == 0)
             {
-                _speed = float.Parse(speed);
+                _speed = float.Parse(speed, System.Globalization.CultureInfo.InvariantCulture);
             }
             return _speed;
         }    

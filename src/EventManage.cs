@@ -41,6 +41,21 @@ public class EventManage : BaseManage<EventManage>
     }
 
     /// <summary>
+    /// Drops one listener for the key; a key left with none is removed.
+    /// </summary>
+    public void RemoveEventListener(EventKey key, Action<object> action)
+    {
+        if (eventDictionary.ContainsKey(key))
+        {
+            eventDictionary[key] -= action;
+            if (eventDictionary[key] == null)
+            {
+                eventDictionary.Remove(key);
+            }
+        }
+    }
+
+    /// <summary>
     /// Keys with no listeners are ignored, and a listener that throws stops the ones after it.
     /// </summary>
     public void InvokeEvent( EventKey key,object obj = null)

@@ -84,6 +84,8 @@ public class FB_NativeAd : MonoBehaviour
         nativeAd.NativeAdDidLoad = () =>
         {
             Debug.Log(DebugLogStr + " Loaded");
+            // The live ad's button replaces the fallback's store link.
+            callToActionButton.onClick.RemoveListener(OpenLocalAd);
            
 
             Debug.Log (DebugLogStr + "Loading images...");

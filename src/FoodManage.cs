@@ -111,6 +111,7 @@ public class FoodManage : ObjectManage<Food>
         Vector3 pos = MapManage.getRandomPositionInMap();
         if (Vector3.Distance(pos, GameManage.Interface.MainRole.transform.position) < minDisFromRole && maxRecursion < 10)
         {
+            maxRecursion++;
             return getFoodRandomPosition(); ;
         }
         else

@@ -21,6 +21,8 @@ public class GameManage : SingleClass<GameManage>
         get { return _currentGameState; }
         set
         {
+            // Set first, so a state that a branch sets in turn (StartGame's hall) is the one kept.
+            _currentGameState = value;
             switch (value)
             {
                 case GameState.InHall:
@@ -42,7 +44,6 @@ public class GameManage : SingleClass<GameManage>
                 default:
                     break;
             }
-            _currentGameState = value;
         }
     }
     /// <summary>

@@ -47,6 +47,12 @@ public class IS_RewardedVideo
         else
         {
             UnityEngine.Debug.Log(DebugStr + " Show Failed ad false");
+            // No video is shown, so the caller is answered now and not by a later ad.
+            if (AdPlayResult != null)
+            {
+                AdPlayResult.Invoke(false);
+                AdPlayResult = null;
+            }
         }
 	}
 

@@ -15,7 +15,7 @@ public class PlayerPrefsExtend {
             switch (fieldInfos[i].FieldType.Name)
             {
                 case "String":
-                    if (fieldInfos[i].GetValue(o) != null && !string.IsNullOrEmpty(fieldInfos[i].GetValue(o).ToString()))
+                    if (fieldInfos[i].GetValue(o) != null)
                     {
                         PlayerPrefs.SetString(valueName, fieldInfos[i].GetValue(o).ToString());
                     }
@@ -25,10 +25,7 @@ public class PlayerPrefsExtend {
                 case "Int":
                 case "uInt":
                     int intValue = Convert.ToInt32(fieldInfos[i].GetValue(o));
-                    if (intValue >= 0)
-                    {
-                        PlayerPrefs.SetInt(valueName, intValue);
-                    }
+                    PlayerPrefs.SetInt(valueName, intValue >= 0 ? intValue : 0);
                     break;
                 case "Single":
                 case "Float":

@@ -27,7 +27,7 @@ public class RobotActionData : Data
                 _condition = new float[condition.Length];
                 for (int i = 0; i < _condition.Length; i++)
                 {
-                    _condition[i] = float.Parse(condition[i]);
+                    _condition[i] = float.Parse(condition[i], System.Globalization.CultureInfo.InvariantCulture);
                 }
             }
             return _condition;

@@ -371,22 +371,23 @@ public abstract class Role : ObjectManageItem
         GameObject tw = null;
         for (int i = 0; i < tuoweiParent.childCount; i++)
         {
-            if (tuoweiParent.GetChild(i).name.Equals(tailingId))
+            if (tuoweiParent.GetChild(i).gameObject.activeSelf && tuoweiParent.GetChild(i).name.Equals(tailingId + string.Empty))
             {
                 tw = tuoweiParent.GetChild(i).gameObject;
                 break;
             }
         }
 
-        // When no child matched, a trail is taken from the pool by the item's resource id,
-        // parented without keeping world position, and named after that resource id.
+        // A trail still shown under the parent is kept; a hidden one is back in the pool. When no
+        // child matched, a trail is taken from the pool by the item's resource id, parented without
+        // keeping world position, and named after the trail id.
         if (tw == null)
         {
             ItemData iData = DataManage.Manage.getTable<ItemData>().getData(tailingId);
             twResource = iData.resource;
             tw = BaseManage<TailingManage>.Manage.getTailingInPool(twResource);
             tw.transform.SetParent(tuoweiParent, false);
-            tw.name = twResource + string.Empty;
+            tw.name = tailingId + string.Empty;
         }
 
         setTailing(1);
@@ -1795,12 +1796,13 @@ public abstract class Role : ObjectManageItem
     /// <returns></returns>
     private IEnumerator batchAddEatNum(float eatNum)
     {
-        // The amount only picks the schedule: below 20 it adds 4, 3, 2, 1 (10 in total), one step
-        // per frame; otherwise 10 down to 1 (55 in total). The score is then updated once.
+        // The amount is added one step per frame in shares of 4, 3, 2, 1 below 20, otherwise of 10
+        // down to 1, so the steps sum to the amount. The score is then updated once.
         float count = eatNum < 20 ? 4 : 10;      
+        float shares = count * (count + 1) / 2;
         while (count > 0)
         {
-            _roleData.changeEatNum(false, count);
+            _roleData.changeEatNum(false, eatNum * count / shares);
             count--;
             yield return new WaitForEndOfFrame();
         }

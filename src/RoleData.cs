@@ -62,6 +62,10 @@ public class RoleData
         set
         {
             _eatNumUnreal = value;
+            if (_eatNumUnreal < 0)
+            {
+                _eatNumUnreal = 0;
+            }
             // Only player roles report this count, and a role with a parent has the parent recount
             // instead of itself.
             if (role != null && !role.IsAiControll)
@@ -74,11 +78,6 @@ public class RoleData
                 {
                     role.parent.eatNumUnrealCount();
                 }   
-            }
-            
-            if (_eatNumUnreal < 0)
-            {
-                _eatNumUnreal = 0;
             }
         }
     }

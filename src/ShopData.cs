@@ -39,7 +39,7 @@ public class ShopData : Data
     {
         get {
             string[] priceStr = price.Split(':');
-            return float.Parse(priceStr[1]);
+            return float.Parse(priceStr[1], System.Globalization.CultureInfo.InvariantCulture);
         }
     }
 

@@ -56,6 +56,12 @@ public class ShopUI : MonoBehaviour
         }
     }
 
+    private void OnDestroy()
+    {
+        BaseManage<EventManage>.Manage.RemoveEventListener(EventKey.GemChange, updateShop);
+        BaseManage<EventManage>.Manage.RemoveEventListener(EventKey.RewardVideoAdStatusChange, onRewardVideoAdStatusChange);
+    }
+
     private void create()
     {
         BaseManage<EventManage>.Manage.AddEventListener(EventKey.GemChange, updateShop);

@@ -25,6 +25,9 @@ public class Skill_Clone : MonoBehaviour, BaseSkill {
     private void Awake() {
         EventManage.Manage.AddEventListener(EventKey.PlayRoleUpSkillState, upSkillState);
     }
+    private void OnDestroy() {
+        EventManage.Manage.RemoveEventListener(EventKey.PlayRoleUpSkillState, upSkillState);
+    }
     public void init(System.Action<float> skillCaback , System.Action<float> useIngCallBack) {
         this.skillCaback = skillCaback;
         this.useIngCallBack = useIngCallBack;

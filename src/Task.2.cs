@@ -142,6 +142,7 @@ public class TaskItem:MonoBehaviour {
                 //遍历判断
                 for(int i = 0; i < tailing.childCount; i++) {
                     if(tailing.GetChild(i).name.Equals(itemData.id.ToString())) {
+                        tailing.gameObject.SetActive(true);
                         return;
                     }
                 }

@@ -17,7 +17,7 @@ public class MatchEndJobTests
     const string Closed = Die + "; tap Battle/RiseAgainUI/Close";
 
     // Arena2, then "Big" steered round a square for 170 s, then still (seed 26 lives to zero,
-    // seed 179 is eaten at 5 s), then Home and Arena2 again.
+    // seed 295 is eaten at 5 s), then Home and Arena2 again.
     static readonly Dictionary<int, PlayerRun> timed = new Dictionary<int, PlayerRun>();
 
     static PlayerRun Timed(int seed)
@@ -62,18 +62,18 @@ public class MatchEndJobTests
     [Fact]
     public void ATimedArenaEndsAtZeroAndOffersNoReviveInItsLastTenSeconds()
     {
-        foreach ((int seed, string end) in new[] { (26, "0 : 0"), (179, "0 : 5") })
+        foreach ((int seed, string end) in new[] { (26, "0 : 0"), (295, "0 : 5") })
         {
             string[] tail = Timed(seed).Screens.Skip(1).Take(15).ToArray();
             Assert.Contains(Ball, Roles(tail[0]));
             Assert.Equal(end, Text(tail.First(s => s.Contains("Battle/RankingUI/Me/name")), "Battle/Timer/Text"));
             Assert.DoesNotContain(tail, s => s.Contains("Battle/RiseAgainUI/"));
         }
-        // Seed 179's death found its revive unused (the other line is the first match's).
-        Assert.Equal(2, Regex.Matches(Timed(179).Analytics, "ReviveScreen/ScreenReviveloaded/True").Count);
+        // Seed 295's death found its revive unused (the other line is the first match's).
+        Assert.Equal(2, Regex.Matches(Timed(295).Analytics, "ReviveScreen/ScreenReviveloaded/True").Count);
 
-        // Seed 21's timed match ends through the revive panel; the endless match after it runs on.
-        PlayerRun endless = Named("tap Hall/Arena2; wait 40; tap Battle/RiseAgainUI/Close; tap Battle/RankingUI/Home; tap Hall/Arena1; wait 166; show", 21);
+        // Seed 50's timed match ends through the revive panel; the endless match after it runs on.
+        PlayerRun endless = Named("tap Hall/Arena2; wait 40; tap Battle/RiseAgainUI/Close; tap Battle/RankingUI/Home; tap Hall/Arena1; wait 166; show", 50);
         Assert.Equal("SCORE: 0", Text(endless.LastScreen, "Battle/Score"));
         Assert.DoesNotContain("Battle/AccountUI/", endless.LastScreen);
         Assert.DoesNotContain("EndlessLevelTime", endless.Analytics);
@@ -156,7 +156,7 @@ public class MatchEndJobTests
         Assert.Single(Roles(next), Ball);
         // After a "Big" ball that split 4 s before the countdown's end.
         PlayerRun split = Named("tap Hall/Arena2; wait 40; tap Battle/RankingUI/Big; wait 175; down Battle/Split 1000 200; wait 0.3; "
-            + "up Battle/Split 1000 200; wait 1; show; wait 10; tap Battle/RankingUI/Home; tap Hall/Arena1; wait 1; show", 26);
+            + "up Battle/Split 1000 200; wait 1; show; wait 10; tap Battle/RankingUI/Home; tap Hall/Arena1; wait 1; show", 76);
         Assert.Equal(2, Roles(split.Screens[1]).Count(t => t == Ball));
         Assert.Single(Roles(split.LastScreen), Ball);
     }
@@ -216,6 +216,32 @@ public class MatchEndJobTests
         }
         Assert.Equal(new[] { true, true, false }, pressed);
         Assert.True(poked);
+    }
+
+    [Fact]
+    public void ATeamMateEatenAddsItsDiscountedAmountAndARebornBallShowsOneTrail()
+    {
+        // An eater of mass 30 (below 40) gains all of the 3 that the team-mate had eaten.
+        RoundRole eater = PlaceBall(4000f, 1000f), prey = PlaceBall(4000f, 1000f);
+        eater.roleData.changeEatNum(false, 20);
+        prey.roleData.changeEatNum(false, 3);
+        prey.IsAiControll = false;
+        Tick(15);
+        prey.CancelInvoke();
+        eater.gameObject.SetActive(false);
+        Assert.False(prey.gameObject.activeSelf);
+        Assert.Equal(23f, eater.roleData.eatNumReal, 3);
+
+        // Born again with its trail, as a robot's revive does: the shown trail is kept.
+        GameObject trail = new GameObject("tuowei_2001");
+        trail.AddComponent<ParticleSystem>();
+        Resources.Add("Role/TuoWei/tuowei_2001", trail);
+        RoundRole ball = PlaceBall(5000f, 1000f);
+        ball.initRole(RoleType.roundRole, 2, 22, new RoleData());
+        ball.initRole(RoleType.roundRole, 2, 22, ball.roleData);
+        Transform trails = ball.transform.Find("TuoWei");
+        ball.gameObject.SetActive(false);
+        Assert.Single(Enumerable.Range(0, trails.childCount), i => trails.GetChild(i).gameObject.activeSelf);
     }
 
     [Fact]

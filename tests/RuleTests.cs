@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -233,6 +234,35 @@ public class RuleTests
         {
             Assert.Equal(id, data.getData(id).id);
         }
+    }
+
+    [Fact]
+    public void TableDecimalsReadTheSameOnADeviceThatWritesCommas()
+    {
+        CultureInfo device = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Assert.Equal(0.8f, new RobotActionData { condition = "0,0.8,12" }.getCondition[1]);
+            Assert.Equal(1.03f, new AttributeData { cubage = "1.03" }.getCubage);
+            Assert.Equal(0.99f, new ShopData { price = "2:0.99" }.GemPrice);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = device;
+        }
+    }
+
+    [Fact]
+    public void ARewardedVideoAskedForWithNoneReadyAnswersNoAtOnce()
+    {
+        // Two shows in one frame: the second finds no video ready, whatever the first found.
+        IS_RewardedVideo video = new IS_RewardedVideo();
+        List<string> heard = new List<string>();
+        video.ShowRewardedVideo();
+        video.AdPlayResult += r => heard.Add("second " + r);
+        video.ShowRewardedVideo();
+        Assert.Equal(new[] { "second False" }, heard);
     }
 
     [Fact]
