@@ -35,7 +35,7 @@ public class AccountUI : MonoBehaviour
 
     public void returnToHall()
     {
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById((int)SoundClip.Button);
         GA_Ctrl.click_SettlementGoHome();
         ZALNERIO.AdCtrl.Instance.HideNativeAd();
         BaseManage<EventManage>.Manage.InvokeEvent(EventKey.GameReturnHall, null);
@@ -44,7 +44,7 @@ public class AccountUI : MonoBehaviour
 
     public void restartGame()
     {
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById((int)SoundClip.Button);
         GA_Ctrl.click_SettlementRestart();
         ZALNERIO.AdCtrl.Instance.HideNativeAd();
         BaseManage<EventManage>.Manage.InvokeEvent(EventKey.GameEnterArena, SingleClass<GameManage>.Interface.ArenaId);
@@ -53,7 +53,7 @@ public class AccountUI : MonoBehaviour
 
     public void restartGame_1()
     {
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById((int)SoundClip.Button);
         GA_Ctrl.click_SettlementExperienceGift();
         ZALNERIO.AdCtrl.Instance.ShowRewardVideoAd(onResulit_restart);
     }

@@ -30,7 +30,7 @@ public class CurrencyUI : MonoBehaviour
 
     public void show()
     {
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById((int)SoundClip.Button);
         gameObject.SetActive(true);
         upGem(null);
     }
@@ -42,7 +42,7 @@ public class CurrencyUI : MonoBehaviour
 
     public void btnCallBack_close()
     {
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById((int)SoundClip.Button);
         gameObject.SetActive(false);
     }
 }
@@ -62,7 +62,7 @@ public class CurrencyItem : MonoBehaviour
             var buyButton = transform.Find("buyBtn").GetComponent<Button>();
             buyButton.onClick.AddListener(() =>
             {
-                SoundManager.Manage.playEffectById(1001);
+                SoundManager.Manage.playEffectById((int)SoundClip.Button);
                 btnCallBack_Buy();
             });
         }

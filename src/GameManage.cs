@@ -26,7 +26,7 @@ public class GameManage : SingleClass<GameManage>
             switch (value)
             {
                 case GameState.InHall:
-                    SoundManager.Manage.playBGMById(2001);
+                    SoundManager.Manage.playBGMById((int)SoundClip.GameStart);
                     break;
                 case GameState.StartGame:
                     initGame(null);
@@ -35,7 +35,7 @@ public class GameManage : SingleClass<GameManage>
                     GameStop = false;
                     aiManage.RunAI = true;
 
-                    SoundManager.Manage.playBGMById(2002);
+                    SoundManager.Manage.playBGMById((int)SoundClip.GameScene);
                     break;
                 case GameState.PausesGame:
                     GameStop = true;

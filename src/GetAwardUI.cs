@@ -25,12 +25,12 @@ public class GetAwardUI : MonoBehaviour
         awardIcon.gameObject.SetActive(false);
         tailing.gameObject.SetActive(false);
         awardName.text = data.name;
-        if (data.type == 3)
+        if (data.type == (int)ItemDataType.Skin)
         {
             awardIcon.texture = Resources.Load<Texture>(string.Format("Role/Skin/Round_{0:D}", data.resource));
             awardIcon.gameObject.SetActive(true);
         }
-        else if (data.type == 2)
+        else if (data.type == (int)ItemDataType.Tailing)
         {
             for (var i = 0; i < tailing.childCount; i++)
                 tailing.GetChild(i).gameObject.SetActive(false);

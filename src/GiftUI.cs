@@ -12,7 +12,7 @@ public class GiftUI : MonoBehaviour
 
     public void btnCallBack_Get()
     {
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById((int)SoundClip.Button);
         User.Mange.getGiftId = Mathf.Min(User.Mange.getGiftId + 1, 2);
         var packageData = DataManage.Manage.getTable<PackAgeData>().getData(User.Mange.getGiftId);
         User.Mange.setNextGetGiftTime(packageData.waitTime);

@@ -149,13 +149,13 @@ public class HallUIManage:MonoBehaviour
 
     public void btnCallBack_Rank()
     {
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById((int)SoundClip.Button);
         BaseManage<OnlineLeaderboards>.Manage.showLeaderboard();
     }
 
     public void click_Set(int state)
     {
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById((int)SoundClip.Button);
         SoundManager.Manage.SavePlayState = state;
         GA_Ctrl.click_Set();
     }

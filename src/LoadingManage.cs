@@ -33,13 +33,13 @@ public class LoadingManage : MonoBehaviour
             loadValue += 0.5f;
         }
         //加载背景音乐
-        ResourceRequest cliprr = Resources.LoadAsync(string.Format("Sound/{0:D}", 2001));
+        ResourceRequest cliprr = Resources.LoadAsync(string.Format("Sound/{0:D}", (int)SoundClip.GameStart));
         yield return cliprr;
-        SoundManager.Manage.loadGameSceneBGM(2001, cliprr.asset as AudioClip);
+        SoundManager.Manage.loadGameSceneBGM((int)SoundClip.GameStart, cliprr.asset as AudioClip);
         loadValue += 0.5f;
-        cliprr = Resources.LoadAsync(string.Format("Sound/{0:D}", 2002));
+        cliprr = Resources.LoadAsync(string.Format("Sound/{0:D}", (int)SoundClip.GameScene));
         yield return cliprr;
-        SoundManager.Manage.loadGameSceneBGM(2002, cliprr.asset as AudioClip);
+        SoundManager.Manage.loadGameSceneBGM((int)SoundClip.GameScene, cliprr.asset as AudioClip);
         loadValue += 0.5f;
 
         //UI面板加载

@@ -48,21 +48,21 @@ public class RankingUI : MonoBehaviour
 
     public void returnHall()
     {
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById((int)SoundClip.Button);
         gameObject.SetActive(false);
         BaseManage<EventManage>.Manage.InvokeEvent(EventKey.GameReturnHall, null);
     }
 
     public void restartGame()
     {
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById((int)SoundClip.Button);
         gameObject.SetActive(false);
         BaseManage<EventManage>.Manage.InvokeEvent(EventKey.GameEnterArena, SingleClass<GameManage>.Interface.ArenaId);
     }
 
     public void restartGame_Big()
     {
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById((int)SoundClip.Button);
         bigGo.SetActive(false);
         GA_Ctrl.click_SettlementExperienceGift();
         ZALNERIO.AdCtrl.Instance.ShowRewardVideoAd(onResulit_restart);

@@ -36,7 +36,7 @@ public class RiseAgainUI : MonoBehaviour
 
     public void btnCallBack_Again()
     {
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById((int)SoundClip.Button);
         isLook = true;
         GA_Ctrl.click_Revive();
         ZALNERIO.AdCtrl.Instance.ShowRewardVideoAd(onResulit_Again);
@@ -53,7 +53,7 @@ public class RiseAgainUI : MonoBehaviour
 
     public void btnCallBack_Close()
     {
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById((int)SoundClip.Button);
         GA_Ctrl.click_Continue();
         BaseManage<EventManage>.Manage.InvokeEvent(EventKey.GameOver, null);
         gameObject.SetActive(false);

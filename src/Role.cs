@@ -1081,7 +1081,7 @@ public abstract class Role : ObjectManageItem
             {
                 //玩家角色死亡Ai控制权恢复
                 Invoke("radioPlayDieEvent", 2);
-                SoundManager.Manage.playEffectById(1003);
+                SoundManager.Manage.playEffectById((int)SoundClip.Death);
                 gameObject.SetActive(false);
                 //广播看广告复活   
                 Debug.Log("看广告复活");
@@ -1456,7 +1456,7 @@ public abstract class Role : ObjectManageItem
                 {
                     if (!_isAiControll)
                     {
-                        SoundManager.Manage.playEffectById(1005);
+                        SoundManager.Manage.playEffectById((int)SoundClip.hit);
                     }
                     triggerStayRoles.Add(role);
                 }
@@ -1780,7 +1780,7 @@ public abstract class Role : ObjectManageItem
                 {
                     if (!_isAiControll)
                     {
-                        SoundManager.Manage.playEffectById(1004);
+                        SoundManager.Manage.playEffectById((int)SoundClip.Eat);
                     }
                     food.doDie();
                     _roleData.changeEatNum(true, 1);

@@ -163,10 +163,10 @@ public class ShopItem : MonoBehaviour {
             User.Mange.Gem -= data.Price;
         }
         switch(data.type) {
-            case 2:
+            case (int)ItemDataType.Tailing:
                 GA_Ctrl.click_BuyTail(data.id.ToString(), isTuue);
                 break;
-            case 3:
+            case (int)ItemDataType.Skin:
                 GA_Ctrl.click_BuySkin(data.id.ToString(), isTuue);
                 break;
         }

@@ -39,18 +39,18 @@ public class ShopUI : MonoBehaviour
             return;
         }
         tgTitle[index].color = Color.white;
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById((int)SoundClip.Button);
         for (var i = 0; i < siList.Count; i++)
             siList[i].hideItem(index);
         switch (index)
         {
-            case 0:
+            case (int)ShopUIType.Disguise:
                 GA_Ctrl.click_MybagTab();
                 break;
-            case 2:
+            case (int)ItemDataType.Tailing:
                 GA_Ctrl.click_TailTab();
                 break;
-            case 3:
+            case (int)ItemDataType.Skin:
                 GA_Ctrl.click_SkinTab();
                 break;
         }
@@ -115,7 +115,7 @@ public class ShopUI : MonoBehaviour
 
     public void btnCallBack_close()
     {
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById((int)SoundClip.Button);
         gameObject.SetActive(false);
     }
 

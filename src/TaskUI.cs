@@ -138,7 +138,7 @@ public class TaskItem:MonoBehaviour {
             case 1:
                 award_gem.SetActive(true);
                 break;
-            case 2:
+            case (int)ItemDataType.Tailing:
                 //遍历判断
                 for(int i = 0; i < tailing.childCount; i++) {
                     if(tailing.GetChild(i).name.Equals(itemData.id.ToString())) {
