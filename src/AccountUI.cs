@@ -80,7 +80,7 @@ public class AccountUI : MonoBehaviour
         if (resulit)
         {
             isCanShowBag = false;
-            User.Mange.Gem += Random.Range(50, 81);
+            User.Manage.Gem += Random.Range(50, 81);
         }
     }
 

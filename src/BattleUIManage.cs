@@ -273,11 +273,11 @@ public class BattleUIManage : MonoBehaviour
 
         // The gift pop-up needs ShowGiftvideo at 0 and the PlayerPrefs flag unset; both are set
         // here, so it appears only once.
-        if (User.Mange.ShowGiftvideo.Equals(0))
+        if (User.Manage.ShowGiftvideo.Equals(0))
         {
             if (!PlayerPrefs.GetInt(isShowedCdGift,0).Equals(1))
             {
-                User.Mange.ShowGiftvideo = 1;
+                User.Manage.ShowGiftvideo = 1;
                 PlayerPrefs.SetInt(isShowedCdGift, 1);
                 giftUI.show();
             }

@@ -37,7 +37,7 @@ public class CurrencyUI : MonoBehaviour
 
     private void upGem(object obj)
     {
-        gemText.text = User.Mange.Gem + string.Empty;
+        gemText.text = User.Manage.Gem + string.Empty;
     }
 
     public void btnCallBack_close()
@@ -79,7 +79,7 @@ public class CurrencyItem : MonoBehaviour
     private void onResulit_buy(bool resulit)
     {
         if (resulit)
-            User.Mange.Gem += sData.awardNum;
+            User.Manage.Gem += sData.awardNum;
         GA_Ctrl.click_BuyDiamond(sData.id.ToString(), resulit);
     }
 }

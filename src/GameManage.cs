@@ -88,7 +88,7 @@ public class GameManage : SingleClass<GameManage>
         ZALNERIO.AdCtrl.Instance.OnRewardVideoAdStatusChange += onRewardVideoAdStatusChange;
         DataManage.Manage.initForeverTable();
         combo.init();
-        User.Mange.checkLoginDay();
+        User.Manage.checkLoginDay();
         CurrentGameState = GameState.StartGame;
     }
 
@@ -146,14 +146,14 @@ public class GameManage : SingleClass<GameManage>
         role.transform.position = mapManage.clampMainRolePosInMap();
         role.IsAiControll = false;
         RoleData roleData = new RoleData();
-        roleData.name = string.IsNullOrEmpty(User.Mange.Name) ? "Balls VS Squares" : User.Mange.Name;
+        roleData.name = string.IsNullOrEmpty(User.Manage.Name) ? "Balls VS Squares" : User.Manage.Name;
 
         if (IsBigger)
         {
             IsBigger = false;
             roleData.biggerStart();
         }
-        role.initRole(type, User.Mange.UseSkin, User.Mange.UseTailing, roleData);
+        role.initRole(type, User.Manage.UseSkin, User.Manage.UseTailing, roleData);
 
         BaseManage<EventManage>.Manage.InvokeEvent(EventKey.PlayRoleChange, role);
 
@@ -224,28 +224,28 @@ public class GameManage : SingleClass<GameManage>
         {
             gem += arena.getRankAward(MainRoleRanK);
         }
-        User.Mange.Gem += gem;
-        User.Mange.GameNum++;
+        User.Manage.Gem += gem;
+        User.Manage.GameNum++;
         //计算得分是否最高
-        if (_mainRole.getScore() > User.Mange.GameMaxScore)
+        if (_mainRole.getScore() > User.Manage.GameMaxScore)
         {
-            User.Mange.GameMaxScore = (int)_mainRole.getScore();
-            BaseManage<OnlineLeaderboards>.Manage.reportScore(User.Mange.GameMaxScore);
+            User.Manage.GameMaxScore = (int)_mainRole.getScore();
+            BaseManage<OnlineLeaderboards>.Manage.reportScore(User.Manage.GameMaxScore);
             //提交该得分
         }
 
         //更新游戏记录
-        User.Mange.KillNum += _mainRole.getKill();
-        User.Mange.HitNum += _mainRole.getHit();
-        User.Mange.HookNum += _mainRole.getHook();
-        User.Mange.ComboNum += _mainRole.getCombo();
-        User.Mange.StrikeNum += _mainRole.getStrike();
+        User.Manage.KillNum += _mainRole.getKill();
+        User.Manage.HitNum += _mainRole.getHit();
+        User.Manage.HookNum += _mainRole.getHook();
+        User.Manage.ComboNum += _mainRole.getCombo();
+        User.Manage.StrikeNum += _mainRole.getStrike();
 
         //更新皮肤记录
-        User.Mange.addUsedSkin(User.Mange.UseSkin);
-        User.Mange.addUsedSkin(User.Mange.UseTailing);
+        User.Manage.addUsedSkin(User.Manage.UseSkin);
+        User.Manage.addUsedSkin(User.Manage.UseTailing);
 
-        PlayerPrefsExtend.Save("user", User.Mange);
+        PlayerPrefsExtend.Save("user", User.Manage);
 
         float time = Time.realtimeSinceStartup - StartGameTime;
         int min = ((int)time / 60) + 1;

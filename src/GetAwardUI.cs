@@ -50,7 +50,7 @@ public class GetAwardUI : MonoBehaviour
     {
         if (SingleClass<GameManage>.Interface.isGetAwardForGift)
         {
-            User.Mange.UseSkin = data.id;
+            User.Manage.UseSkin = data.id;
             BaseManage<EventManage>.Manage.InvokeEvent(EventKey.GameEnterArena, SingleClass<GameManage>.Interface.ArenaId);
         }
         gameObject.SetActive(false);

@@ -13,11 +13,11 @@ public class GiftUI : MonoBehaviour
     public void btnCallBack_Get()
     {
         SoundManager.Manage.playEffectById((int)SoundClip.Button);
-        User.Mange.getGiftId = Mathf.Min(User.Mange.getGiftId + 1, 2);
-        var packageData = DataManage.Manage.getTable<PackAgeData>().getData(User.Mange.getGiftId);
-        User.Mange.setNextGetGiftTime(packageData.waitTime);
+        User.Manage.getGiftId = Mathf.Min(User.Manage.getGiftId + 1, 2);
+        var packageData = DataManage.Manage.getTable<PackAgeData>().getData(User.Manage.getGiftId);
+        User.Manage.setNextGetGiftTime(packageData.waitTime);
         SingleClass<GameManage>.Interface.isGetAwardForGift = true;
-        User.Mange.addSkin(packageData.awardData[0]);
+        User.Manage.addSkin(packageData.awardData[0]);
         BaseManage<EventManage>.Manage.InvokeEvent(EventKey.GetAWard, packageData.awardData[0]);
         gameObject.SetActive(false);
     }

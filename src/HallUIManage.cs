@@ -77,7 +77,7 @@ public class HallUIManage:MonoBehaviour
         bgmOn.SetActive(SoundManager.Manage.SavePlayState == 1);
         bgmOff.SetActive(!(SoundManager.Manage.SavePlayState == 1));
         upDateHall(null);
-        nameText.text = User.Mange.Name;
+        nameText.text = User.Manage.Name;
         if (PlayerPrefs.GetInt(adStats, 0).Equals(1))
         {
             adFree.SetActive(false);
@@ -105,13 +105,13 @@ public class HallUIManage:MonoBehaviour
     /// </summary>
     public void setPlayerName()
     {
-        User.Mange.Name = nameText.text;
+        User.Manage.Name = nameText.text;
         GA_Ctrl.click_EditName();
     }
 
     private void upDateHall(object obj)
     {
-        gemNum.text = User.Mange.Gem + string.Empty;
+        gemNum.text = User.Manage.Gem + string.Empty;
     }
 
     /// <summary>
@@ -120,7 +120,7 @@ public class HallUIManage:MonoBehaviour
     /// <param name="obj"></param>
     private void changeSkin(object obj)
     {
-        ItemData skin = DataManage.Manage.getTable<ItemData>().getData(User.Mange.UseSkin);
+        ItemData skin = DataManage.Manage.getTable<ItemData>().getData(User.Manage.UseSkin);
         //更新
         skinIcon.texture = Resources.Load<Texture>(string.Format("Role/Skin/Round_{0:D}", skin.resource));
     }
@@ -131,9 +131,9 @@ public class HallUIManage:MonoBehaviour
         gems.SetActive(false);
         giftCtrl.sprite = giftNormalcy;
         giftvideo.SetActive(false);
-        if (User.Mange.ShowGiftvideo.Equals(1))
+        if (User.Manage.ShowGiftvideo.Equals(1))
         {
-            if (User.Mange.getGiftId.Equals(0))
+            if (User.Manage.getGiftId.Equals(0))
             {
                 giftTime.text = "free";
                 giftvideo.SetActive(true);
@@ -169,22 +169,22 @@ public class HallUIManage:MonoBehaviour
     public void btnCallBack_giftvideo()
     {
         GA_Ctrl.click_giftvideoclick();
-        User.Mange.getGiftId = Mathf.Min(User.Mange.getGiftId + 1, 2);
-        PackAgeData data = DataManage.Manage.getTable<PackAgeData>().getData(User.Mange.getGiftId);
-        User.Mange.setNextGetGiftTime(data.waitTime);
+        User.Manage.getGiftId = Mathf.Min(User.Manage.getGiftId + 1, 2);
+        PackAgeData data = DataManage.Manage.getTable<PackAgeData>().getData(User.Manage.getGiftId);
+        User.Manage.setNextGetGiftTime(data.waitTime);
         if (data.awardData[0].Equals(1))
         {
             int gem = UnityEngine.Random.Range(data.awardData[1], data.awardData[2] + 1);
-            User.Mange.Gem += gem;
+            User.Manage.Gem += gem;
             giftUI.setEventCallBack(() => { gems.SetActive(true); });
 
         }else
         {
             giftUI.setEventCallBack(()=>
             {
-                User.Mange.setNextGetGiftTime(data.waitTime);
+                User.Manage.setNextGetGiftTime(data.waitTime);
                 SingleClass<GameManage>.Interface.isGetAwardForGift = true;
-                User.Mange.addSkin(data.awardData[0]);
+                User.Manage.addSkin(data.awardData[0]);
                 BaseManage<EventManage>.Manage.InvokeEvent(EventKey.GetAWard, data.awardData[0]);
             });
 
@@ -200,7 +200,7 @@ public class HallUIManage:MonoBehaviour
     /// <returns></returns>
     private IEnumerator upGiftTime()
     {
-        DateTime pauseT = Convert.ToDateTime(User.Mange.nextGetGiftTime);
+        DateTime pauseT = Convert.ToDateTime(User.Manage.nextGetGiftTime);
         DateTime resumeT = System.DateTime.Now;
         TimeSpan ts1 = new TimeSpan(pauseT.Ticks);
         TimeSpan ts2 = new TimeSpan(resumeT.Ticks);

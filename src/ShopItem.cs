@@ -102,8 +102,8 @@ public class ShopItem : MonoBehaviour {
             itemIcon.texture = Resources.Load<Texture>(string.Format("Role/Skin/Round_{0:D}", data.resource));
         }
         {
-            skinTg.isOn = User.Mange.UseSkin == itemId;
-            tailingTg.isOn = User.Mange.UseTailing == itemId;
+            skinTg.isOn = User.Manage.UseSkin == itemId;
+            tailingTg.isOn = User.Manage.UseTailing == itemId;
         }
     }
     /// <summary>
@@ -120,8 +120,8 @@ public class ShopItem : MonoBehaviour {
             tailingTg.gameObject.SetActive(itemType == (int)ItemDataType.Tailing);
         }
         bool isHave = false;
-        for(int i = 0; i < User.Mange.UserSkinArray.Length; i++) {
-            if(User.Mange.UserSkinArray[i].Equals(itemId)) {
+        for(int i = 0; i < User.Manage.UserSkinArray.Length; i++) {
+            if(User.Manage.UserSkinArray[i].Equals(itemId)) {
                 isHave = true;
                 break;
             }
@@ -129,7 +129,7 @@ public class ShopItem : MonoBehaviour {
         if(isHave) {
             gameObject.SetActive(type == (int)ShopUIType.Disguise);
             //刷新皮肤状态
-            if(User.Mange.UseSkin.Equals(itemId)) {
+            if(User.Manage.UseSkin.Equals(itemId)) {
                 skinTg.isOn = true;
                 inUseSkin.SetActive(true);
                 useSkin.SetActive(false);
@@ -138,7 +138,7 @@ public class ShopItem : MonoBehaviour {
                 useSkin.SetActive(true);
             }
             //刷新尾巴状态
-            if(User.Mange.UseTailing.Equals(itemId)) {
+            if(User.Manage.UseTailing.Equals(itemId)) {
                 inUseTailing.SetActive(true);
                 useTailing.SetActive(false);
             } else {
@@ -157,10 +157,10 @@ public class ShopItem : MonoBehaviour {
     /// <param name="data"></param>
     private void btnCallBack_BUY(ShopData data) {
         bool isTuue = false;
-        if(data.Price <= User.Mange.Gem) {
+        if(data.Price <= User.Manage.Gem) {
             isTuue = true;
-            User.Mange.addSkin(data.awardId);
-            User.Mange.Gem -= data.Price;
+            User.Manage.addSkin(data.awardId);
+            User.Manage.Gem -= data.Price;
         }
         switch(data.type) {
             case (int)ItemDataType.Tailing:
@@ -181,7 +181,7 @@ public class ShopItem : MonoBehaviour {
     }
     private void onResulit_SeeVideo(bool resulit) {
         if(resulit) {
-            User.Mange.addSkin(itemId);
+            User.Manage.addSkin(itemId);
             EventManage.Manage.InvokeEvent(EventKey.GemChange);
         }
     }
@@ -195,10 +195,10 @@ public class ShopItem : MonoBehaviour {
         }
     }
     private void onValueChange_skin() {
-        User.Mange.UseSkin = itemId;
+        User.Manage.UseSkin = itemId;
         EventManage.Manage.InvokeEvent(EventKey.ChangeSkin);
     }
     private void onValueChange_tailing() {
-        User.Mange.UseTailing = itemId;
+        User.Manage.UseTailing = itemId;
     }
 }

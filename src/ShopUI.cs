@@ -25,7 +25,7 @@ public class ShopUI : MonoBehaviour
         }
         GA_Ctrl.click_Shop();
         gameObject.SetActive(true);
-        gem.text = User.Mange.Gem + string.Empty;
+        gem.text = User.Manage.Gem + string.Empty;
         tgArray[tgIndex].isOn = false;
         tgArray[tgIndex].isOn = true;
         onRewardVideoAdStatusChange(SingleClass<GameManage>.Interface.IsRewardVideoAdLoaded);
@@ -98,7 +98,7 @@ public class ShopUI : MonoBehaviour
     {
         if (gameObject.activeSelf)
         {
-            gem.text = User.Mange.Gem + string.Empty;
+            gem.text = User.Manage.Gem + string.Empty;
             tgArray[0].isOn = true;
         }
     }

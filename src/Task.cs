@@ -5,7 +5,7 @@ public class Task
 
     private static Task _manage = null;
 
-    public static Task Mange {
+    public static Task Manage {
         get { 
             if (_manage == null) {
                 _manage = PlayerPrefsExtend.GetValue<Task>("task");

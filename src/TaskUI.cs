@@ -103,7 +103,7 @@ public class TaskItem:MonoBehaviour {
         upData(data);
     }
     public void upData(TaskData data) {
-        if(data.taskRank <= Task.Mange.getTaskLv(data.type)) {//当前等级与数据等级逻辑 过滤
+        if(data.taskRank <= Task.Manage.getTaskLv(data.type)) {//当前等级与数据等级逻辑 过滤
             if(data.nextId.Equals(0)) {
                 gameObject.SetActive(false);
             } else {
@@ -165,11 +165,11 @@ public class TaskItem:MonoBehaviour {
         SoundManager.Manage.playEffectById((int)SoundClip.Button);
         ItemData data = DataManage.Manage.getTable<ItemData>().getData(taskData.AwardId);
         if(data.type == 1) {
-            User.Mange.Gem += taskData.AwardNum;
+            User.Manage.Gem += taskData.AwardNum;
         } else {
-            User.Mange.addSkin(data.id);
+            User.Manage.addSkin(data.id);
         }
-        Task.Mange.setTaskLV(taskData.type, taskData.taskRank);
+        Task.Manage.setTaskLV(taskData.type, taskData.taskRank);
         upData(taskData);
     }
     //当前任务进度
@@ -177,34 +177,34 @@ public class TaskItem:MonoBehaviour {
         int value = 0;
         switch(type) {
             case 1:
-                value = User.Mange.KillNum;
+                value = User.Manage.KillNum;
                 break;
             case 2:
-                value = User.Mange.HitNum;
+                value = User.Manage.HitNum;
                 break;
             case 3:
-                value = User.Mange.HookNum;
+                value = User.Manage.HookNum;
                 break;
             case 4:
-                value = User.Mange.StrikeNum;
+                value = User.Manage.StrikeNum;
                 break;
             case 5:
-                value = User.Mange.ComboNum;
+                value = User.Manage.ComboNum;
                 break;
             case 6:
-                value = User.Mange.GameNum;
+                value = User.Manage.GameNum;
                 break;
             case 7:
-                value = User.Mange.GameMaxScore;
+                value = User.Manage.GameMaxScore;
                 break;
             case 8:
-                value = User.Mange.LoginDayNum;
+                value = User.Manage.LoginDayNum;
                 break;
             case 9:
-                value = User.Mange.UseDifSkinNum;
+                value = User.Manage.UseDifSkinNum;
                 break;
             case 10:
-                value = User.Mange.AccumulativeGem;
+                value = User.Manage.AccumulativeGem;
                 break;
         }
         return value;

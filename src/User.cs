@@ -4,7 +4,7 @@ using System;
 public class User
 {
     private static User _manage = null;
-    public static User Mange
+    public static User Manage
     {
         get
         {
@@ -117,7 +117,7 @@ public class User
         set
         {
             name = value;
-            PlayerPrefsExtend.Save("user", User.Mange);
+            PlayerPrefsExtend.Save("user", User.Manage);
         }
     }
 
@@ -138,7 +138,7 @@ public class User
             {
                 AccumulativeGem += _gem - oldGem;
             }
-            PlayerPrefsExtend.Save("user", User.Mange);
+            PlayerPrefsExtend.Save("user", User.Manage);
             BaseManage<EventManage>.Manage.InvokeEvent(EventKey.GemChange, null);
         }
     }
@@ -152,7 +152,7 @@ public class User
         {
             loginTime = DateTime.Now.ToString();
             LoginDayNum++;
-            PlayerPrefsExtend.Save("user", User.Mange);
+            PlayerPrefsExtend.Save("user", User.Manage);
         }
         else
         {
@@ -165,7 +165,7 @@ public class User
             {
                 loginTime = DateTime.Now.ToString();
                 LoginDayNum++;
-                PlayerPrefsExtend.Save("user", User.Mange);
+                PlayerPrefsExtend.Save("user", User.Manage);
             }
         }
     }
@@ -185,7 +185,7 @@ public class User
         set
         {
             _useSkin = value;
-            PlayerPrefsExtend.Save("user", User.Mange);
+            PlayerPrefsExtend.Save("user", User.Manage);
         }
     }
 
@@ -196,7 +196,7 @@ public class User
             if (string.IsNullOrEmpty(skins))
             {
                 skins = "2";
-                PlayerPrefsExtend.Save("user", User.Mange);
+                PlayerPrefsExtend.Save("user", User.Manage);
             }
             return skins;
         }
@@ -234,7 +234,7 @@ public class User
         if (FREE)
         {
             skins = _Skins + "+" + skinId;
-            PlayerPrefsExtend.Save("user", User.Mange);
+            PlayerPrefsExtend.Save("user", User.Manage);
         }
     }
 
@@ -250,7 +250,7 @@ public class User
         set
         {
             _useTailing = value;
-            PlayerPrefsExtend.Save("user", User.Mange);
+            PlayerPrefsExtend.Save("user", User.Manage);
         }
     }
 
@@ -285,13 +285,13 @@ public class User
         set
         {
             showGiftvideo = value;
-            PlayerPrefsExtend.Save("user", User.Mange);
+            PlayerPrefsExtend.Save("user", User.Manage);
         }
     }
 
     public void setNextGetGiftTime(float cdTime)
     {
         nextGetGiftTime = DateTime.Now.AddSeconds(cdTime).ToString();
-        PlayerPrefsExtend.Save("user", User.Mange);
+        PlayerPrefsExtend.Save("user", User.Manage);
     }
 }

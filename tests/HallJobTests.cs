@@ -117,14 +117,14 @@ public class HallJobTests
         buy.transform.SetParent(item.transform, false);
         new GameObject("Text").AddComponent<Text>().transform.SetParent(buy.transform, false);
         item.AddComponent<CurrencyItem>().show(DataManage.Manage.getTable<ShopData>().getData(31));
-        int gem = User.Mange.Gem;
+        int gem = User.Manage.Gem;
 
         buy.onClick.Invoke();
-        Assert.Equal(gem, User.Mange.Gem);
+        Assert.Equal(gem, User.Manage.Gem);
 
         Purchaser purchaser = (Purchaser)typeof(ZALNERIO.IAPCtrl).GetField("_Purchaser", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
         purchaser.ProcessPurchase(new PurchaseEventArgs(new Product(new ProductDefinition("commodity3", "commodity3", ProductType.Consumable))));
-        Assert.Equal(gem + 7000, User.Mange.Gem);
+        Assert.Equal(gem + 7000, User.Manage.Gem);
     }
 
     [Fact]

@@ -202,11 +202,11 @@ public class RuleTests
     [Fact]
     public void TaskLevelsAreKeptPerType()
     {
-        Task.Mange.setTaskLV(3, 2);
-        Task.Mange.setTaskLV(10, 1);
-        Assert.Equal(2, Task.Mange.getTaskLv(3));
-        Assert.Equal(1, Task.Mange.getTaskLv(10));
-        Assert.Equal(0, Task.Mange.getTaskLv(4));
+        Task.Manage.setTaskLV(3, 2);
+        Task.Manage.setTaskLV(10, 1);
+        Assert.Equal(2, Task.Manage.getTaskLv(3));
+        Assert.Equal(1, Task.Manage.getTaskLv(10));
+        Assert.Equal(0, Task.Manage.getTaskLv(4));
         Assert.Equal(2, PlayerPrefsExtend.GetValue<Task>("task").TaskThreeLV);
     }
 
