@@ -68,7 +68,7 @@ public class AIManage : MonoBehaviour
 
             Role role = roleManage.createObjectOnRandomPosition(robot.camp);
             role.attributeData = robot;
-            role.IsAiControll = true;
+            role.IsAiControl = true;
             role.controller = new AIController(role, robot.getActionArray);
 
             RoleData roleData = new RoleData();

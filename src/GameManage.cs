@@ -80,7 +80,7 @@ public class GameManage : SingleClass<GameManage>
     {
         Debug.unityLogger.logEnabled = false;
         BaseManage<EventManage>.Manage.AddEventListener(EventKey.PlayRoleRiseAgain, playRiseAgain);
-        BaseManage<EventManage>.Manage.AddEventListener(EventKey.PlayRoleChange, setMinRole);
+        BaseManage<EventManage>.Manage.AddEventListener(EventKey.PlayRoleChange, setMainRole);
         BaseManage<EventManage>.Manage.AddEventListener(EventKey.PlayRoleDie, gameStop);
         BaseManage<EventManage>.Manage.AddEventListener(EventKey.GameReturnHall, initGame);
         BaseManage<EventManage>.Manage.AddEventListener(EventKey.GameEnterArena, ArenaInit);
@@ -102,7 +102,7 @@ public class GameManage : SingleClass<GameManage>
         CurrentGameState = GameState.InHall;
     }
 
-    private void setMinRole(object obj)
+    private void setMainRole(object obj)
     {
         _mainRole = (Role)obj;
     }
@@ -135,7 +135,7 @@ public class GameManage : SingleClass<GameManage>
 
         if (_mainRole != null)
         {
-            _mainRole.IsAiControll = true;
+            _mainRole.IsAiControl = true;
             _mainRole.clearChildren();
             roleManage.doRoleDie(_mainRole);
         }
@@ -144,7 +144,7 @@ public class GameManage : SingleClass<GameManage>
         RoleType type = (RoleType)(UnityEngine.Random.Range(1, 3) == 1 ? 1 : 2);
         Role role = SingleClass<GameManage>.Interface.roleManage.createObjectOnRandomPosition((int)type);
         role.transform.position = mapManage.clampMainRolePosInMap();
-        role.IsAiControll = false;
+        role.IsAiControl = false;
         RoleData roleData = new RoleData();
         roleData.name = string.IsNullOrEmpty(User.Manage.Name) ? "Balls VS Squares" : User.Manage.Name;
 

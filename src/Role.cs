@@ -3,7 +3,7 @@
  * the cubage in its RoleData, and resolves every overlap in OnTriggerStay. An overlap becomes food
  * eating, same-team eating or merging, or a rival-team bump that costs mass at most once per
  * second per pair. Split balls form a tree through parent and childrenList: doMove pushes its
- * input down that tree and the stat getters sum over it. setMinRole hands clones, controller and
+ * input down that tree and the stat getters sum over it. setMaxRole hands clones, controller and
  * stats to the heaviest member when the root splits or dies. State changes go through
  * CurrentRoleState, whose setter starts the timed coroutines that lead back to Normalcy, and
  * initRole must run before use because it supplies the RoleData nearly every method reads.
@@ -121,7 +121,7 @@ public abstract class Role : ObjectManageItem
     /// <summary>
     /// AI控制
     /// </summary>
-    private bool _isAiControll = true;
+    private bool _isAiControl = true;
     /// <summary>
     /// 状态控制时长
     /// </summary>
@@ -162,7 +162,7 @@ public abstract class Role : ObjectManageItem
 
     #region 小球关系
     /// <summary>
-    /// Set by addChildren and cleared by removeChildren and setMinRole; a non-null value marks this
+    /// Set by addChildren and cleared by removeChildren and setMaxRole; a non-null value marks this
     /// role as a clone that is pulled toward and merges into this root.
     /// </summary>
     [HideInInspector]
@@ -283,7 +283,7 @@ public abstract class Role : ObjectManageItem
                         {
                             // Deactivating the GameObject on death stops a running wasteOflife
                             // coroutine and leaves the flag set, so clearing it here lets
-                            // updataRoleCubage start a new drain after a respawn or revive.
+                            // updateRoleCubage start a new drain after a respawn or revive.
                             isInWaste = false;
                             if (gameObject.activeSelf)
                             {
@@ -346,8 +346,8 @@ public abstract class Role : ObjectManageItem
         // setTailing using the constants captured here.
         initParticleSystem(tailingId);
         initMeshAndMaterial(skinId);
-        updataRoleCubage();
-        // updataRoleCubage has just armed the grow animation toward cubage; zeroing the distance
+        updateRoleCubage();
+        // updateRoleCubage has just armed the grow animation toward cubage; zeroing the distance
         // cancels it so that setScale can jump straight to full size.
         changeScaleDis = 0;
         setScale(roleData.cubage);
@@ -443,12 +443,12 @@ public abstract class Role : ObjectManageItem
     private void initMeshAndMaterial(int id)
     {
         _skinId = id;
-        ItemData dd = DataManage.Manage.getTable<ItemData>().getData(id);
+        ItemData itemData = DataManage.Manage.getTable<ItemData>().getData(id);
         // The material key is built from the item's resource number, so resource 7 gives
         // "Round_7". The renderer, hidden by resetRole, is shown only when the asynchronous
         // callback delivers the material.
-        string index = string.Format("Round_{0:D}", dd.resource);
-        BaseManage<RoleMaterialManage>.Manage.getMaterialAsync(index, (obj)=> 
+        string materialName = string.Format("Round_{0:D}", itemData.resource);
+        BaseManage<RoleMaterialManage>.Manage.getMaterialAsync(materialName, (obj)=> 
         {
             meshRenderer.material = obj;
             meshRenderer.gameObject.SetActive(true);
@@ -467,7 +467,7 @@ public abstract class Role : ObjectManageItem
         {
             roleData.reset();
         }
-        IsAiControll = true;
+        IsAiControl = true;
         meshRenderer.gameObject.SetActive(false);
         setColliderEnabled(true);
     }
@@ -483,7 +483,7 @@ public abstract class Role : ObjectManageItem
     /// <summary>
     /// 角色体积数据更新
     /// </summary>
-    public void updataRoleCubage()
+    public void updateRoleCubage()
     {
         // Starts the scale animation toward the current cubage and recomputes the move area from
         // the size at this moment, which setScale later keeps up to date as the animation runs.
@@ -495,7 +495,7 @@ public abstract class Role : ObjectManageItem
         UpSkillState();
         // Only the player's role drains above 600, and isInWaste keeps a second drain coroutine
         // from starting while one runs.
-        if (IsAiControll == false && roleData.eatNumReal > 600 && isInWaste == false)
+        if (IsAiControl == false && roleData.eatNumReal > 600 && isInWaste == false)
         {
             StartCoroutine(wasteOflife());
         }
@@ -515,15 +515,15 @@ public abstract class Role : ObjectManageItem
     /// <summary>
     /// 角色体积变化
     /// </summary>
-    /// <param name="targe"></param>
-    private void setChangeScale(float targe)
+    /// <param name="target"></param>
+    private void setChangeScale(float target)
     {
         // Records the start scale and the signed distance for Update to animate. If the target
         // equals the current x scale, any animation already running is left unchanged.
-        if (targe != transform.localScale.x)
+        if (target != transform.localScale.x)
         {
             changeScaleStart = transform.localScale.x;
-            changeScaleDis = targe - changeScaleStart;
+            changeScaleDis = target - changeScaleStart;
         }
     }
 
@@ -697,20 +697,20 @@ public abstract class Role : ObjectManageItem
     /// 如果为False 控制权交给玩家
     /// </para>
     /// </summary>
-    public bool IsAiControll
+    public bool IsAiControl
     {
         get
         {
-            return _isAiControll;
+            return _isAiControl;
         }
         // The arrows are shown only for the player. Handing the role to the player drops the
         // difficulty data and detaches any AI controller through changeRole(null). Setting true
         // assigns no controller, so the caller must provide one.
         set
         {
-            _isAiControll = value;
-            arrows.gameObject.SetActive(!_isAiControll);
-            if (_isAiControll == false)
+            _isAiControl = value;
+            arrows.gameObject.SetActive(!_isAiControl);
+            if (_isAiControl == false)
             {
                 attributeData = null;
                 if (controller != null)
@@ -913,7 +913,7 @@ public abstract class Role : ObjectManageItem
     public void addChildren(Role role)
     {
         // Rejects duplicates and the role itself. It does not remove the role from an earlier
-        // parent's list, so callers such as setMinRole detach first where needed.
+        // parent's list, so callers such as setMaxRole detach first where needed.
         if (!childrenList.Contains(role) && role != this)//不能自己吃自己分裂的自己
         {
             role.parent = this;
@@ -952,11 +952,11 @@ public abstract class Role : ObjectManageItem
     }
 
     /// <summary>
-    /// 设置最小角色
+    /// 设置最大角色
     /// </summary>
     /// <param name="defaultRole"></param>
     /// <returns></returns>
-    private Role setMinRole(Role defaultRole)
+    private Role setMaxRole(Role defaultRole)
     {
         // Starts from defaultRole and keeps any of this role's children that is strictly heavier,
         // with ties keeping the earlier one. For example, if this role has mass 30 and a clone has
@@ -1000,7 +1000,7 @@ public abstract class Role : ObjectManageItem
             // AI control moves with the root: the controller is retargeted, the difficulty data
             // moves, and RoleChange carries {old, new}. For the player, PlayRoleChange announces
             // the new root.
-            if (IsAiControll == true)
+            if (IsAiControl == true)
             {
                 //将切换角色设置为Ai控制
                 role.controller = this.controller;
@@ -1021,7 +1021,7 @@ public abstract class Role : ObjectManageItem
         }
         // For the player, the weight is reported from the tree's current root, which is this role
         // when no switch happened.
-        if (IsAiControll == false)
+        if (IsAiControl == false)
         {
             role.eatNumUnrealCount();
         }
@@ -1049,7 +1049,7 @@ public abstract class Role : ObjectManageItem
             //将自身从父级移除
             parent.removeChildren(this);
             //将自身模式修改Ai模式
-            IsAiControll = true;
+            IsAiControl = true;
             doDie(killByCollision);
 
         }
@@ -1061,16 +1061,16 @@ public abstract class Role : ObjectManageItem
                 List<string> list = new List<string>();
                 // "1" marks a player killer and "0" an AI killer; the message is sent unless both
                 // sides are AI.
-                list.Add(aggressor.IsAiControll ? "0" : "1");   //玩家杀人为 1 Ai杀人为0
+                list.Add(aggressor.IsAiControl ? "0" : "1");   //玩家杀人为 1 Ai杀人为0
                 list.Add(aggressor.roleData.name);
                 list.Add(this._roleData.name);
-                if (!(aggressor.IsAiControll == true && IsAiControll == true))
+                if (!(aggressor.IsAiControl == true && IsAiControl == true))
                 {
                     BaseManage<EventManage>.Manage.InvokeEvent(EventKey.RoleBySlain, list);
                 }
             }
 
-            if (IsAiControll == true)
+            if (IsAiControl == true)
             {
                 doDie(killByCollision, true);
                 // The AI role shrinks or hides, then Invoke calls revive after the difficulty's
@@ -1091,7 +1091,7 @@ public abstract class Role : ObjectManageItem
         {
             // Passing the first clone as the default means the heaviest clone becomes the new root
             // and receives this role's stats.
-            Role role = setMinRole(childrenList[0]);
+            Role role = setMaxRole(childrenList[0]);
             doAssignToInherit(role.roleData);
             doDie(killByCollision);
         }
@@ -1253,7 +1253,7 @@ public abstract class Role : ObjectManageItem
         {
 
             arrows.up = vector;
-            arrows.gameObject.SetActive(!IsAiControll);
+            arrows.gameObject.SetActive(!IsAiControl);
 
             if (currentSpeed != _roleData.speed)
             {
@@ -1278,10 +1278,10 @@ public abstract class Role : ObjectManageItem
                     }
 
                     float moveDistance = getRoleRadius() + triggerStayRoles[i].getRoleRadius();
-                    float roleRadiusVitualSize = moveDistance * DifferentCampsRigidDistance;     //使角色重叠部分经过推力作用减少，可温和重叠
+                    float roleRadiusVirtualSize = moveDistance * DifferentCampsRigidDistance;     //使角色重叠部分经过推力作用减少，可温和重叠
                     float distance = Vector3.Distance(this.transform.localPosition, triggerStayRoles[i].transform.localPosition);
 
-                    if (distance < roleRadiusVitualSize)
+                    if (distance < roleRadiusVirtualSize)
                     {
                         toVector += this.transform.localPosition - triggerStayRoles[i].transform.localPosition;
                     }
@@ -1302,11 +1302,11 @@ public abstract class Role : ObjectManageItem
             float speedUpNum = parent == null ? _speedUp : parent.speedUp;
             // The step is vector times speed times boost times frame time: speed 5, boost 2, dt
             // 0.02 and a unit vector give 0.2 units.
-            Vector3 resultVcector = this.transform.localPosition + vector * currentSpeed * speedUpNum * Time.deltaTime;
-            resultVcector.x = Mathf.Clamp(resultVcector.x, -roleMoveArea.x, roleMoveArea.x);
-            resultVcector.y = Mathf.Clamp(resultVcector.y, -roleMoveArea.y, roleMoveArea.y);
-            resultVcector.z = this.transform.localPosition.z;
-            this.transform.localPosition = resultVcector;
+            Vector3 resultVector = this.transform.localPosition + vector * currentSpeed * speedUpNum * Time.deltaTime;
+            resultVector.x = Mathf.Clamp(resultVector.x, -roleMoveArea.x, roleMoveArea.x);
+            resultVector.y = Mathf.Clamp(resultVector.y, -roleMoveArea.y, roleMoveArea.y);
+            resultVector.z = this.transform.localPosition.z;
+            this.transform.localPosition = resultVector;
             //向所有子集发出移动信号
             for (int i = 0; i < childrenList.Count; i++)
             {
@@ -1341,15 +1341,15 @@ public abstract class Role : ObjectManageItem
             {
                 shandow.gameObject.SetActive(false);
 
-                //克隆出之后分身只需要设置分身的参数，身份控制AIController IsAiControll
+                //克隆出之后分身只需要设置分身的参数，身份控制AIController IsAiControl
                 Role clone = SingleClass<GameManage>.Interface.roleManage.createObject((int)_roleType);
                 // Control mode is copied before initRole, so a player clone shows its arrows and
                 // has no AI controller.
-                clone.IsAiControll = IsAiControll;
-                clone.initRole(_roleType, _skinId, tailingId, roleData.shandowClone(percent));
+                clone.IsAiControl = IsAiControl;
+                clone.initRole(_roleType, _skinId, tailingId, roleData.shadowClone(percent));
                 addChildren(clone);
-                // setMinRole may make the new clone the root if it is heavier than this role.
-                setMinRole(this);
+                // setMaxRole may make the new clone the root if it is heavier than this role.
+                setMaxRole(this);
 
                 // The clone is launched 7 units along the current arrow direction over
                 // controlTimer, 0.35 seconds by default.
@@ -1454,7 +1454,7 @@ public abstract class Role : ObjectManageItem
             {
                 if (!role.CurrentRoleState.Equals(RoleState.Die))
                 {
-                    if (!_isAiControll)
+                    if (!_isAiControl)
                     {
                         SoundManager.Manage.playEffectById((int)SoundClip.hit);
                     }
@@ -1521,11 +1521,11 @@ public abstract class Role : ObjectManageItem
                         if (frc < 1)
                         {
                             float curveT = Mathf.Clamp01(1 - frc);
-                            float xx = curveT * circleDeformingForceSize;
-                            xx = Mathf.Clamp(xx, 0.01f, circleDeformingForceSize);
-                            Vector3 podint = hit.point;
-                            podint += hit.normal * 0.5f;
-                            otherRole.AddDeformingForce(podint, xx);
+                            float force = curveT * circleDeformingForceSize;
+                            force = Mathf.Clamp(force, 0.01f, circleDeformingForceSize);
+                            Vector3 point = hit.point;
+                            point += hit.normal * 0.5f;
+                            otherRole.AddDeformingForce(point, force);
                         }
                     }
                 }
@@ -1578,33 +1578,33 @@ public abstract class Role : ObjectManageItem
                             // The gain shrinks as the eater grows: from 300 it keeps 20%, from 200
                             // 40%, from 80 60%, from 40 80%, and below 40 all of it. An eater of
                             // 250 eating 47 computes (int)18.8 = 18.
-                            float roleDiscountRatio = 0;
+                            float discountedEatNum = 0;
                             if (_roleData.mass >= 300)
                             {
-                                roleDiscountRatio = (int)(otherRole.roleData.eatNumReal * 0.2f);
+                                discountedEatNum = (int)(otherRole.roleData.eatNumReal * 0.2f);
                             }
                             else if (_roleData.mass >= 200)
                             {
-                                roleDiscountRatio = (int)(otherRole.roleData.eatNumReal * 0.4f);
+                                discountedEatNum = (int)(otherRole.roleData.eatNumReal * 0.4f);
                             }
                             else if (_roleData.mass >= 80)
                             {
-                                roleDiscountRatio = (int)(otherRole.roleData.eatNumReal * 0.6f);
+                                discountedEatNum = (int)(otherRole.roleData.eatNumReal * 0.6f);
                             }
                             else if (_roleData.mass >= 40)
                             {
-                                roleDiscountRatio = (int)(otherRole.roleData.eatNumReal * 0.8f);
+                                discountedEatNum = (int)(otherRole.roleData.eatNumReal * 0.8f);
                             }
                             else
                             {
-                                roleDiscountRatio = otherRole.roleData.eatNumReal;
+                                discountedEatNum = otherRole.roleData.eatNumReal;
                             }
 
                             // Set before the kill so roleDoDie can name this role in the kill
                             // message.
                             otherRole.aggressor = this;
                             otherRole.roleDoDie();
-                            StartCoroutine(batchAddEatNum(roleDiscountRatio));
+                            StartCoroutine(batchAddEatNum(discountedEatNum));
                         }
                     }
                 }
@@ -1635,24 +1635,24 @@ public abstract class Role : ObjectManageItem
                     num = -Mathf.Max(1, Mathf.CeilToInt(num * 0.3f));
 
                     //碰撞兼容
-                    float bumptingNum1 = num;
-                    float bumptingNum2 = num;
+                    float bumpingNum1 = num;
+                    float bumpingNum2 = num;
                     // If only one side would stay above zero, that side loses half. With 50
                     // against 10 and a loss of -15, this side takes CeilToInt(-7.5) = -7, since
                     // ceiling rounds negative values toward zero.
                     if (_roleData.eatNumReal + num > 0 && otherRole.roleData.eatNumReal + num < 0)
                     {
-                        bumptingNum1 = Mathf.CeilToInt(num * 0.5f);
+                        bumpingNum1 = Mathf.CeilToInt(num * 0.5f);
                     }
                     if (_roleData.eatNumReal + num < 0 && otherRole.roleData.eatNumReal + num > 0)
                     {
-                        bumptingNum2 = Mathf.CeilToInt(num * 0.5f);
+                        bumpingNum2 = Mathf.CeilToInt(num * 0.5f);
                     }
 
 
                     // Each side records the other as aggressor for a possible kill message.
                     aggressor = otherRole;
-                    _roleData.changeEatNum(false, bumptingNum1);
+                    _roleData.changeEatNum(false, bumpingNum1);
 
                     cd.lastChangeTime = Time.realtimeSinceStartup;
                     changeCollision(cd);
@@ -1660,7 +1660,7 @@ public abstract class Role : ObjectManageItem
 
 
                     otherRole.aggressor = this;
-                    otherRole.roleData.changeEatNum(false, bumptingNum2);
+                    otherRole.roleData.changeEatNum(false, bumpingNum2);
 
                     CollisionData cd1 = otherRole.getCollisionTarget(this.GetHashCode());
                     cd1.lastChangeTime = Time.realtimeSinceStartup;
@@ -1778,7 +1778,7 @@ public abstract class Role : ObjectManageItem
                 Food food = other.gameObject.GetComponent<Food>();
                 if (food != null)
                 {
-                    if (!_isAiControll)
+                    if (!_isAiControl)
                     {
                         SoundManager.Manage.playEffectById((int)SoundClip.Eat);
                     }

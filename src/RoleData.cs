@@ -2,7 +2,7 @@
  * Holds one role's growth, speed and score, and keeps its size in step with growth. Setting
  * eatNumReal looks up the matching AttributeData row, copies mass, cubage and speed from it, and
  * asks the owning role to resize; eatNumUnreal and score only send notifications. Gameplay calls
- * changeEatNum and changeScore, while reset, recoveryData, shandowClone and biggerStart rewrite
+ * changeEatNum and changeScore, while reset, recoveryData, shadowClone and biggerStart rewrite
  * the counters through the same setters, so every path fires the same events.
  */
 using UI;
@@ -26,7 +26,7 @@ public class RoleData
     /// <summary>
     /// Value eatNumReal had before its latest assignment, kept for recoveryData.
     /// </summary>
-    private float lasteatNum = 0;
+    private float lastEatNum = 0;
     private float _eatNumReal = 0;
 
     private int _collision = 0;
@@ -34,7 +34,7 @@ public class RoleData
     private int _hook = 0;
     private int _strike = 0;
     private int _combo = 0;
-    private int _Kill = 0;
+    private int _kill = 0;
     private int _score = 0;
 
     /// <summary>
@@ -68,7 +68,7 @@ public class RoleData
             }
             // Only player roles report this count, and a role with a parent has the parent recount
             // instead of itself.
-            if (role != null && !role.IsAiControll)
+            if (role != null && !role.IsAiControl)
             {
                 if (role.parent == null)
                 {
@@ -90,7 +90,7 @@ public class RoleData
         }
         set
         {
-            lasteatNum = _eatNumReal;
+            lastEatNum = _eatNumReal;
             _eatNumReal = value;
             
             // Only values in [0, 299) change mass, cubage and speed; outside that range the number
@@ -106,12 +106,12 @@ public class RoleData
 
                 if (role != null)
                 {
-                    if (!role.IsAiControll && role.parent == null)
+                    if (!role.IsAiControl && role.parent == null)
                     {
                         BaseManage<EventManage>.Manage.InvokeEvent(EventKey.PlayRoleScaleChange, _eatNumReal);
                     }
 
-                    role.updataRoleCubage();
+                    role.updateRoleCubage();
                 }                
             }
         }
@@ -211,11 +211,11 @@ public class RoleData
     {
         get
         {
-            return _Kill;
+            return _kill;
         }
         set
         {
-            _Kill = value;
+            _kill = value;
         }
     }
 
@@ -234,7 +234,7 @@ public class RoleData
             {
                 if (role != null)
                 {
-                    if (!role.IsAiControll)
+                    if (!role.IsAiControl)
                     {
                         // The player event carries the parent when there is one, so listeners
                         // always receive the top-level role.
@@ -265,9 +265,9 @@ public class RoleData
     public void recoveryData()
     {
         // Steps back to the value before the latest eatNumReal assignment and makes the unreal
-        // count match it. Because this assignment refreshes lasteatNum, a second call swaps back
+        // count match it. Because this assignment refreshes lastEatNum, a second call swaps back
         // to the value the first call left.
-        eatNumReal = lasteatNum;
+        eatNumReal = lastEatNum;
         eatNumUnreal = eatNumReal;
     }
 
@@ -307,7 +307,7 @@ public class RoleData
                 collisionScore = 6;
             }
         }
-        if (role != null && !role.IsAiControll)
+        if (role != null && !role.IsAiControl)
         {
             FlyText.Manage.show(role.transform.position, killScore + collisionScore);
         }
@@ -316,7 +316,7 @@ public class RoleData
         score += killScore + collisionScore;
     }
 
-    public RoleData shandowClone(float percentage)
+    public RoleData shadowClone(float percentage)
     {
         RoleData data = new RoleData();
         data.name = name;

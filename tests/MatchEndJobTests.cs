@@ -225,7 +225,7 @@ public class MatchEndJobTests
         RoundRole eater = PlaceBall(4000f, 1000f), prey = PlaceBall(4000f, 1000f);
         eater.roleData.changeEatNum(false, 20);
         prey.roleData.changeEatNum(false, 3);
-        prey.IsAiControll = false;
+        prey.IsAiControl = false;
         Tick(15);
         prey.CancelInvoke();
         eater.gameObject.SetActive(false);
@@ -281,7 +281,7 @@ public class MatchEndJobTests
         SceneBuilder.Set(cameraGo.AddComponent<CameraManage>(), "gameMainCamera", camera);
         cameraGo.SetActive(true);
         RoundRole ball = PlaceBall(20f, 10f);
-        ball.IsAiControll = false;
+        ball.IsAiControl = false;
         EventManage.Manage.InvokeEvent(EventKey.PlayRoleChange, ball);
         Vector3 jump = cameraGo.transform.position;
         Tick(10);

@@ -107,7 +107,7 @@ public class RuleTests
     {
         RoleData data = new RoleData();
         data.changeEatNum(false, 10);
-        RoleData clone = data.shandowClone(0.3f);
+        RoleData clone = data.shadowClone(0.3f);
         Assert.Equal(3, clone.eatNumReal);
         Assert.Equal(7, data.eatNumReal);
         Assert.Equal(3, clone.eatNumUnreal);
@@ -115,7 +115,7 @@ public class RuleTests
 
         RoleData small = new RoleData();
         small.changeEatNum(false, 2);
-        Assert.Equal(1, small.shandowClone(0.1f).eatNumReal);
+        Assert.Equal(1, small.shadowClone(0.1f).eatNumReal);
         Assert.Equal(1, small.eatNumReal);
     }
 
