@@ -31,8 +31,7 @@ public class RobotAttributeData : Data
                     _eatNumRange[i] = int.Parse(eatNumRangeStr[i]);
                 }
             }
-            float eatNum = Random.Range(_eatNumRange[0], _eatNumRange[1]+1) * 0.01f ;
-            return eatNum;
+            return Random.Range(_eatNumRange[0], _eatNumRange[1]+1) * 0.01f ;
         }
     }
 
@@ -74,7 +73,7 @@ public class RobotAttributeData : Data
         get {
             if (_oneReleaseDis == 0)
             {
-                jxSkillOne();
+                parseSkillOne();
             }
             return _oneReleaseDis;
         }
@@ -86,7 +85,7 @@ public class RobotAttributeData : Data
         get {
             if (_oneInterval == 0)
             {
-                jxSkillOne();
+                parseSkillOne();
             }                
             return _oneInterval;
         }
@@ -98,7 +97,7 @@ public class RobotAttributeData : Data
         get {
             if (_oneUsingLength == 0)
             {
-                jxSkillOne();
+                parseSkillOne();
             }
             return _oneUsingLength;
         }
@@ -108,7 +107,7 @@ public class RobotAttributeData : Data
     /// skillOne must hold at least three comma-separated integers, read in order as release
     /// distance, interval and using length.
     /// </summary>
-    void jxSkillOne() {
+    void parseSkillOne() {
         string[] skillOne = this.skillOne.Split(',');
         _oneReleaseDis = int.Parse(skillOne[0]);
         _oneInterval = int.Parse(skillOne[1]);
@@ -123,7 +122,7 @@ public class RobotAttributeData : Data
         get{
             if (_twoReleaseDis == 0)
             {
-                jxSkillTwo();
+                parseSkillTwo();
             }          
             return _twoReleaseDis;
         }
@@ -135,7 +134,7 @@ public class RobotAttributeData : Data
         get{
             if (_twoInterval == 0)
             {
-                jxSkillTwo();
+                parseSkillTwo();
             }
             return _twoInterval;
         }
@@ -149,18 +148,18 @@ public class RobotAttributeData : Data
     {
         get {
             if (_twoUsingLength == 0) {
-                jxSkillTwo();
+                parseSkillTwo();
             }
             return _twoUsingLength*0.01f;
         }
     }
 
-    void jxSkillTwo()
+    void parseSkillTwo()
     {
-        string[] skillOne = this.skillTwo.Split(',');
-        _twoReleaseDis = int.Parse(skillOne[0]);
-        _twoInterval = int.Parse(skillOne[1]);
-        _twoUsingLength = int.Parse(skillOne[2]);
+        string[] skillTwo = this.skillTwo.Split(',');
+        _twoReleaseDis = int.Parse(skillTwo[0]);
+        _twoInterval = int.Parse(skillTwo[1]);
+        _twoUsingLength = int.Parse(skillTwo[2]);
     }
 
     public string skin = string.Empty;

@@ -50,7 +50,7 @@ public class ShopData : Data
         get{
             if (_awardId ==  0)
             {
-                jxAward();
+                parseAward();
             }
             return _awardId;
         }      
@@ -62,7 +62,7 @@ public class ShopData : Data
         get{
             if (_awardNum  == 0)
             {
-                jxAward();
+                parseAward();
             }
             return _awardNum;
         }
@@ -71,7 +71,7 @@ public class ShopData : Data
     /// <summary>
     /// award must be "id:count"; reading either getter fills both values.
     /// </summary>
-    void jxAward()
+    void parseAward()
     {
         string[] awardStr = award.Split(':');
         _awardId = int.Parse(awardStr[0]);

@@ -18,7 +18,7 @@ public class TaskData : Data
         get{
             if (_awardId == 0)
             {
-                jxAward();
+                parseAward();
             }
             return _awardId;
         }
@@ -30,13 +30,13 @@ public class TaskData : Data
         get{
             if (_num == 0)
             {
-                jxAward();
+                parseAward();
             }
             return _num;
         }
     }
 
-    void jxAward()
+    void parseAward()
     {
         string[] award = this.award.Split(':');
         _awardId = int.Parse(award[0]);
