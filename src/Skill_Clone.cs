@@ -17,20 +17,20 @@ public class Skill_Clone : MonoBehaviour, BaseSkill {
     //能使用
     bool isCanUse;
     ////回调
-    System.Action<float> skillCaback;
-    System.Action<float> useIngCallBack;
-    float maxENERGIA = .9f;
+    System.Action<float> skillCallBack;
+    System.Action<float> usingCallBack;
+    float maxEnergy = .9f;
     float splitValue = .1f;
-    bool isTrue = true;
+    bool isRising = true;
     private void Awake() {
         EventManage.Manage.AddEventListener(EventKey.PlayRoleUpSkillState, upSkillState);
     }
     private void OnDestroy() {
         EventManage.Manage.RemoveEventListener(EventKey.PlayRoleUpSkillState, upSkillState);
     }
-    public void init(System.Action<float> skillCaback , System.Action<float> useIngCallBack) {
-        this.skillCaback = skillCaback;
-        this.useIngCallBack = useIngCallBack;
+    public void init(System.Action<float> skillCallBack , System.Action<float> usingCallBack) {
+        this.skillCallBack = skillCallBack;
+        this.usingCallBack = usingCallBack;
     }
     public void onMouseDown() {
         if(isCanUse) {
@@ -40,32 +40,32 @@ public class Skill_Clone : MonoBehaviour, BaseSkill {
     public void onMouseUp() {
         if(mouseDown) {
             StopCoroutine("useSkill");
-            if(skillCaback != null && isCanUse) {
-                skillCaback(splitValue);
+            if(skillCallBack != null && isCanUse) {
+                skillCallBack(splitValue);
             }
             mouseDown = false;
             splitValue = .1f;
-            useIngCallBack(1f);
+            usingCallBack(1f);
             upSkillState(false);
         }
     }
     IEnumerator useSkill() {
         mouseDown = true;
         while(mouseDown) {
-            if(splitValue >= maxENERGIA) {
-                isTrue = false;
+            if(splitValue >= maxEnergy) {
+                isRising = false;
             }
             if(splitValue <= .1f) {
-                isTrue = true;
+                isRising = true;
             }
-            if(isTrue) {
+            if(isRising) {
                 splitValue += Time.deltaTime * 1.5f;
             } else {
                 splitValue -= Time.deltaTime * 1.5f;
             }
-            float value = Mathf.Clamp01((maxENERGIA - splitValue) / maxENERGIA);
-            if(useIngCallBack != null) {
-                useIngCallBack(isCanUse ? value : 1f);
+            float value = Mathf.Clamp01((maxEnergy - splitValue) / maxEnergy);
+            if(usingCallBack != null) {
+                usingCallBack(isCanUse ? value : 1f);
             }
             yield return new WaitForEndOfFrame();
         }

@@ -5,14 +5,14 @@ using UnityEngine.UI;
 
 public class Skill_SpeedUp : MonoBehaviour, BaseSkill {
 
-    System.Action<bool> skillCaback;
+    System.Action<bool> skillCallBack;
 
     [SerializeField] [Tooltip("冷却条")]
     Image cdBar;
 
     float currentSavings = 10;
     public void init(System.Action<bool> skill_callBack) {
-        this.skillCaback = skill_callBack;
+        this.skillCallBack = skill_callBack;
     }
     public void onMouseDown() {
         StopCoroutine("cdSkill");
@@ -23,21 +23,21 @@ public class Skill_SpeedUp : MonoBehaviour, BaseSkill {
         StartCoroutine("cdSkill");
     }
     IEnumerator useSkill() {
-        if(skillCaback != null) {
-            skillCaback(true);
+        if(skillCallBack != null) {
+            skillCallBack(true);
         }
         while(currentSavings > 0) {
             consumeSavings();
             yield return new WaitForEndOfFrame();
         }
-        if(skillCaback != null) {
-            skillCaback(false);
+        if(skillCallBack != null) {
+            skillCallBack(false);
         }
     }
     IEnumerator cdSkill() {
         yield return new WaitForEndOfFrame();
-        if(skillCaback != null) {
-            skillCaback(false);
+        if(skillCallBack != null) {
+            skillCallBack(false);
         }
         while(currentSavings < 10) {
             recoverSavings();
