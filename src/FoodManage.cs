@@ -80,9 +80,9 @@ public class FoodManage : ObjectManage<Food>
         while (AUTO_SUPPLEMENT_FOODS)
         {
             yield return new WaitForSeconds(5);
-            int bcsl = 300 - foodSurvival.Count;    //需补充数量
-            bcsl = Mathf.Min(bcsl, 50);
-            for (int i = 0; i < bcsl; i++)
+            int supplementCount = 300 - foodSurvival.Count;    //需补充数量
+            supplementCount = Mathf.Min(supplementCount, 50);
+            for (int i = 0; i < supplementCount; i++)
             {
                 //食物类型随机
                 createObjectOnRandomPosition(UnityEngine.Random.Range(1, 21));
@@ -112,25 +112,25 @@ public class FoodManage : ObjectManage<Food>
         if (Vector3.Distance(pos, GameManage.Interface.MainRole.transform.position) < minDisFromRole && maxRecursion < 10)
         {
             maxRecursion++;
-            return getFoodRandomPosition(); ;
+            return getFoodRandomPosition();
         }
         else
         {
             maxRecursion = 0;
-            bool FREE = true;  //食物之间的距离状态 true 距离够大
+            bool isFree = true;  //食物之间的距离状态 true 距离够大
             if (foodSurvival.Count > 0)
             {
                 for (int i = 0; i < foodSurvival.Count; i++)
                 {
                     if (Vector3.Distance(pos, foodSurvival[i].transform.position) < minDis)
                     {
-                        FREE = false;   //两个食物靠的太近
+                        isFree = false;   //两个食物靠的太近
                         //重新计算位置
                         break;
                     }
                 }
             }
-            if (FREE)
+            if (isFree)
             {
                 return pos;
             }

@@ -54,7 +54,7 @@ public class GameManage : SingleClass<GameManage>
     Role _mainRole;
 
     [HideInInspector]
-    public int MainRoleRanK;   //玩家排名
+    public int MainRoleRank;   //玩家排名
     [HideInInspector] public bool IsBigger;
     [HideInInspector] public float StartGameTime; //领取比赛开始的时间
     [HideInInspector] public int UnShowInter; //记录未显示插屏次数
@@ -141,8 +141,8 @@ public class GameManage : SingleClass<GameManage>
         }
 
         //随机获得
-        RoleType type = (RoleType)(UnityEngine.Random.Range(1, 3) == 1 ? 1 : 2);
-        Role role = SingleClass<GameManage>.Interface.roleManage.createObjectOnRandomPosition((int)type);
+        RoleType type = (RoleType)UnityEngine.Random.Range(1, 3);
+        Role role = roleManage.createObjectOnRandomPosition((int)type);
         role.transform.position = mapManage.clampMainRolePosInMap();
         role.IsAiControl = false;
         RoleData roleData = new RoleData();
@@ -182,30 +182,30 @@ public class GameManage : SingleClass<GameManage>
 
     private void playRiseAgain(object obj)
     {
-        bool FREE = true;  //是否需要重新选取复活位置
-        Vector3 tagPos = Vector3.zero; ;
-        while (FREE)  //随机选取离AI角色足够远的位置
+        bool needPick = true;  //是否需要重新选取复活位置
+        Vector3 targetPos = Vector3.zero;
+        while (needPick)  //随机选取离AI角色足够远的位置
         {
-            tagPos = MapManage.getRandomPositionInMap();
-            bool IS_SAFE = true;  //与AI角色的距离状态 true 距离够大
+            targetPos = MapManage.getRandomPositionInMap();
+            bool isSafe = true;  //与AI角色的距离状态 true 距离够大
             for (int i = 0; i < aiManage.AiRoleList.Count; i++)
             {
-                if (Vector3.Distance(tagPos, aiManage.AiRoleList[i].transform.position) < 10)
+                if (Vector3.Distance(targetPos, aiManage.AiRoleList[i].transform.position) < 10)
                 {
-                    IS_SAFE = false;   //离AI角色太近
+                    isSafe = false;   //离AI角色太近
                     break;
                 }
                 else
                 {
-                    IS_SAFE = true;
+                    isSafe = true;
                 }
             }
-            if (IS_SAFE)
+            if (isSafe)
             {
-                FREE = false;  //位置安全，不再重新选取
+                needPick = false;  //位置安全，不再重新选取
             }
         }
-        _mainRole.riseAgain(tagPos);
+        _mainRole.riseAgain(targetPos);
         CurrentGameState = GameState.InGame;
     }
 
@@ -222,7 +222,7 @@ public class GameManage : SingleClass<GameManage>
         int gem = (int)_mainRole.getScore();
         if (!string.IsNullOrEmpty(arena.rankAward))
         {
-            gem += arena.getRankAward(MainRoleRanK);
+            gem += arena.getRankAward(MainRoleRank);
         }
         User.Manage.Gem += gem;
         User.Manage.GameNum++;

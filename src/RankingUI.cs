@@ -37,7 +37,7 @@ public class RankingUI : MonoBehaviour
                 rankingArray[i].showItem(roles[i], i + 1, spriteArray[i]);
             if (roles[i] == SingleClass<GameManage>.Interface.MainRole)
             {
-                SingleClass<GameManage>.Interface.MainRoleRanK = i + 1;
+                SingleClass<GameManage>.Interface.MainRoleRank = i + 1;
                 myselfRan.showItem(roles[i], i + 1, i < 3 ? spriteArray[i] : null);
             }
         }

@@ -222,16 +222,16 @@ public class User
     /// <param name="skinId"></param>
     public void addSkin(int skinId)
     {
-        bool FREE = true;
+        bool isNew = true;
         for (int i = 0; i < UserSkinArray.Length; i++)
         {
             if (UserSkinArray[i].Equals(skinId))
             {
-                FREE = false;
+                isNew = false;
                 break;
             }
         }
-        if (FREE)
+        if (isNew)
         {
             skins = _Skins + "+" + skinId;
             PlayerPrefsExtend.Save("user", User.Manage);
