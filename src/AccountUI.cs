@@ -27,7 +27,7 @@ public class AccountUI : MonoBehaviour
         hitText.text = "+" + SingleClass<GameManage>.Interface.MainRole.getHit();
         awordText.text = "+" + SingleClass<GameManage>.Interface.MainRole.getScore();
         isCanShowBag = Random.Range(1, 11) < 4;
-        GA_Ctrl.SettlementScreeneviveloaded(SingleClass<GameManage>.Interface.IsRewardVideoAdLoaded);
+        GA_Ctrl.SettlementScreenReviveloaded(SingleClass<GameManage>.Interface.IsRewardVideoAdLoaded);
         onRewardVideoAdStatusChange(SingleClass<GameManage>.Interface.IsRewardVideoAdLoaded);
         ZALNERIO.AdCtrl.Instance.ShowNativeAd();
         gameObject.SetActive(true);
@@ -55,12 +55,12 @@ public class AccountUI : MonoBehaviour
     {
         SoundManager.Manage.playEffectById((int)SoundClip.Button);
         GA_Ctrl.click_SettlementExperienceGift();
-        ZALNERIO.AdCtrl.Instance.ShowRewardVideoAd(onResulit_restart);
+        ZALNERIO.AdCtrl.Instance.ShowRewardVideoAd(onResult_restart);
     }
 
-    private void onResulit_restart(bool resulit)
+    private void onResult_restart(bool result)
     {
-        if (resulit)
+        if (result)
         {
             ZALNERIO.AdCtrl.Instance.HideNativeAd();
             SingleClass<GameManage>.Interface.IsBigger = true;
@@ -72,12 +72,12 @@ public class AccountUI : MonoBehaviour
     public void btnCallBack_GetGift()
     {
         GA_Ctrl.click_SettlementCoinGift();
-        ZALNERIO.AdCtrl.Instance.ShowRewardVideoAd(onResulit_giftBag);
+        ZALNERIO.AdCtrl.Instance.ShowRewardVideoAd(onResult_giftBag);
     }
 
-    private void onResulit_giftBag(bool resulit)
+    private void onResult_giftBag(bool result)
     {
-        if (resulit)
+        if (result)
         {
             isCanShowBag = false;
             User.Manage.Gem += Random.Range(50, 81);

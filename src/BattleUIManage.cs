@@ -99,7 +99,7 @@ public class BattleUIManage : MonoBehaviour
     private void Awake()
     {
         EventManage.Manage.AddEventListener(EventKey.PlayRoleChange, setMainPlayer);
-        EventManage.Manage.AddEventListener(EventKey.PlayRoleDataChange, upRoleDate);
+        EventManage.Manage.AddEventListener(EventKey.PlayRoleDataChange, upRoleData);
         EventManage.Manage.AddEventListener(EventKey.PlayRoleWeight, upRoleWeight);      
         EventManage.Manage.AddEventListener(EventKey.RoleDataChange, upRankingData);     
         EventManage.Manage.AddEventListener(EventKey.RoleBySlain, showRadio);
@@ -111,9 +111,7 @@ public class BattleUIManage : MonoBehaviour
         rankingItemArray = new RankingItem[rankingGoArray.Length];
         for (int i = 0; i < rankingGoArray.Length; i++)
         {
-            RankingItem rankingItem = null;
-            rankingItem = rankingGoArray[i].AddComponent<RankingItem>();
-            rankingItemArray[i] = rankingItem;
+            rankingItemArray[i] = rankingGoArray[i].AddComponent<RankingItem>();
         }
 
         playerRanking = player.AddComponent<RankingItem>();
@@ -126,7 +124,7 @@ public class BattleUIManage : MonoBehaviour
     /// </summary>
     void init(object obj)
     {
-        ArenaData arenanData = (ArenaData)obj;
+        ArenaData arenaData = (ArenaData)obj;
 
         gameObject.SetActive(true);
         isCountdown = false;
@@ -136,10 +134,10 @@ public class BattleUIManage : MonoBehaviour
         // into this match.
         CancelInvoke();
         StopAllCoroutines();
-        if (arenanData.existsTime > 0)
+        if (arenaData.existsTime > 0)
         {
             timer.transform.parent.gameObject.SetActive(true);
-            StartCoroutine(upDateTime(arenanData.existsTime));
+            StartCoroutine(upDateTime(arenaData.existsTime));
         }
         else
         {
@@ -148,8 +146,8 @@ public class BattleUIManage : MonoBehaviour
 
 
         // Arena mask 1 selects the first overlay; any other value selects the second.
-        shMask.SetActive(arenanData.mask == 1);
-        puMask.SetActive(arenanData.mask != 1);
+        shMask.SetActive(arenaData.mask == 1);
+        puMask.SetActive(arenaData.mask != 1);
         skill_SpeedUp.reset();
         playerRanking.showItem(null);
         for (int i = 0; i < rankingItemArray.Length; i++)
@@ -162,7 +160,7 @@ public class BattleUIManage : MonoBehaviour
         AdCtrl.Instance.HideNativeAd();
     }
 
-    void upRoleDate(object obj)
+    void upRoleData(object obj)
     {
         Role role = (Role)obj;
         scoreText.text = string.Format("SCORE: {0:F0}", role.getScore());
@@ -221,7 +219,7 @@ public class BattleUIManage : MonoBehaviour
             timer.text = string.Format("{0:D} : {1:D}", ts.Minutes, ts.Seconds);
 
             // True once arenaTime is 9 or less.
-            isCountdown = arenaTime < 10 ? true : false;
+            isCountdown = arenaTime < 10;
             yield return new WaitForSeconds(1);
         }
         EventManage.Manage.InvokeEvent(EventKey.GameOver, null);
@@ -234,10 +232,10 @@ public class BattleUIManage : MonoBehaviour
     /// </summary>
     void onPlayRoleDie(object obj)
     {
-        bool r_isLoaded = GameManage.Interface.IsRewardVideoAdLoaded;
-        if (isCanRecur) { GA_Ctrl.ScreenReviveloaded(r_isLoaded); }
+        bool isLoaded = GameManage.Interface.IsRewardVideoAdLoaded;
+        if (isCanRecur) { GA_Ctrl.ScreenReviveloaded(isLoaded); }
 
-        if (isCanRecur && !isCountdown && r_isLoaded )
+        if (isCanRecur && !isCountdown && isLoaded )
         {
             isCanRecur = false;
             riseAgainUI.show();
@@ -311,7 +309,7 @@ public class BattleUIManage : MonoBehaviour
         setJoyStickMoveEvent(mainRole.doMove);
         skill_SpeedUp.init(mainRole.speedUpCallBack);
         skill_Clone.init(mainRole.doRoleCloned, mainRole.showCloneShade);
-        upRoleDate(mainRole);
+        upRoleData(mainRole);
     }
 
     void setJoyStickMoveEvent(Action<Vector3> joyStickMoveCallBack)

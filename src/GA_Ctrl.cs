@@ -190,7 +190,7 @@ public class GA_Ctrl  {
     /// 结算界面进入时，广告是否加载成功
     /// </summary>
     /// <param name="state">广告是否加载成功</param>
-    public static void SettlementScreeneviveloaded(bool state)
+    public static void SettlementScreenReviveloaded(bool state)
     {
         ZALNERIO.AnalyticsCtrl.PostEvent("SettlementScreen", "Screeneviveloaded", string.Empty + state);
     }

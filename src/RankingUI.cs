@@ -42,7 +42,7 @@ public class RankingUI : MonoBehaviour
             }
         }
         roles.Remove(SingleClass<GameManage>.Interface.MainRole);
-        GA_Ctrl.SettlementScreeneviveloaded(SingleClass<GameManage>.Interface.IsRewardVideoAdLoaded);
+        GA_Ctrl.SettlementScreenReviveloaded(SingleClass<GameManage>.Interface.IsRewardVideoAdLoaded);
         onRewardVideoAdStatusChange(SingleClass<GameManage>.Interface.IsRewardVideoAdLoaded);
     }
 
@@ -65,13 +65,13 @@ public class RankingUI : MonoBehaviour
         SoundManager.Manage.playEffectById((int)SoundClip.Button);
         bigGo.SetActive(false);
         GA_Ctrl.click_SettlementExperienceGift();
-        ZALNERIO.AdCtrl.Instance.ShowRewardVideoAd(onResulit_restart);
+        ZALNERIO.AdCtrl.Instance.ShowRewardVideoAd(onResult_restart);
     }
 
-    private void onResulit_restart(bool resulit)
+    private void onResult_restart(bool result)
     {
         gameObject.SetActive(false);
-        if (resulit)
+        if (result)
         {
             ZALNERIO.AdCtrl.Instance.HideNativeAd();
             SingleClass<GameManage>.Interface.IsBigger = true;

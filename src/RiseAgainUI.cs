@@ -39,13 +39,13 @@ public class RiseAgainUI : MonoBehaviour
         SoundManager.Manage.playEffectById((int)SoundClip.Button);
         isLook = true;
         GA_Ctrl.click_Revive();
-        ZALNERIO.AdCtrl.Instance.ShowRewardVideoAd(onResulit_Again);
+        ZALNERIO.AdCtrl.Instance.ShowRewardVideoAd(onResult_Again);
         gameObject.SetActive(false);
     }
 
-    private void onResulit_Again(bool resulit)
+    private void onResult_Again(bool result)
     {
-        if (resulit)
+        if (result)
             BaseManage<EventManage>.Manage.InvokeEvent(EventKey.PlayRoleRiseAgain, null);
         else
             BaseManage<EventManage>.Manage.InvokeEvent(EventKey.GameOver, null);

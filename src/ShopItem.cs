@@ -11,7 +11,7 @@ public class ShopItem : MonoBehaviour {
     //图标
     RawImage itemIcon;
     //价格
-    Text itemPirce;
+    Text itemPrice;
     //是否能购买
     bool isUnBuy;
     //是否能看视频获取
@@ -40,13 +40,13 @@ public class ShopItem : MonoBehaviour {
         if(itemName == null) {
             itemName = transform.Find("name").GetComponent<Text>();
             itemIcon = transform.Find("icon").GetComponent<RawImage>();
-            itemPirce = transform.Find("buyBtn/Price/Text").GetComponent<Text>();
+            itemPrice = transform.Find("buyBtn/Price/Text").GetComponent<Text>();
             tailing = transform.Find("Tailing").gameObject;
             video= transform.Find("buyBtn/video").gameObject;
             {
                 useSkin = transform.Find("skinTg/Use").gameObject;
                 inUseSkin = transform.Find("skinTg/InUse").gameObject;
-                buyBtn = transform.Find("buyBtn").GetComponent<Button>() as Button;
+                buyBtn = transform.Find("buyBtn").GetComponent<Button>();
                 buyBtn.onClick.AddListener(() => {
                     SoundManager.Manage.playEffectById((int)SoundClip.Button);
                     if(isSeeVideo) {
@@ -55,7 +55,7 @@ public class ShopItem : MonoBehaviour {
                         btnCallBack_BUY(data);
                     }
                 });
-                skinTg = transform.Find("skinTg").GetComponent<Toggle>() as Toggle;
+                skinTg = transform.Find("skinTg").GetComponent<Toggle>();
                 skinTg.onValueChanged.AddListener((arg0) => {
                     SoundManager.Manage.playEffectById((int)SoundClip.Button);
                     if(arg0) {
@@ -71,7 +71,7 @@ public class ShopItem : MonoBehaviour {
             {
                 useTailing = transform.Find("tailingTg/Use").gameObject;
                 inUseTailing = transform.Find("tailingTg/InUse").gameObject;
-                tailingTg = transform.Find("tailingTg").GetComponent<Toggle>() as Toggle;
+                tailingTg = transform.Find("tailingTg").GetComponent<Toggle>();
                 tailingTg.onValueChanged.AddListener((arg0) => {
                     SoundManager.Manage.playEffectById((int)SoundClip.Button);
                     if(arg0) {
@@ -87,7 +87,7 @@ public class ShopItem : MonoBehaviour {
         }
         itemId = data.awardId;
         itemName.text = data.name;
-        itemPirce.text = data.Price + string.Empty;
+        itemPrice.text = data.Price + string.Empty;
         isUnBuy = data.Price == -1;
         isSeeVideo = data.Price == -2;
         video.SetActive(isSeeVideo);
@@ -95,9 +95,9 @@ public class ShopItem : MonoBehaviour {
         tailing.SetActive(itemType == (int)ItemDataType.Tailing);
         itemIcon.gameObject.SetActive(itemType != (int)ItemDataType.Tailing);
         if(itemType == (int)ItemDataType.Tailing) {//非Rold 皮肤类型
-            GameObject tw = LoadingManage.Manage.twDic[data.resource];
-            tw = Instantiate(tw);
-            tw.transform.SetParent(tailing.transform,false);
+            GameObject tailingGo = LoadingManage.Manage.twDic[data.resource];
+            tailingGo = Instantiate(tailingGo);
+            tailingGo.transform.SetParent(tailing.transform,false);
         } else {
             itemIcon.texture = Resources.Load<Texture>(string.Format("Role/Skin/Round_{0:D}", data.resource));
         }
@@ -156,18 +156,18 @@ public class ShopItem : MonoBehaviour {
     /// </summary>
     /// <param name="data"></param>
     private void btnCallBack_BUY(ShopData data) {
-        bool isTuue = false;
+        bool isBought = false;
         if(data.Price <= User.Manage.Gem) {
-            isTuue = true;
+            isBought = true;
             User.Manage.addSkin(data.awardId);
             User.Manage.Gem -= data.Price;
         }
         switch(data.type) {
             case (int)ItemDataType.Tailing:
-                GA_Ctrl.click_BuyTail(data.id.ToString(), isTuue);
+                GA_Ctrl.click_BuyTail(data.id.ToString(), isBought);
                 break;
             case (int)ItemDataType.Skin:
-                GA_Ctrl.click_BuySkin(data.id.ToString(), isTuue);
+                GA_Ctrl.click_BuySkin(data.id.ToString(), isBought);
                 break;
         }
     }
@@ -176,11 +176,11 @@ public class ShopItem : MonoBehaviour {
     /// </summary>
     private void btnCallBack_isSeeVideo(ShopData data) {
         if(SingleClass<GameManage>.Interface.IsRewardVideoAdLoaded) {
-            ZALNERIO.AdCtrl.Instance.ShowRewardVideoAd(onResulit_SeeVideo);
+            ZALNERIO.AdCtrl.Instance.ShowRewardVideoAd(onResult_SeeVideo);
         }
     }
-    private void onResulit_SeeVideo(bool resulit) {
-        if(resulit) {
+    private void onResult_SeeVideo(bool result) {
+        if(result) {
             User.Manage.addSkin(itemId);
             EventManage.Manage.InvokeEvent(EventKey.GemChange);
         }
@@ -188,10 +188,10 @@ public class ShopItem : MonoBehaviour {
     /// <summary>
     /// 广告准备状态改变回调
     /// </summary>
-    /// <param name="isTrue"></param>
-    public void rewardVideoAdStatusChange(bool isTrue) {
+    /// <param name="isLoaded"></param>
+    public void rewardVideoAdStatusChange(bool isLoaded) {
         if(isSeeVideo) {
-            buyBtn.interactable = isTrue;
+            buyBtn.interactable = isLoaded;
         }
     }
     private void onValueChange_skin() {

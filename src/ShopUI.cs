@@ -14,14 +14,14 @@ public class ShopUI : MonoBehaviour
     [SerializeField] [Tooltip("标签按钮")] private Toggle[] tgArray;
     [SerializeField] [Tooltip("按钮标题")] private Text[] tgTitle;
     private List<ShopItem> siList;
-    private Color highlighColor;
+    private Color highlightColor;
 
     public void showShop(int tgIndex)
     {
         if (siList == null)
         {
             create();
-            highlighColor = new Color(0.12156863f, 0.36862746f, 0.49411765f);
+            highlightColor = new Color(0.12156863f, 0.36862746f, 0.49411765f);
         }
         GA_Ctrl.click_Shop();
         gameObject.SetActive(true);
@@ -35,7 +35,7 @@ public class ShopUI : MonoBehaviour
     {
         if (!tgArray[index].isOn)
         {
-            tgTitle[index].color = highlighColor;
+            tgTitle[index].color = highlightColor;
             return;
         }
         tgTitle[index].color = Color.white;
