@@ -19,7 +19,7 @@ public class AIController
 
     float lastEndTime;
 
-    RobotActionData rad;
+    RobotActionData actionData;
 
     RobotActionData[] actionArray;
 
@@ -86,15 +86,15 @@ public class AIController
         
         lastActionIndex = lastActionIndex >= actionArray.Length ? 0 : lastActionIndex;
 
-        rad  = actionArray[lastActionIndex];
+        actionData  = actionArray[lastActionIndex];
 
         bool continueSearch = true;
-        switch (rad.parameter)
+        switch (actionData.parameter)
         {
             case 1:
-                targetRole = AIManage.Manage.getMonitoringRangeRole(role, rad.monitoringRange + role.roleData.eatNumReal / 2f,true);			
+                targetRole = AIManage.Manage.getMonitoringRangeRole(role, actionData.monitoringRange + role.roleData.eatNumReal / 2f,true);			
                 if (targetRole != null) {
-                    if (!targetRole.CurrentRoleState.Equals(RoleState.Die) && role.roleData.eatNumReal > rad.getCondition[0])
+                    if (!targetRole.CurrentRoleState.Equals(RoleState.Die) && role.roleData.eatNumReal > actionData.getCondition[0])
                     {
                         continueSearch = false;
 
@@ -103,9 +103,9 @@ public class AIController
                 }
                 break;
             case 2:
-                targetRole = AIManage.Manage.getMonitoringRangeRole(role, rad.monitoringRange + role.roleData.eatNumReal / 2f, false);			
+                targetRole = AIManage.Manage.getMonitoringRangeRole(role, actionData.monitoringRange + role.roleData.eatNumReal / 2f, false);			
                 if (targetRole != null) {
-                    if (!targetRole.CurrentRoleState.Equals(RoleState.Die) && role.roleData.eatNumReal > rad.getCondition[0])
+                    if (!targetRole.CurrentRoleState.Equals(RoleState.Die) && role.roleData.eatNumReal > actionData.getCondition[0])
                     {
                         continueSearch = false;
 
@@ -117,7 +117,7 @@ public class AIController
 
                 if (targetRole != null)
                 {
-                    if (!targetRole.CurrentRoleState.Equals(RoleState.Die) && role.roleData.eatNumReal / targetRole.roleData.eatNumReal < rad.getCondition[1])
+                    if (!targetRole.CurrentRoleState.Equals(RoleState.Die) && role.roleData.eatNumReal / targetRole.roleData.eatNumReal < actionData.getCondition[1])
                     {
                         continueSearch = false;
 
@@ -127,7 +127,7 @@ public class AIController
                 break;
             case 4:
                 if (targetRole != null) {
-                    if (!targetRole.CurrentRoleState.Equals(RoleState.Die) && role.roleData.eatNumReal / targetRole.roleData.eatNumReal > rad.getCondition[1])
+                    if (!targetRole.CurrentRoleState.Equals(RoleState.Die) && role.roleData.eatNumReal / targetRole.roleData.eatNumReal > actionData.getCondition[1])
                     {
                         continueSearch = false;
                         state = AIControllerState.TrackAI;
@@ -135,7 +135,7 @@ public class AIController
                 }
                 break;
             case 5:
-                if (role.roleData.eatNumReal <= rad.getCondition[0])
+                if (role.roleData.eatNumReal <= actionData.getCondition[0])
                 {
                     continueSearch = false;
                     state = AIControllerState.EatFood;
@@ -148,7 +148,7 @@ public class AIController
                 state = AIControllerState.Track;
                 break;
             case 8:
-                targetRole = AIManage.Manage.getMonitoringRangeRole(role, rad.monitoringRange + role.roleData.eatNumReal / 2f, true);			
+                targetRole = AIManage.Manage.getMonitoringRangeRole(role, actionData.monitoringRange + role.roleData.eatNumReal / 2f, true);			
                 continueSearch=false;
                 state = AIControllerState.Idle;
                 break;
@@ -162,7 +162,7 @@ public class AIController
         {
             if (role == null || role.parent == null || role.CurrentRoleState.Equals(RoleState.Die))
             {
-                lastEndTime = UnityEngine.Time.realtimeSinceStartup + rad.time;
+                lastEndTime = UnityEngine.Time.realtimeSinceStartup + actionData.time;
 
                 return state;
             }
@@ -173,7 +173,7 @@ public class AIController
         }
         else
         {
-            lastEndTime = UnityEngine.Time.realtimeSinceStartup + rad.time;
+            lastEndTime = UnityEngine.Time.realtimeSinceStartup + actionData.time;
 
             return state;
         }
@@ -270,7 +270,7 @@ public class AIController
 
                 break;
             case AIControllerState.Elude:
-                if (JudgeTheDis(role.MainRolePosition, targetRole.MainRolePosition, rad.getCondition[2]))
+                if (JudgeTheDis(role.MainRolePosition, targetRole.MainRolePosition, actionData.getCondition[2]))
                 {
                     orientationVec = -towardTheTarget(targetRole.MainRolePosition + new Vector3 (UnityEngine.Random.Range(0,10),UnityEngine.Random.Range(0,10),0));
                 }
@@ -278,7 +278,7 @@ public class AIController
 
                 break;
             case AIControllerState.TrackAI:
-                if (JudgeTheDis(role.MainRolePosition, targetRole.MainRolePosition, rad.getCondition[2])&&role.roleData.eatNumReal/targetRole.roleData.eatNumReal>rad.getCondition[1]) {
+                if (JudgeTheDis(role.MainRolePosition, targetRole.MainRolePosition, actionData.getCondition[2])&&role.roleData.eatNumReal/targetRole.roleData.eatNumReal>actionData.getCondition[1]) {
                     orientationVec = towardTheTarget(targetRole.MainRolePosition);
                 }else{
                     lastEndTime=0;
@@ -296,7 +296,7 @@ public class AIController
                         vec.z = 0;
                         orientationVec = towardTheTarget(vec);
                     }
-                    targetRole = AIManage.Manage.getMonitoringRangeRole(role, rad.monitoringRange + role.roleData.eatNumReal / 2f, true); 
+                    targetRole = AIManage.Manage.getMonitoringRangeRole(role, actionData.monitoringRange + role.roleData.eatNumReal / 2f, true); 
                 }
                 else {
                     lastEndTime=0;

@@ -37,7 +37,7 @@ public class CameraManage : MonoBehaviour
         Role role = (Role)obj;
         target = role.transform;
         onMainRoleScaleChange(role.roleData.eatNumReal);
-        transform.position = confineCameraPostion(target.position);
+        transform.position = confineCameraPosition(target.position);
     }
 
     void setPosChangeWay()
@@ -50,8 +50,7 @@ public class CameraManage : MonoBehaviour
         // The payload must be a boxed float, because the unboxing cast fails for any other type.
         // Example: 50 gives 5.4 + 50 * 0.02 = 6.4.
         float scale = (float)obj;
-        float to = 5.4f;    
-        to = 5.4f + (scale * 0.2f / 10f);
+        float to = 5.4f + (scale * 0.2f / 10f);
 
         if (maxOrthographicSize != to)
         {
@@ -88,7 +87,7 @@ public class CameraManage : MonoBehaviour
         }
     }
 
-    Vector3 confineCameraPostion(Vector3 targetPos)
+    Vector3 confineCameraPosition(Vector3 targetPos)
     {
 
         float Cx = Mathf.Clamp(targetPos.x, -allowPos.x, allowPos.x);     
@@ -103,11 +102,11 @@ public class CameraManage : MonoBehaviour
         {
            // Each frame covers a deltaTime * 3 share of the remaining distance, which gives an
            // eased follow.
-           transform.position = Vector3.Lerp(transform.position, confineCameraPostion(targetPos), Time.deltaTime * 3);
+           transform.position = Vector3.Lerp(transform.position, confineCameraPosition(targetPos), Time.deltaTime * 3);
         }
         else
         {
-            transform.position = confineCameraPostion(targetPos);
+            transform.position = confineCameraPosition(targetPos);
         }
     }
 }

@@ -49,7 +49,7 @@ public enum EventKey {
     //战斗内容初始化
     BattleInit,
     //获得奖励
-    GetAWard = 4001,
+    GetAward = 4001,
     //切换皮肤
     ChangeSkin,
     //宝石改变

@@ -8,7 +8,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using AudienceNetwork;
-using Events = System.Collections.Generic;
 
 [RequireComponent(typeof(CanvasRenderer), typeof(RectTransform))]
 public class FB_NativeAd : MonoBehaviour

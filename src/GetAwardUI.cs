@@ -14,7 +14,7 @@ public class GetAwardUI : MonoBehaviour
 
     private void Awake()
     {
-        BaseManage<EventManage>.Manage.AddEventListener(EventKey.GetAWard, showAward);
+        BaseManage<EventManage>.Manage.AddEventListener(EventKey.GetAward, showAward);
         gameObject.SetActive(false);
     }
 

@@ -18,7 +18,7 @@ public class GiftUI : MonoBehaviour
         User.Manage.setNextGetGiftTime(packageData.waitTime);
         SingleClass<GameManage>.Interface.isGetAwardForGift = true;
         User.Manage.addSkin(packageData.awardData[0]);
-        BaseManage<EventManage>.Manage.InvokeEvent(EventKey.GetAWard, packageData.awardData[0]);
+        BaseManage<EventManage>.Manage.InvokeEvent(EventKey.GetAward, packageData.awardData[0]);
         gameObject.SetActive(false);
     }
 }

@@ -185,7 +185,7 @@ public class HallUIManage:MonoBehaviour
                 User.Manage.setNextGetGiftTime(data.waitTime);
                 SingleClass<GameManage>.Interface.isGetAwardForGift = true;
                 User.Manage.addSkin(data.awardData[0]);
-                BaseManage<EventManage>.Manage.InvokeEvent(EventKey.GetAWard, data.awardData[0]);
+                BaseManage<EventManage>.Manage.InvokeEvent(EventKey.GetAward, data.awardData[0]);
             });
 
         }

@@ -23,7 +23,7 @@ public class JoyStick : MonoBehaviour
 
     private RectTransform rtf;
     private float screenWidth;//可操作区域宽度（屏幕宽度的70%）
-    private float TempSqrDiameter = 10000f;
+    private float SqrDiameter = 10000f;
     private float Diameter = 100f;
     private float MinDiameter = 4f;
     private Vector3 lastMousePosition = Vector3.zero;
@@ -107,7 +107,7 @@ public class JoyStick : MonoBehaviour
         {
             if (screenPos.sqrMagnitude >= MinDiameter)
             {
-                if (screenPos.sqrMagnitude >= TempSqrDiameter)
+                if (screenPos.sqrMagnitude >= SqrDiameter)
                 {
                     screenPos = screenPos.normalized * Diameter;
                 }

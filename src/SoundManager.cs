@@ -8,7 +8,7 @@ public class SoundManager : MonoBehaviour
 {
     private AudioSource bgmAS;
     private List<AudioSource> effectASList;
-    private Dictionary<int, AudioClip> audioClipArray;
+    private Dictionary<int, AudioClip> audioClipDic;
     private static bool _locked;
     private static SoundManager _manage;
     private string PP_SOUND_PLAY_STATE = "ppSoundPlayState";
@@ -34,7 +34,7 @@ public class SoundManager : MonoBehaviour
     private void Awake()
     {
         effectASList = new List<AudioSource>();
-        audioClipArray = new Dictionary<int, AudioClip>();
+        audioClipDic = new Dictionary<int, AudioClip>();
         bgmAS = createAudioSource();
         bgmAS.playOnAwake = false;
         bgmAS.loop = true;
@@ -172,17 +172,17 @@ public class SoundManager : MonoBehaviour
 
     private AudioClip getAudioClipById(int id)
     {
-        if (!audioClipArray.ContainsKey(id))
+        if (!audioClipDic.ContainsKey(id))
         {
             var clip = Resources.Load<AudioClip>("Sound/" + id);
-            audioClipArray.Add(id, clip);
+            audioClipDic.Add(id, clip);
         }
-        return audioClipArray[id];
+        return audioClipDic[id];
     }
 
     public void loadGameSceneBGM(int clipId, AudioClip clip)
     {
-        if (!audioClipArray.ContainsKey(clipId))
-            audioClipArray.Add(clipId, clip);
+        if (!audioClipDic.ContainsKey(clipId))
+            audioClipDic.Add(clipId, clip);
     }
 }

@@ -15,33 +15,33 @@ public class TailingManage : BaseManage<TailingManage>
         tailingPool = new Dictionary<int, Queue<GameObject>>();
     }
 
-    public GameObject getTailingInPool(int tailngKey)
+    public GameObject getTailingInPool(int tailingKey)
     {
-        if (!tailingPool.ContainsKey(tailngKey))
-            tailingPool.Add(tailngKey, new Queue<GameObject>());
+        if (!tailingPool.ContainsKey(tailingKey))
+            tailingPool.Add(tailingKey, new Queue<GameObject>());
         GameObject tailing;
-        if (tailingPool[tailngKey].Count > 0)
+        if (tailingPool[tailingKey].Count > 0)
         {
-            tailing = tailingPool[tailngKey].Dequeue();
+            tailing = tailingPool[tailingKey].Dequeue();
         }
         else
         {
-            if (!prefabsDic.ContainsKey(tailngKey))
+            if (!prefabsDic.ContainsKey(tailingKey))
             {
-                var prefab = Resources.Load<GameObject>(string.Format("Role/TuoWei/tuowei_{0:D}", tailngKey));
-                prefabsDic.Add(tailngKey, prefab);
+                var prefab = Resources.Load<GameObject>(string.Format("Role/TuoWei/tuowei_{0:D}", tailingKey));
+                prefabsDic.Add(tailingKey, prefab);
             }
-            tailing = Object.Instantiate(prefabsDic[tailngKey]);
+            tailing = Object.Instantiate(prefabsDic[tailingKey]);
         }
         return tailing;
     }
 
-    public void objectIntoCemetery(int tailngKey, GameObject tailng)
+    public void objectIntoCemetery(int tailingKey, GameObject tailing)
     {
-        if (tailingPool.ContainsKey(tailngKey))
+        if (tailingPool.ContainsKey(tailingKey))
         {
-            tailng.SetActive(false);
-            tailingPool[tailngKey].Enqueue(tailng);
+            tailing.SetActive(false);
+            tailingPool[tailingKey].Enqueue(tailing);
         }
     }
 }

@@ -22,7 +22,7 @@ namespace ZALNERIO
         public static string appKey = "YOUR_IRONSOURCE_APP_KEY";
 
         public FB_NativeAd _NativeAd;
-        private IS_Interstitial _Interstitia;
+        private IS_Interstitial _Interstitial;
         private IS_RewardedVideo _RewardedVideo;
 
         public event System.Action OnRewardVideoAdStatusChange;
@@ -66,8 +66,8 @@ namespace ZALNERIO
             // run after it.
             IronSource.Agent.init(appKey);
 
-            _Interstitia = new IS_Interstitial();
-            _Interstitia.Init();
+            _Interstitial = new IS_Interstitial();
+            _Interstitial.Init();
 
             _RewardedVideo = new IS_RewardedVideo();
             _RewardedVideo.PlayStatusChanged += OnRewardAdStatusChange;
@@ -98,7 +98,7 @@ namespace ZALNERIO
         {
             while (true)
             {
-                _Interstitia.LoadInterstitial();
+                _Interstitial.LoadInterstitial();
                 yield return new WaitForSeconds(30);
             }
         }
@@ -108,7 +108,7 @@ namespace ZALNERIO
         /// </summary>
         public void ShowInterAd()
         {
-            _Interstitia.ShowInterstitial();
+            _Interstitial.ShowInterstitial();
         }
 
         private void LoadRewardVideoAd()
@@ -158,7 +158,6 @@ namespace ZALNERIO
             _NativeAd.Hide();
         }
 
-        #region FaceBook
         #region Facebook
 
         private void InitCallback()
@@ -192,7 +191,6 @@ namespace ZALNERIO
             }
         }
 
-        #endregion
         #endregion
     }
 }
