@@ -148,7 +148,7 @@ public class FoodManage : ObjectManage<Food>
         foodSurvival.Add(food);
         return food;
     }
-    protected override Food onNeedeCreateNewObject(int typeIndex)
+    protected override Food onNeedCreateNewObject(int typeIndex)
     {
         GameObject go = Instantiate(foodPrefabs);
         go.transform.SetParent(transform, false);

@@ -200,10 +200,10 @@ public class HallUIManage:MonoBehaviour
     /// <returns></returns>
     private IEnumerator upGiftTime()
     {
-        DateTime pauseT = Convert.ToDateTime(User.Manage.nextGetGiftTime);
-        DateTime resumeT = System.DateTime.Now;
-        TimeSpan ts1 = new TimeSpan(pauseT.Ticks);
-        TimeSpan ts2 = new TimeSpan(resumeT.Ticks);
+        DateTime nextGiftTime = Convert.ToDateTime(User.Manage.nextGetGiftTime);
+        DateTime now = System.DateTime.Now;
+        TimeSpan ts1 = new TimeSpan(nextGiftTime.Ticks);
+        TimeSpan ts2 = new TimeSpan(now.Ticks);
         TimeSpan tsSub = ts1.Subtract(ts2);
         int seconds = (int)tsSub.TotalSeconds;
         giftCtrl.raycastTarget = false;

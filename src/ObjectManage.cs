@@ -52,13 +52,13 @@ public abstract class ObjectManage<T> : MonoBehaviour where T : ObjectManageItem
         }
         else
         {
-            item = onNeedeCreateNewObject(typeIndex);
+            item = onNeedCreateNewObject(typeIndex);
             item.itemType = typeIndex;
         }
         item.gameObject.SetActive(true);
         return item;
     }
-    protected abstract T onNeedeCreateNewObject(int typeIndex);
+    protected abstract T onNeedCreateNewObject(int typeIndex);
 
 
     protected void objectIntoCemetery(T t)

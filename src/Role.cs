@@ -281,7 +281,7 @@ public abstract class Role : ObjectManageItem
                         break;
                     case RoleState.InvincibleState:
                         {
-                            // Deactivating the GameObject on death stops a running wasteOflife
+                            // Deactivating the GameObject on death stops a running wasteOfLife
                             // coroutine and leaves the flag set, so clearing it here lets
                             // updateRoleCubage start a new drain after a respawn or revive.
                             isInWaste = false;
@@ -497,7 +497,7 @@ public abstract class Role : ObjectManageItem
         // from starting while one runs.
         if (IsAiControl == false && roleData.eatNumReal > 600 && isInWaste == false)
         {
-            StartCoroutine(wasteOflife());
+            StartCoroutine(wasteOfLife());
         }
     }
 
@@ -591,7 +591,7 @@ public abstract class Role : ObjectManageItem
     /// 吃量超过上限时逐步消耗
     /// </summary>
     /// <returns></returns>
-    private IEnumerator wasteOflife()
+    private IEnumerator wasteOfLife()
     {
         // Calls changeEatNum with -1 once per second and ends only once that brings eatNumReal to
         // 600 or below, so 650 takes about 50 seconds to drain.

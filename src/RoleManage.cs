@@ -25,7 +25,7 @@ public class RoleManage : ObjectManage<Role>
         return role;
     }
 
-    protected override Role onNeedeCreateNewObject(int typeIndex)
+    protected override Role onNeedCreateNewObject(int typeIndex)
     {
         GameObject go = null;
         if (typeIndex == 1)

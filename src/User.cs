@@ -156,10 +156,10 @@ public class User
         }
         else
         {
-            DateTime pauseT = Convert.ToDateTime(loginTime);
-            DateTime resumeT = DateTime.Now;
-            TimeSpan ts1 = new TimeSpan(pauseT.Ticks);
-            TimeSpan ts2 = new TimeSpan(resumeT.Ticks);
+            DateTime lastLoginTime = Convert.ToDateTime(loginTime);
+            DateTime now = DateTime.Now;
+            TimeSpan ts1 = new TimeSpan(lastLoginTime.Ticks);
+            TimeSpan ts2 = new TimeSpan(now.Ticks);
             TimeSpan tsSub = ts1.Subtract(ts2).Duration();
             if (tsSub.Days >= 1)
             {
