@@ -142,7 +142,7 @@ public class AIController
                 }
                 break;
             case 6:
-                targetRole = SingleClass<GameManage>.Interface.MainRole;
+                targetRole = SingleClass<GameManage>.Instance.MainRole;
                 isMerge = false;
                 continueSearch = false;
                 state = AIControllerState.Track;
@@ -320,7 +320,7 @@ public class AIController
         {
             if (UnityEngine.Time.realtimeSinceStartup - pauseStartTime > 2f)
             {
-                orientationVec = towardTheTarget(SingleClass<GameManage>.Interface.MainRole.MainRolePosition);
+                orientationVec = towardTheTarget(SingleClass<GameManage>.Instance.MainRole.MainRolePosition);
             }
         }
         else {

@@ -47,7 +47,7 @@ public class AIManage : MonoBehaviour
     public void initAI(int[] robotIds)
     {
         //回收上一局的机器人和它们的分身（包括等待复活的）
-        RoleManage roleManage = SingleClass<GameManage>.Interface.roleManage;
+        RoleManage roleManage = SingleClass<GameManage>.Instance.roleManage;
         for (int i = 0; i < aiRoleList.Count; i++)
         {
             Role oldRole = aiRoleList[i];
@@ -107,7 +107,7 @@ public class AIManage : MonoBehaviour
         float minDis = range;
         for (int i = 0; i <= aiRoleList.Count; i++)
         {
-            Role target = i < aiRoleList.Count ? aiRoleList[i] : SingleClass<GameManage>.Interface.MainRole;
+            Role target = i < aiRoleList.Count ? aiRoleList[i] : SingleClass<GameManage>.Instance.MainRole;
             if (target == null || target == role || !isLiveRoot(target))
             {
                 continue;

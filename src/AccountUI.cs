@@ -24,11 +24,11 @@ public class AccountUI : MonoBehaviour
 
     public void show()
     {
-        hitText.text = "+" + SingleClass<GameManage>.Interface.MainRole.getHit();
-        awordText.text = "+" + SingleClass<GameManage>.Interface.MainRole.getScore();
+        hitText.text = "+" + SingleClass<GameManage>.Instance.MainRole.getHit();
+        awordText.text = "+" + SingleClass<GameManage>.Instance.MainRole.getScore();
         isCanShowBag = Random.Range(1, 11) < 4;
-        GA_Ctrl.SettlementScreenReviveloaded(SingleClass<GameManage>.Interface.IsRewardVideoAdLoaded);
-        onRewardVideoAdStatusChange(SingleClass<GameManage>.Interface.IsRewardVideoAdLoaded);
+        GA_Ctrl.SettlementScreenReviveloaded(SingleClass<GameManage>.Instance.IsRewardVideoAdLoaded);
+        onRewardVideoAdStatusChange(SingleClass<GameManage>.Instance.IsRewardVideoAdLoaded);
         ZALNERIO.AdCtrl.Instance.ShowNativeAd();
         gameObject.SetActive(true);
     }
@@ -47,7 +47,7 @@ public class AccountUI : MonoBehaviour
         SoundManager.Manage.playEffectById((int)SoundClip.Button);
         GA_Ctrl.click_SettlementRestart();
         ZALNERIO.AdCtrl.Instance.HideNativeAd();
-        BaseManage<EventManage>.Manage.InvokeEvent(EventKey.GameEnterArena, SingleClass<GameManage>.Interface.ArenaId);
+        BaseManage<EventManage>.Manage.InvokeEvent(EventKey.GameEnterArena, SingleClass<GameManage>.Instance.ArenaId);
         gameObject.SetActive(false);
     }
 
@@ -63,8 +63,8 @@ public class AccountUI : MonoBehaviour
         if (result)
         {
             ZALNERIO.AdCtrl.Instance.HideNativeAd();
-            SingleClass<GameManage>.Interface.IsBigger = true;
-            BaseManage<EventManage>.Manage.InvokeEvent(EventKey.GameEnterArena, SingleClass<GameManage>.Interface.ArenaId);
+            SingleClass<GameManage>.Instance.IsBigger = true;
+            BaseManage<EventManage>.Manage.InvokeEvent(EventKey.GameEnterArena, SingleClass<GameManage>.Instance.ArenaId);
             gameObject.SetActive(false);
         }
     }

@@ -180,7 +180,7 @@ public class BattleUIManage : MonoBehaviour
         List<Role> roles = AIManage.Manage.AiRoleList;
         // The main role joins the shared AI list only for sorting and is removed at the end. The
         // list is left holding just the AI roles, now in score order.
-        roles.Add(GameManage.Interface.MainRole);
+        roles.Add(GameManage.Instance.MainRole);
 
         // Sorts by descending score, so index 0 is the leader.
         roles.Sort((Role x, Role y) => { return y.getScore().CompareTo(x.getScore()); });
@@ -192,13 +192,13 @@ public class BattleUIManage : MonoBehaviour
                 rankingItemArray[i].showItem(roles[i]);
             }
 
-            if (roles[i] == GameManage.Interface.MainRole)
+            if (roles[i] == GameManage.Instance.MainRole)
             {
                 playerRanking.showItem(roles[i], i);
             }
         }
 
-        roles.Remove(GameManage.Interface.MainRole);
+        roles.Remove(GameManage.Instance.MainRole);
     }
 
 
@@ -211,7 +211,7 @@ public class BattleUIManage : MonoBehaviour
     {
         while (arenaTime > 0)
         {
-            if (!GameManage.Interface.GameStop)
+            if (!GameManage.Instance.GameStop)
             {
                 arenaTime--;
             }
@@ -232,7 +232,7 @@ public class BattleUIManage : MonoBehaviour
     /// </summary>
     void onPlayRoleDie(object obj)
     {
-        bool isLoaded = GameManage.Interface.IsRewardVideoAdLoaded;
+        bool isLoaded = GameManage.Instance.IsRewardVideoAdLoaded;
         if (isCanRecur) { GA_Ctrl.ScreenReviveloaded(isLoaded); }
 
         if (isCanRecur && !isCountdown && isLoaded )
@@ -255,18 +255,18 @@ public class BattleUIManage : MonoBehaviour
     /// </summary>
     void endGame(object obj)
     {
-        if (GameManage.Interface.UnShowInter.Equals(2))
+        if (GameManage.Instance.UnShowInter.Equals(2))
         {
-            GameManage.Interface.UnShowInter = 0;
+            GameManage.Instance.UnShowInter = 0;
             AdCtrl.Instance.ShowInterAd();
         }
-        else if (Time.realtimeSinceStartup - GameManage.Interface.StartGameTime > 30 )
+        else if (Time.realtimeSinceStartup - GameManage.Instance.StartGameTime > 30 )
         {
-            GameManage.Interface.UnShowInter = 0;
+            GameManage.Instance.UnShowInter = 0;
             AdCtrl.Instance.ShowInterAd();
         }
         else {
-            GameManage.Interface.UnShowInter++;
+            GameManage.Instance.UnShowInter++;
         }
 
         // The gift pop-up needs ShowGiftvideo at 0 and the PlayerPrefs flag unset; both are set
@@ -283,7 +283,7 @@ public class BattleUIManage : MonoBehaviour
 
         // Arenas with an empty rankAward get the plain results panel; all others get the ranking
         // reward panel.
-        ArenaData arena = DataManage.Manage.getTable<ArenaData>().getData(GameManage.Interface.ArenaId);
+        ArenaData arena = DataManage.Manage.getTable<ArenaData>().getData(GameManage.Instance.ArenaId);
         if (string.IsNullOrEmpty(arena.rankAward))
         {
             accountUI.show();

@@ -25,7 +25,7 @@ public class Combo : MonoBehaviour
 
     private void showCombo(object obj)
     {
-        Role mainRole = GameManage.Interface.MainRole;
+        Role mainRole = GameManage.Instance.MainRole;
         if (mainRole == null)
         {
             return;

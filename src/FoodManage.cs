@@ -109,7 +109,7 @@ public class FoodManage : ObjectManage<Food>
     protected Vector3 getFoodRandomPosition()
     {
         Vector3 pos = MapManage.getRandomPositionInMap();
-        if (Vector3.Distance(pos, GameManage.Interface.MainRole.transform.position) < minDisFromRole && maxRecursion < 10)
+        if (Vector3.Distance(pos, GameManage.Instance.MainRole.transform.position) < minDisFromRole && maxRecursion < 10)
         {
             maxRecursion++;
             return getFoodRandomPosition();

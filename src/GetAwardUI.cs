@@ -39,7 +39,7 @@ public class GetAwardUI : MonoBehaviour
             tailingGo.SetActive(true);
             tailing.gameObject.SetActive(true);
         }
-        if (SingleClass<GameManage>.Interface.isGetAwardForGift)
+        if (SingleClass<GameManage>.Instance.isGetAwardForGift)
             itemText.text = "use";
         else
             itemText.text = "Get It!!";
@@ -48,10 +48,10 @@ public class GetAwardUI : MonoBehaviour
 
     public void btnCallBack_close()
     {
-        if (SingleClass<GameManage>.Interface.isGetAwardForGift)
+        if (SingleClass<GameManage>.Instance.isGetAwardForGift)
         {
             User.Manage.UseSkin = data.id;
-            BaseManage<EventManage>.Manage.InvokeEvent(EventKey.GameEnterArena, SingleClass<GameManage>.Interface.ArenaId);
+            BaseManage<EventManage>.Manage.InvokeEvent(EventKey.GameEnterArena, SingleClass<GameManage>.Instance.ArenaId);
         }
         gameObject.SetActive(false);
     }

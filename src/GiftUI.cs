@@ -16,7 +16,7 @@ public class GiftUI : MonoBehaviour
         User.Manage.getGiftId = Mathf.Min(User.Manage.getGiftId + 1, 2);
         var packageData = DataManage.Manage.getTable<PackAgeData>().getData(User.Manage.getGiftId);
         User.Manage.setNextGetGiftTime(packageData.waitTime);
-        SingleClass<GameManage>.Interface.isGetAwardForGift = true;
+        SingleClass<GameManage>.Instance.isGetAwardForGift = true;
         User.Manage.addSkin(packageData.awardData[0]);
         BaseManage<EventManage>.Manage.InvokeEvent(EventKey.GetAward, packageData.awardData[0]);
         gameObject.SetActive(false);

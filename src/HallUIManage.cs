@@ -183,7 +183,7 @@ public class HallUIManage:MonoBehaviour
             giftUI.setEventCallBack(()=>
             {
                 User.Manage.setNextGetGiftTime(data.waitTime);
-                SingleClass<GameManage>.Interface.isGetAwardForGift = true;
+                SingleClass<GameManage>.Instance.isGetAwardForGift = true;
                 User.Manage.addSkin(data.awardData[0]);
                 BaseManage<EventManage>.Manage.InvokeEvent(EventKey.GetAward, data.awardData[0]);
             });

@@ -58,7 +58,7 @@ public class LoadingManage : MonoBehaviour
         go = Resources.Load<GameObject>("Prefabs/GameWorld");
         go = GameObject.Instantiate(go);
 
-        SingleClass<GameManage>.Interface.init();
+        SingleClass<GameManage>.Instance.init();
         yield return new WaitForEndOfFrame();
         loadValue = 8;
     }

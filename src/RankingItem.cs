@@ -26,7 +26,7 @@ public class RankingItem : MonoBehaviour
             itemScore = transform.Find("score").GetComponent<Text>();
         }
 
-        if (ranking != -1  && GameManage.Interface.MainRole.Equals(role) )
+        if (ranking != -1  && GameManage.Instance.MainRole.Equals(role) )
         {
             if (playerRankingImage == null)
             {

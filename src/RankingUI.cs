@@ -29,21 +29,21 @@ public class RankingUI : MonoBehaviour
     {
         gameObject.SetActive(true);
         var roles = AIManage.Manage.AiRoleList;
-        roles.Add(SingleClass<GameManage>.Interface.MainRole);
+        roles.Add(SingleClass<GameManage>.Instance.MainRole);
         roles.Sort((x, y) => y.getScore().CompareTo(x.getScore()));
         for (var i = 0; i < roles.Count; i++)
         {
             if (i < rankingArray.Length)
                 rankingArray[i].showItem(roles[i], i + 1, spriteArray[i]);
-            if (roles[i] == SingleClass<GameManage>.Interface.MainRole)
+            if (roles[i] == SingleClass<GameManage>.Instance.MainRole)
             {
-                SingleClass<GameManage>.Interface.MainRoleRank = i + 1;
+                SingleClass<GameManage>.Instance.MainRoleRank = i + 1;
                 myselfRan.showItem(roles[i], i + 1, i < 3 ? spriteArray[i] : null);
             }
         }
-        roles.Remove(SingleClass<GameManage>.Interface.MainRole);
-        GA_Ctrl.SettlementScreenReviveloaded(SingleClass<GameManage>.Interface.IsRewardVideoAdLoaded);
-        onRewardVideoAdStatusChange(SingleClass<GameManage>.Interface.IsRewardVideoAdLoaded);
+        roles.Remove(SingleClass<GameManage>.Instance.MainRole);
+        GA_Ctrl.SettlementScreenReviveloaded(SingleClass<GameManage>.Instance.IsRewardVideoAdLoaded);
+        onRewardVideoAdStatusChange(SingleClass<GameManage>.Instance.IsRewardVideoAdLoaded);
     }
 
     public void returnHall()
@@ -57,7 +57,7 @@ public class RankingUI : MonoBehaviour
     {
         SoundManager.Manage.playEffectById((int)SoundClip.Button);
         gameObject.SetActive(false);
-        BaseManage<EventManage>.Manage.InvokeEvent(EventKey.GameEnterArena, SingleClass<GameManage>.Interface.ArenaId);
+        BaseManage<EventManage>.Manage.InvokeEvent(EventKey.GameEnterArena, SingleClass<GameManage>.Instance.ArenaId);
     }
 
     public void restartGame_Big()
@@ -74,12 +74,12 @@ public class RankingUI : MonoBehaviour
         if (result)
         {
             ZALNERIO.AdCtrl.Instance.HideNativeAd();
-            SingleClass<GameManage>.Interface.IsBigger = true;
-            BaseManage<EventManage>.Manage.InvokeEvent(EventKey.GameEnterArena, SingleClass<GameManage>.Interface.ArenaId);
+            SingleClass<GameManage>.Instance.IsBigger = true;
+            BaseManage<EventManage>.Manage.InvokeEvent(EventKey.GameEnterArena, SingleClass<GameManage>.Instance.ArenaId);
         }
         else
         {
-            BaseManage<EventManage>.Manage.InvokeEvent(EventKey.GameEnterArena, SingleClass<GameManage>.Interface.ArenaId);
+            BaseManage<EventManage>.Manage.InvokeEvent(EventKey.GameEnterArena, SingleClass<GameManage>.Instance.ArenaId);
         }
     }
 
@@ -138,9 +138,9 @@ public class RanItem : MonoBehaviour
             rank.gameObject.SetActive(false);
             itemRank.gameObject.SetActive(true);
         }
-        if (SingleClass<GameManage>.Interface.MainRole.Equals(role))
+        if (SingleClass<GameManage>.Instance.MainRole.Equals(role))
         {
-            var arenaData = DataManage.Manage.getTable<ArenaData>().getData(SingleClass<GameManage>.Interface.ArenaId);
+            var arenaData = DataManage.Manage.getTable<ArenaData>().getData(SingleClass<GameManage>.Instance.ArenaId);
             awardText.text = string.Format("✖{0:D}", arenaData.getRankAward(ranking));
             bgImage.enabled = true;
             award.SetActive(true);

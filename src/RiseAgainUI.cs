@@ -15,8 +15,8 @@ public class RiseAgainUI : MonoBehaviour
     public void show()
     {
         killText.text = string.Format("You are killed by <color=#FF0000FF>{0:s}</color> !",
-            SingleClass<GameManage>.Interface.MainRole.Aggressor);
-        scoreText.text = SingleClass<GameManage>.Interface.MainRole.getScore() + string.Empty;
+            SingleClass<GameManage>.Instance.MainRole.Aggressor);
+        scoreText.text = SingleClass<GameManage>.Instance.MainRole.getScore() + string.Empty;
         gameObject.SetActive(true);
         isLook = false;
         StartCoroutine(countDown(10f));

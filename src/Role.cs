@@ -505,7 +505,7 @@ public abstract class Role : ObjectManageItem
     {
         // Only the main role reports its split button state, and the condition mirrors the checks
         // in doRoleCloned: no clone yet, more than 20 eaten, and not dead.
-        if (this.Equals(GameManage.Interface.MainRole))
+        if (this.Equals(GameManage.Instance.MainRole))
         {
             bool cloneBtnActive = (childrenList.Count < 1 && _roleData.eatNumReal > 20 && !CurrentRoleState.Equals(RoleState.Die));
             BaseManage<EventManage>.Manage.InvokeEvent(EventKey.PlayRoleUpSkillState, cloneBtnActive);
@@ -1193,7 +1193,7 @@ public abstract class Role : ObjectManageItem
         // role's whole tree. A main tree of 200 with an eatNumRange of 0.8 gives 160, rounded up.
         transform.localPosition = randomPos();
         gameObject.SetActive(true);
-        float mainEatNum = GameManage.Interface.MainRole.getEatNum();
+        float mainEatNum = GameManage.Instance.MainRole.getEatNum();
         roleData.eatNumReal = Mathf.CeilToInt(mainEatNum * attributeData.eatNumRange);
         // Passing the role's own data makes initRole keep the eat amount just set instead of
         // resetting it.
@@ -1205,7 +1205,7 @@ public abstract class Role : ObjectManageItem
         Vector3 pos = MapManage.getRandomPositionInMap();
 
         // Positions closer than 30 units to the main role are drawn again.
-        if (Vector3.Distance(pos, GameManage.Interface.MainRole.transform.position) < 30)
+        if (Vector3.Distance(pos, GameManage.Instance.MainRole.transform.position) < 30)
         {
             return randomPos();
         }
@@ -1342,7 +1342,7 @@ public abstract class Role : ObjectManageItem
                 shandow.gameObject.SetActive(false);
 
                 //克隆出之后分身只需要设置分身的参数，身份控制AIController IsAiControl
-                Role clone = SingleClass<GameManage>.Interface.roleManage.createObject((int)_roleType);
+                Role clone = SingleClass<GameManage>.Instance.roleManage.createObject((int)_roleType);
                 // Control mode is copied before initRole, so a player clone shows its arrows and
                 // has no AI controller.
                 clone.IsAiControl = IsAiControl;
@@ -1480,7 +1480,7 @@ public abstract class Role : ObjectManageItem
     private void OnTriggerStay(Collider other)
     {
         // A paused game skips all overlap handling.
-        if (GameManage.Interface.GameStop)
+        if (GameManage.Instance.GameStop)
             return;
         if (other.transform.CompareTag(RoleTypeTag.roundRole) || other.transform.CompareTag(RoleTypeTag.squareRole))
         {
@@ -1689,27 +1689,27 @@ public abstract class Role : ObjectManageItem
 
                     //统计击落
                     //连击逻辑处理
-                    if (GameManage.Interface.MainRole.Equals(this) || GameManage.Interface.MainRole.Equals(otherRole))
+                    if (GameManage.Instance.MainRole.Equals(this) || GameManage.Instance.MainRole.Equals(otherRole))
                     {
-                        if (GameManage.Interface.MainRole.isCombo)
+                        if (GameManage.Instance.MainRole.isCombo)
                         {
-                            if ((Time.realtimeSinceStartup - GameManage.Interface.MainRole.lastComboTime <= 5))
+                            if ((Time.realtimeSinceStartup - GameManage.Instance.MainRole.lastComboTime <= 5))
                             {
-                                GameManage.Interface.MainRole.comboNum++;
-                                GameManage.Interface.MainRole.roleData.Combo++;
-                                BaseManage<EventManage>.Manage.InvokeEvent(EventKey.PlayRoleCombo, GameManage.Interface.MainRole.comboNum);
+                                GameManage.Instance.MainRole.comboNum++;
+                                GameManage.Instance.MainRole.roleData.Combo++;
+                                BaseManage<EventManage>.Manage.InvokeEvent(EventKey.PlayRoleCombo, GameManage.Instance.MainRole.comboNum);
                             }
                             else
                             {
-                                GameManage.Interface.MainRole.comboNum = 0;
+                                GameManage.Instance.MainRole.comboNum = 0;
                             }
                         }
                         else
                         {
-                            GameManage.Interface.MainRole.isCombo = true;
+                            GameManage.Instance.MainRole.isCombo = true;
                         }
 
-                        GameManage.Interface.MainRole.lastComboTime = Time.realtimeSinceStartup;
+                        GameManage.Instance.MainRole.lastComboTime = Time.realtimeSinceStartup;
                     }
                 }
 

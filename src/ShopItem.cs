@@ -175,7 +175,7 @@ public class ShopItem : MonoBehaviour {
     /// 看视频获取按钮点击回调
     /// </summary>
     private void btnCallBack_isSeeVideo(ShopData data) {
-        if(SingleClass<GameManage>.Interface.IsRewardVideoAdLoaded) {
+        if(SingleClass<GameManage>.Instance.IsRewardVideoAdLoaded) {
             ZALNERIO.AdCtrl.Instance.ShowRewardVideoAd(onResult_SeeVideo);
         }
     }

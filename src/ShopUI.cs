@@ -28,7 +28,7 @@ public class ShopUI : MonoBehaviour
         gem.text = User.Manage.Gem + string.Empty;
         tgArray[tgIndex].isOn = false;
         tgArray[tgIndex].isOn = true;
-        onRewardVideoAdStatusChange(SingleClass<GameManage>.Interface.IsRewardVideoAdLoaded);
+        onRewardVideoAdStatusChange(SingleClass<GameManage>.Instance.IsRewardVideoAdLoaded);
     }
 
     public void tgOnValueChanged(int index)

@@ -2,24 +2,24 @@ using UnityEngine;
 
 public abstract class SingleClass<T> : MonoBehaviour where T : SingleClass<T>
 {
-    private static T _interface;
-    public static T Interface
+    private static T _instance;
+    public static T Instance
     {
         get
         {
-            return _interface;
+            return _instance;
         }
     }
 
     protected void Awake()
     {
-        _interface = this as T;
+        _instance = this as T;
 
     }
 
     protected void OnDestroy()
     {
-        _interface = null;
+        _instance = null;
     }
 
     

@@ -169,11 +169,11 @@ public class MatchEndJobTests
     // A copy of the template, as RoleManage makes one, placed and set going.
     static RoundRole PlaceBall(float x, float y)
     {
-        if (GameManage.Interface == null)
+        if (GameManage.Instance == null)
         {
             new GameObject("GameManage").AddComponent<GameManage>();
         }
-        GameManage.Interface.GameStop = false;
+        GameManage.Instance.GameStop = false;
         RoundRole role = Object.Instantiate(roundBall).GetComponent<RoundRole>();
         role.transform.position = new Vector3(x, y, 0f);
         role.initRole(RoleType.roundRole, 2, 0, new RoleData());
