@@ -6,7 +6,7 @@ public class LoadingManage : MonoBehaviour
 {
     public static LoadingManage Manage = null;
     [SerializeField, Tooltip("UI根目录")] Transform content;
-    public Dictionary<int, GameObject> twDic;
+    public Dictionary<int, GameObject> tailingDic;
 
     [SerializeField, Tooltip("进度条")]
     UnityEngine.UI.Image progressBar;
@@ -23,23 +23,23 @@ public class LoadingManage : MonoBehaviour
     IEnumerator init()
     {
         //加载拖尾
-        twDic = new Dictionary<int, GameObject>();
+        tailingDic = new Dictionary<int, GameObject>();
         for (int i = 2001; i <= 2009; i++)
         {
-            string aspath = string.Format("Role/Tailing/Tailing_{0:D}",i);
-            ResourceRequest twrr = Resources.LoadAsync<GameObject>(aspath);
-            yield return twrr;
-            twDic.Add(i,twrr.asset as GameObject);
+            string path = string.Format("Role/Tailing/Tailing_{0:D}",i);
+            ResourceRequest tailingRequest = Resources.LoadAsync<GameObject>(path);
+            yield return tailingRequest;
+            tailingDic.Add(i,tailingRequest.asset as GameObject);
             loadValue += 0.5f;
         }
         //加载背景音乐
-        ResourceRequest cliprr = Resources.LoadAsync(string.Format("Sound/{0:D}", (int)SoundClip.GameStart));
-        yield return cliprr;
-        SoundManager.Manage.loadGameSceneBGM((int)SoundClip.GameStart, cliprr.asset as AudioClip);
+        ResourceRequest clipRequest = Resources.LoadAsync(string.Format("Sound/{0:D}", (int)SoundClip.GameStart));
+        yield return clipRequest;
+        SoundManager.Manage.loadGameSceneBGM((int)SoundClip.GameStart, clipRequest.asset as AudioClip);
         loadValue += 0.5f;
-        cliprr = Resources.LoadAsync(string.Format("Sound/{0:D}", (int)SoundClip.GameScene));
-        yield return cliprr;
-        SoundManager.Manage.loadGameSceneBGM((int)SoundClip.GameScene, cliprr.asset as AudioClip);
+        clipRequest = Resources.LoadAsync(string.Format("Sound/{0:D}", (int)SoundClip.GameScene));
+        yield return clipRequest;
+        SoundManager.Manage.loadGameSceneBGM((int)SoundClip.GameScene, clipRequest.asset as AudioClip);
         loadValue += 0.5f;
 
         //UI面板加载

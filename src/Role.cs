@@ -74,7 +74,7 @@ public abstract class Role : ObjectManageItem
     /// Pool key for the trail taken from the tailing pool; doTailingEnqueue returns the trail under
     /// this key, and it is assigned only when a trail is fetched from the pool.
     /// </summary>
-    private int twResource;
+    private int tailingResource;
     #endregion
 
     #region 角色数据
@@ -368,12 +368,12 @@ public abstract class Role : ObjectManageItem
             return;
         }
         this.tailingId = tailingId;
-        GameObject tw = null;
+        GameObject tailingGo = null;
         for (int i = 0; i < tuoweiParent.childCount; i++)
         {
             if (tuoweiParent.GetChild(i).gameObject.activeSelf && tuoweiParent.GetChild(i).name.Equals(tailingId + string.Empty))
             {
-                tw = tuoweiParent.GetChild(i).gameObject;
+                tailingGo = tuoweiParent.GetChild(i).gameObject;
                 break;
             }
         }
@@ -381,22 +381,22 @@ public abstract class Role : ObjectManageItem
         // A trail still shown under the parent is kept; a hidden one is back in the pool. When no
         // child matched, a trail is taken from the pool by the item's resource id, parented without
         // keeping world position, and named after the trail id.
-        if (tw == null)
+        if (tailingGo == null)
         {
             ItemData iData = DataManage.Manage.getTable<ItemData>().getData(tailingId);
-            twResource = iData.resource;
-            tw = BaseManage<TailingManage>.Manage.getTailingInPool(twResource);
-            tw.transform.SetParent(tuoweiParent, false);
-            tw.name = tailingId + string.Empty;
+            tailingResource = iData.resource;
+            tailingGo = BaseManage<TailingManage>.Manage.getTailingInPool(tailingResource);
+            tailingGo.transform.SetParent(tuoweiParent, false);
+            tailingGo.name = tailingId + string.Empty;
         }
 
         setTailing(1);
-        tuowei = tw.GetComponent<ParticleSystem>();
+        tuowei = tailingGo.GetComponent<ParticleSystem>();
         // The prefab's unscaled size and lifetime ranges are captured so that setTailing always
         // scales from these bases instead of compounding earlier scaling.
         sizeConstant = new Vector2(tuowei.main.startSize.constantMin, tuowei.main.startSize.constantMax);
         lifetimeConstant = new Vector2(tuowei.main.startLifetime.constantMin, tuowei.main.startLifetime.constantMax);
-        tw.SetActive(true);
+        tailingGo.SetActive(true);
     }
 
     /// <summary>
@@ -409,7 +409,7 @@ public abstract class Role : ObjectManageItem
         if (tailingId != 0 && tuowei != null)
         {
             setTailing(1);
-            BaseManage<TailingManage>.Manage.objectIntoCemetery(twResource, tuowei.gameObject);
+            BaseManage<TailingManage>.Manage.objectIntoCemetery(tailingResource, tuowei.gameObject);
             tuowei = null;
         }
 

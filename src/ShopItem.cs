@@ -95,7 +95,7 @@ public class ShopItem : MonoBehaviour {
         tailing.SetActive(itemType == (int)ItemDataType.Tailing);
         itemIcon.gameObject.SetActive(itemType != (int)ItemDataType.Tailing);
         if(itemType == (int)ItemDataType.Tailing) {//非Rold 皮肤类型
-            GameObject tailingGo = LoadingManage.Manage.twDic[data.resource];
+            GameObject tailingGo = LoadingManage.Manage.tailingDic[data.resource];
             tailingGo = Instantiate(tailingGo);
             tailingGo.transform.SetParent(tailing.transform,false);
         } else {
