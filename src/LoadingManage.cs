@@ -67,8 +67,8 @@ public class LoadingManage : MonoBehaviour
     {
         while (progressBar.fillAmount < 1.0f)
         {
-            float ve = loadValue / 10.0f;
-            progressBar.fillAmount= Mathf.Lerp(progressBar.fillAmount, ve, Time.deltaTime);
+            float progress = loadValue / 10.0f;
+            progressBar.fillAmount= Mathf.Lerp(progressBar.fillAmount, progress, Time.deltaTime);
             progressBar.fillAmount = Mathf.Clamp01(progressBar.fillAmount);
             yield return new WaitForEndOfFrame();
         }
